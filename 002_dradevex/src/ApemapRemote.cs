@@ -1,0 +1,7 @@
+namespace dradevex
+{
+    public class ApemapRemote
+    {
+		protected unsafe CApemapRemote *mNative;
+    }
+}

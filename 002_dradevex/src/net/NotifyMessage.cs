@@ -1,0 +1,6 @@
+namespace dradevex.net
+{
+	public class NotifyMessage{
+		public unsafe CNotifyMessage *mNative;
+	}
+}

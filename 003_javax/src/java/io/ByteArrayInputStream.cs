@@ -1,0 +1,88 @@
+/*
+ * Wraps a byte array in a MemoryStream and exposes it through Java-style stream calls. The stream
+ * is kept in the base class's NetStream, so reads here and in InputStream share one position.
+ */
+using System.IO;
+
+namespace java.io
+{
+    public class ByteArrayInputStream : InputStream
+    {
+        protected long _mark;
+        protected MemoryStream ms
+        {
+            get
+            {
+                return (MemoryStream)this.NetStream;
+            }
+            set
+            {
+                this.NetStream = value;
+            }
+        }
+
+        /// <summary>
+        /// Exposes only the slice from index for length bytes; MemoryStream throws if that slice
+        /// runs past the array's end.
+        /// </summary>
+        public ByteArrayInputStream(byte[] d, int index, int length)
+        {
+            this.ms = new MemoryStream(d, index, length);
+        }
+
+        public ByteArrayInputStream(byte[] d)
+        {
+            this.ms = new MemoryStream(d);
+        }
+
+        public override void mark(int p0)
+        {
+            this._mark = this.ms.Position;
+        }
+
+        public override void reset()
+        {
+            this._mark = 0;
+        }
+
+        public override int available()
+        {
+
+            return this.ms.CanRead ? 1 : 0;
+        }
+
+        public override void close()
+        {
+            this.ms.Close();
+        }
+
+        /// <summary>
+        /// Java signals end of stream with -1, so a zero count at the end position becomes -1. A
+        /// zero-byte request before the end still returns 0.
+        /// </summary>
+        public override int read(byte[] p0, int p1, int p2)
+        {
+            int res = this.ms.Read(p0, p1, p2);
+            if (res == 0 && this.ms.Length == this.ms.Position)
+                return -1;
+            return res;
+        }
+
+        public override int read()
+        {
+            return this.ms.ReadByte();
+        }
+
+        public override long skip(long p0)
+        {
+            byte[] x = new byte[p0];
+            int read = this.ms.Read(x, 0, (int)p0);
+            return read;
+        }
+
+        public override bool markSupported()
+        {
+            return false;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace java.io
+{
+	public interface Flushable
+	{
+		void flush();
+	}
+}

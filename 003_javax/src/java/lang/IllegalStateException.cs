@@ -1,0 +1,13 @@
+namespace java.lang
+{
+    public class IllegalStateException : RuntimeException
+    {
+		public IllegalStateException(string p0) : base(p0) 
+		{
+		}
+
+		public IllegalStateException() 
+		{
+		}
+    }
+}

@@ -1,0 +1,20 @@
+/*
+ * Provides java.lang.IndexOutOfBoundsException as a RuntimeException, with or without a message
+ * passed to the base.
+ */
+namespace java.lang
+{
+    public class IndexOutOfBoundsException : RuntimeException
+    {
+        public IndexOutOfBoundsException(string p0)
+            : base(p0)
+        {
+
+        }
+
+        public IndexOutOfBoundsException()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using java.lang;
+
+namespace java.lang
+{
+	public class Integer : Number, Comparable
+	{
+		public const int MaxValue = System.Int32.MaxValue;
+		public const int MinValue = System.Int32.MinValue;
+		
+		int internalInt;
+	
+		public Integer(string intString)
+		{
+			internalInt = int.Parse(intString);
+		}
+		public Integer(int val)
+		{
+			internalInt = val;
+		}
+		
+		public override int hashCode()
+		{
+			return GetHashCode();
+		}
+		
+		public virtual int compareTo(ObjectJava p0)
+		{
+			if (p0 is Integer) {
+					return compareTo((Integer)p0);
+			} else {
+				throw new ClassCastException(""+p0.getClass()+" is not compatible to Integer");
+			}
+		}
+		
+		public virtual int compareTo(Integer val)
+		{
+			return val.internalInt - internalInt;
+		}
+		
+		public override bool equals(ObjectJava val)
+		{
+			return Equals(val);
+		}
+		
+		public static implicit operator Integer(int val) {
+			return new Integer(val);
+		}
+		
+		public override int GetHashCode ()
+		{
+			return internalInt;
+		}
+		
+		public override bool Equals(object val)
+		{
+			if (val is Integer) {
+				return ((Integer)val).internalInt == internalInt;
+			} else {
+				throw new ClassCastException(""+val.getClass()+" is not compatible to Integer");
+			}
+		}
+		public static string toHexString(int val)
+		{
+			return val.ToString("X");
+		}
+
+		public static string toString(int val)
+		{
+			return val.ToString();
+		}
+		
+		public override string toString()
+		{
+			return internalInt.ToString();
+		}
+		
+		public static Integer decode(string val)
+		{
+			return new Integer(int.Parse (val));
+		}
+		
+		public static Integer valueOf(int val)
+		{
+			return new Integer(val);
+		}
+		public static Integer valueOf(string val)
+		{
+    		return decode(val);
+		}
+		
+		public override byte byteValue()
+		{
+			return (byte)internalInt;
+		}
+		
+		public override double doubleValue()
+		{
+			return (double)internalInt;
+		}
+		
+		public override float floatValue()
+		{
+			return (float)internalInt;
+		}
+		
+		public override int intValue()
+		{
+			return (int)internalInt;
+		}
+		
+		public override long longValue()
+		{
+			return (long)internalInt;
+		}
+		
+		public override short shortValue()
+		{
+			return (short)internalInt;
+		}
+
+		public static int parseInt(string val)
+		{
+			return decode(val).internalInt;
+		}
+	
+		public override System.String ToString()
+		{
+ 			return internalInt.ToString();
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace java.lang
+{
+    public interface Iterable<ElementType>
+    {
+        java.util.Iterator<ElementType> iterator();
+    }
+}

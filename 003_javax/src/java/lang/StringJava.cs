@@ -1,0 +1,368 @@
+using System.impl;
+
+namespace java.lang
+{
+	using System;
+
+	public class StringJava : ObjectJava, java.io.Serializable, Comparable
+	{
+	#region variables
+
+		public string internalString;
+
+	#endregion
+
+	#region constructors
+
+	  	/// <summary>
+	  	/// Constructs a new String from a subset of array chars. The character
+	  	/// from array[start] through array[start + length - 1] are put into
+	  	/// the new String.
+	  	/// </summary>
+	  	/// <param name="str">the source characters</param>
+	  	/// <param name="startIndex">the inclusive index to begin copying at</param>
+	  	/// <param name="length">the number of characters to copy</param>
+	  	/// <exception cref="ArgumentNullException">if chars is null</exception>
+
+		public StringJava(char[] str, int startIndex, int length)
+		{
+			internalString = new string(str, startIndex, length);
+		}
+
+		public StringJava(byte[] p0, int p1)
+		{
+			internalString = EncodingHelper.Default.GetString(p0, 0, p1);
+		}
+
+		public StringJava(char[] str)
+		{
+			internalString = new string(str);
+		}
+
+		public StringJava(string str)
+		{
+			internalString = str;
+		}
+
+		public StringJava(byte[] str, string encoding)
+		{
+			internalString = EncodingHelper.javaToEncoding(encoding).GetString(str);
+		}
+
+		public StringJava(byte[] str, int startIndex, int length)
+		{
+            byte[] tmp = new byte[length];
+            Array.Copy(str, startIndex, tmp, 0, length);
+            internalString = EncodingHelper.Default.GetString(tmp);
+		}
+
+		public StringJava(byte[] utf8Data)
+		{
+            internalString = EncodingHelper.Default.GetString(utf8Data);
+		}
+
+		public StringJava(StringBuffer src)
+		{
+			internalString = src.toString();
+		}
+
+		public StringJava(byte[] str, int startIndex, int length, string encoding)
+		{
+			internalString = EncodingHelper.javaToEncoding(encoding).GetString(
+				str, startIndex, length);
+		}	
+
+		public StringJava()
+		{
+			internalString = "";
+		}
+	#endregion
+
+	#region Overrides
+		public override int hashCode()
+		{
+			return internalString.GetHashCode();
+		}
+
+		public virtual int compareTo(string str)
+		{
+			return internalString.CompareTo(str);
+		}
+
+		public virtual int compareTo(ObjectJava obj)
+		{
+			if (obj is StringJava)
+			{
+				StringJava str = (StringJava) obj;
+
+				return internalString.CompareTo(str.internalString);
+			}
+			throw new System.Exception(obj.getClass() + " not compatiple to String");
+		}
+
+		public virtual int indexOf(int ch, int fromIndex)
+		{
+			return internalString.IndexOf((char) ch, fromIndex);
+		}
+
+		public virtual int indexOf(int ch)
+		{
+			return internalString.IndexOf((char) ch);
+		}
+
+		public virtual int indexOf(string substring)
+		{
+			return internalString.IndexOf(substring);
+		}
+
+		public virtual int indexOf(string substring, int firstINdex)
+		{
+			return internalString.IndexOf(
+				substring, firstINdex);
+		}
+
+		public override bool equals(ObjectJava obj)
+		{
+			if (obj is StringJava) 
+			{
+				return internalString.Equals(
+					((StringJava) obj).internalString);
+			}
+			
+			return false;
+		}
+
+		public override string toString()
+		{
+			return internalString;
+		}
+	#endregion
+
+	#region Methoden
+
+		public virtual char charAt(int index)
+		{
+			return internalString[index];
+		}
+
+		public virtual string concat(string str)
+		{
+			internalString = internalString + str;
+			return internalString;
+		}
+
+		public virtual bool endsWith(string p0)
+		{
+			return internalString.endsWith(p0);
+		}
+
+		public virtual byte[] getBytes()
+		{
+            return EncodingHelper.Default.GetBytes(internalString);
+		}
+
+		public virtual byte[] getBytes(string p0)
+		{
+			return EncodingHelper.javaToEncoding(p0).GetBytes(internalString);
+		}
+
+		public virtual void getChars(int srcBegin, int srcEnd, char[] dst, int dst_begin)
+		{
+			for (int i = srcBegin; i < srcEnd; i++)
+			{
+				dst[dst_begin + i - srcBegin] = internalString[i];
+			}
+		}
+
+		public virtual int lastIndexOf(int p0)
+		{
+			return internalString.LastIndexOf((char) p0);
+		}
+
+		public virtual int lastIndexOf(int p0, int p1)
+		{
+			return internalString.LastIndexOf((char) p0, p1);
+		}
+
+		public virtual int lastIndexOf(string p0, int p1)
+		{
+			return internalString.LastIndexOf(p0, p1);
+		}
+
+		public virtual int lastIndexOf(string p0)
+		{
+			return internalString.LastIndexOf(p0);
+		}
+
+		public virtual int length()
+		{
+			return internalString.Length;
+		}
+
+		public virtual bool regionMatches(bool ingorCase, int tooffset, string other, int ooffset, int len)
+		{
+			if (ingorCase)
+			{
+				return internalString.ToLower().regionMatches(tooffset,
+					other.ToLower(), ooffset, len);
+			}
+
+			return internalString.regionMatches(tooffset,
+				other, ooffset, len);
+		}
+		
+		public virtual bool regionMatches(int tooffset, string other, int ooffset, int len)
+		{
+			return internalString.regionMatches(tooffset, other, 
+				ooffset, len);
+		}
+
+		public virtual string replace(char p0, char p1)
+		{
+			return internalString.Replace(p0, p1);
+		}
+
+		public virtual string replaceAll(string p0, string p1)
+		{
+			return internalString.Replace(p0, p1);
+		}
+
+		public virtual string replaceFirst(string p0, string p1)
+		{
+			return internalString.Replace(p0, p1);
+		}
+
+		public virtual string[] split(string p0, int p1)
+		{
+			return internalString.Split(
+				new string[] {p0}, p1, StringSplitOptions.None);
+		}
+
+		public virtual string[] split(string p0)
+		{
+			return internalString.Split(new string[] {p0}, 999,
+                                        StringSplitOptions.None);
+		}
+
+		public virtual bool startsWith(string p0)
+		{
+			return internalString.StartsWith(p0);
+		}
+
+		public virtual bool startsWith(string p0, int p1)
+		{
+			string x = internalString.Substring(p1);
+			return x.StartsWith(p0);
+		}
+
+		public virtual string substring(int p0)
+		{
+			return internalString.Substring(p0);
+		}
+
+		public virtual string substring(int p0, int p1)
+		{
+			return internalString.Substring(p0, p1);
+		}
+		
+		public virtual char[] toCharArray()
+		{
+			return internalString.ToCharArray();
+		}
+
+		public virtual string toLowerCase()
+		{
+			return internalString.ToLower();
+		}
+
+		public virtual string toUpperCase()
+		{
+			return internalString.ToUpper();
+		}
+
+		public virtual string trim()
+		{
+			return internalString.trim();
+		}
+
+		public static string valueOf(char[] p0)
+		{
+			return new string(p0);
+		}
+
+		public static string valueOf(char p0)
+		{
+			return "" + p0;
+		}
+
+		public static string valueOf(int p0)
+		{
+			return "" + p0;
+		}
+
+		public static string valueOf(long p0)
+		{
+			return "" + p0;
+		}
+
+		public static string valueOf(float p0)
+		{
+			string x = ("" + p0).Replace(',', '.');
+			if (x.IndexOf('.') < 0) x = x + ".0";
+			return x;
+		}
+
+		public static string valueOf(double p0)
+		{
+			string x = ("" + p0).Replace(',', '.');
+			if (x.IndexOf('.') < 0) x = x + ".0";
+			return x;
+		}
+
+		public static string valueOf(ObjectJava p0)
+		{
+			return "" + p0;
+		}
+
+		public static string valueOf(bool p0)
+		{
+			if (p0 == false) 
+			{
+				return "false";
+			} 
+				
+			return "true";
+		}
+
+		public static string valueOf(char[] data, int offset, int count)
+		{
+			return new string(data, offset, count);
+		}
+
+		public static string createString(byte[] data)
+		{
+            return EncodingHelper.Default.GetString(data);
+		}
+
+		public static string createString(char[] data, int offset, int len)
+		{
+			return new string(data, offset, len);
+		}
+
+		public static string createString(char[] data)
+		{
+			return new string(data, 0, data.Length);
+		}
+
+		public static string createString(byte[] data, int offset, int len)
+		{
+            return EncodingHelper.Default.GetString(data, offset, len);
+		}
+
+		public static string	createString	(byte[]	data, string encoding)
+		{
+			return EncodingHelper.javaToEncoding(encoding).GetString(data);
+		}
+	#endregion
+	}
+}

@@ -1,0 +1,5 @@
+namespace java.lang
+{
+    public class ThreadGroup {
+    }
+}

@@ -1,0 +1,34 @@
+namespace java.lang
+{
+    public class Throwable : global::System.Exception, java.io.Serializable
+    {
+        public Throwable(string p0)
+            : base(p0)
+        {
+        }
+
+        public Throwable()
+        {
+        }
+
+        public Throwable(string message, global::System.Exception exception)
+            : base(message, exception)
+        {
+        }
+
+        public virtual void printStackTrace(java.io.PrintStream outStream)
+        {
+            outStream.print(StackTrace);
+        }
+
+        public virtual void printStackTrace()
+        {
+            global::System.Console.WriteLine(StackTrace);
+        }
+
+        public virtual string getMessage()
+        {
+            return Message;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace java.util
+{
+	public interface Enumeration<ElementType>
+	{
+		bool hasMoreElements();
+		ElementType nextElement();
+	}
+}

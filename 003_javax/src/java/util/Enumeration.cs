@@ -1,0 +1,8 @@
+namespace java.util
+{
+	public interface Enumeration
+	{
+		bool hasMoreElements();
+		object nextElement();
+	}
+}

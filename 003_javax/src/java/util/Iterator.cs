@@ -1,0 +1,9 @@
+namespace java.util
+{
+    public interface Iterator<ElementType>
+    {
+        bool hasNext();
+        ElementType next();
+        void remove();
+    }
+}

@@ -1,0 +1,9 @@
+namespace javax.bluetooth
+{
+    public class ServiceRecordImpl
+    {
+		public const int	NOAUTHENTICATE_NOENCRYPT	=	1;
+       
+
+    }
+}

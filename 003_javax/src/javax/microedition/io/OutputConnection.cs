@@ -1,0 +1,6 @@
+namespace javax.microedition.io {
+    public interface OutputConnection : Connection {
+        java.io.OutputStream openOutputStream();
+        java.io.DataOutputStream openDataOutputStream();
+    }
+}

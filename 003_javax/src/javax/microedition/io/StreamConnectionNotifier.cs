@@ -1,0 +1,5 @@
+namespace javax.microedition.io {
+    public interface StreamConnectionNotifier : Connection {
+        StreamConnection acceptAndOpen();
+    }
+}

@@ -1,0 +1,104 @@
+/*
+ * Shows an alert through AmMessageBox rather than as a screen control, which is why Control is
+ * null. Its commands become buttons, and the button picked is passed back to the command listener.
+ */
+namespace javax.microedition.lcdui
+{
+    using java.lang;
+
+    using javax.microedition.lcdui.impl;
+    using System.Linq;
+    using System;
+
+    public class Alert : Screen
+    {
+        public const int FOREVER = 0;
+        public string MessageText { get; set; }
+
+        /// <summary>
+        /// Each Command becomes a button tagged with it. With no commands, a single untagged Ok
+        /// button is used, so choosing it reaches no listener. The first button is passed
+        /// separately, alongside the full set.
+        /// </summary>
+        public override bool displayItSelf()
+        {
+            var btns = Commands.Select(c => new AmMessageBox.CustomButton(c.Label) { Tag = c }).ToArray();
+            if (btns.Length == 0)
+                btns = new AmMessageBox.CustomButton[] { new AmMessageBox.CustomButton("Ok") };
+
+            var res = AmMessageBox.Show(MessageText, Title, btns[0], btns);
+            if (mCommandListener != null && res.Tag != null)
+                mCommandListener.commandAction((Command)res.Tag, this);
+
+            return true;
+        }
+
+        private AlertType AlertType;
+
+        public Alert(String title, String message, Image p2, AlertType p3)
+        {
+            this.MessageText = message;
+            this.Title = title;
+            this.AlertType = p3;
+        }
+
+        /// <summary>
+        /// The title defaults to Information, with no image or alert type.
+        /// </summary>
+        public Alert(String p0) : this("Information", p0, null, null) { }
+
+        public virtual AlertType getType()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Timeouts are not stored, and getTimeout always returns 0.
+        /// </summary>
+        public virtual void setTimeout(int p0)
+        {
+
+        }
+
+        public virtual int getTimeout()
+        {
+            return 0;
+        }
+
+        public virtual int getDefaultTimeout()
+        {
+            return 0;
+        }
+
+        public virtual void setType(AlertType p0)
+        {
+            this.AlertType = p0;
+        }
+
+        public virtual void setImage(Image p0)
+        {
+
+        }
+
+        public virtual Image getImage()
+        {
+            return null;
+        }
+
+        public virtual void setString(String p0)
+        {
+            this.MessageText = p0;
+        }
+
+        public virtual String getString()
+        {
+            return this.MessageText;
+        }
+
+
+        public override System.Windows.Forms.Control Control
+        {
+            get { return null; }
+        }
+    }
+}

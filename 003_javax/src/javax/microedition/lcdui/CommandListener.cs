@@ -1,0 +1,5 @@
+namespace javax.microedition.lcdui {
+    public interface CommandListener {
+        void commandAction(Command p0, Displayable p1);
+    }
+}

@@ -1,0 +1,181 @@
+/*
+ * Shows Displayables as desktop windows through one shared Display. setCurrent closes the previous
+ * window and opens a new one owned by MainWindow. Alerts become a modal message box that leaves
+ * the current window in place. show and showDialog open windows without closing the old one.
+ * prepareForm builds each window and sizes it to the displayable's control, resizing again
+ * whenever the displayable calls Changed.
+ */
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Linq;
+
+using javax.microedition.midlet;
+using java.lang;
+using javax.microedition.lcdui.impl;
+
+namespace javax.microedition.lcdui
+{
+    public class Display :ObjectJava
+    {
+        public class MyForm : System.Windows.Forms.Form {
+            /// <summary>
+            /// Offers command keys to the first J2meFrame in the window; a true result consumes the
+            /// key, otherwise default handling runs.
+            /// </summary>
+            protected override bool ProcessCmdKey(ref Message msg, Keys keyData) {
+                var frame = this.Controls.OfType<J2meFrame>().FirstOrDefault();
+                if (frame != null && frame.CmdKeyPressed != null) {
+                    var ret = frame.CmdKeyPressed(keyData);
+                    if (ret) return ret;
+                }
+                return base.ProcessCmdKey(ref msg, keyData);
+            }
+        }
+
+        public const int COLOR_FOREGROUND = 1;
+        public const int COLOR_BACKGROUND = 2;
+		static Display mDisplay = new Display();
+
+        public static System.Windows.Forms.Form MainWindow;
+
+		Displayable mCurrent;
+		System.Windows.Forms.Form mForm;
+
+        public virtual void setCurrent (Alert p0, Displayable p1) {
+            setCurrent(p0 as Displayable);
+        }
+
+        public virtual void setCurrent (Displayable p0) {
+            // A displayable that renders itself leaves the current window and mCurrent untouched.
+            if (p0 != null && p0.displayItSelf())
+            {
+                return;
+            }
+
+			var alert = p0 as Alert;
+			if (alert != null) {
+				// Blocks until the user presses OK; mCurrent is not changed.
+				MessageBox.Show (null, alert.MessageText, "Information", MessageBoxButtons.OK);
+				return;
+			}
+
+			if (mForm != null) {
+				try {
+					// Detaching the displayable's control first keeps it from being disposed with
+					// the closed window, so it can be shown again.
+					mForm.Controls.Clear();
+					mForm.Close ();
+				} catch (System.Exception) {
+				}
+			}
+
+			if (p0 == null) {
+				mCurrent = null;
+				return;
+			}
+
+			prepareForm(p0);
+			mForm.Show(MainWindow);
+			// Set after Show, so the old window's FormClosing handler, which ran during Close
+			// above, cannot clear it.
+			mCurrent = p0;
+		}
+
+        public virtual void show(Displayable p0) {
+            prepareForm(p0);
+            mForm.Show();
+        }
+
+        public virtual DialogResult showDialog(Displayable p0) {
+            prepareForm(p0);
+            return mForm.ShowDialog();
+        }
+
+		void prepareForm(Displayable p0) {
+            mForm = new MyForm();
+			mForm.Width = 450;
+			// Adds 60 pixels to the default form height, e.g. 300 becomes 360, before Changed
+			// resizes it.
+			mForm.Height += 60;
+			mForm.MinimumSize = new Size(100, 150);
+
+			mForm.KeyDown += new KeyEventHandler (mForm_KeyDown);
+			System.Windows.Forms.Form formParent = mForm;
+			mForm.FormClosing += new FormClosingEventHandler (delegate(object sender, FormClosingEventArgs e) {
+				formParent.Controls.Clear ();
+				// Only the latest window may clear mCurrent; closing an older one leaves the
+				// current screen recorded.
+				if (mForm == formParent) {
+					mCurrent = null;
+				}
+			});
+
+            mForm.StartPosition = FormStartPosition.CenterScreen;
+            mForm.Controls.Clear();
+			mForm.Controls.Add(p0.Control);
+			
+			p0.Control.Width = mForm.ClientSize.Width;
+			p0.Changed = delegate() {
+					// Anchoring only top-left while the window resizes stops the control
+					// stretching with it. Full anchoring is then restored so later user resizes
+					// stretch it.
+					p0.Control.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+					mForm.ClientSize = new Size (mForm.ClientSize.Width, p0.Control.Height);
+					p0.Control.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+				};
+			p0.Changed();
+
+			mForm.Text = p0.Title;
+		}
+
+		void mForm_KeyDown (object sender, KeyEventArgs e)
+		{
+		}
+
+		public static Display getDisplay(MIDlet p0) {
+			return mDisplay;
+		}
+
+		public virtual bool isColor() {
+			return true;
+        }
+
+		public virtual int numColors() {
+			return 24000000;
+		}
+
+        public virtual Displayable getCurrent() {
+			return mCurrent;
+		}
+
+		public virtual void callSerially(java.lang.Runnable p0) {
+			// Invoke is synchronous: the caller waits until run completes on the UI thread, and
+			// MainWindow must already have a handle.
+			MainWindow.Invoke (new Action(delegate() {
+				p0.run();
+			}));
+		}
+
+		public virtual bool flashBacklight(int p0) {
+			return true;
+		}
+
+		public virtual bool vibrate(int p0) {
+			return false;
+		}
+
+		public virtual int getColor(int p0) {
+			return p0;
+		}
+
+		public virtual int getBorderStyle(bool p0) {
+			return 1;
+		}
+
+		public virtual void setCurrentItem(Item p0)
+		{
+			p0.Control.Focus();
+		}
+    }
+}

@@ -1,0 +1,5 @@
+namespace javax.microedition.lcdui {
+    public interface ItemStateListener {
+        void itemStateChanged(Item item);
+    }
+}

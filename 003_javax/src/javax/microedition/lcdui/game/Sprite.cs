@@ -1,0 +1,45 @@
+namespace javax.microedition.lcdui.game
+{
+    public class Sprite
+    {
+        /// <summary>
+        /// Mirrored transform.
+        /// </summary>
+        public const int TRANS_MIRROR = 1;
+
+        /// <summary>
+        /// Mirrored 180-degrees-rotated transform.
+        /// </summary>
+        public const int TRANS_MIRROR_ROT180 = 1;
+
+        /// <summary>
+        /// Mirrored 270-degrees-rotated transform.
+        /// </summary>
+        public const int TRANS_MIRROR_ROT270 = 2;
+
+        /// <summary>
+        /// Mirrored 90-degrees-rotated transform.
+        /// </summary>
+        public const int TRANS_MIRROR_ROT90 = 3;
+
+        /// <summary>
+        /// Identical transform.
+        /// </summary>
+        public const int TRANS_NONE = 4;
+
+        /// <summary>
+        /// 180-degrees-rotated transform.
+        /// </summary>
+        public const int TRANS_ROT180 = 5;
+
+        /// <summary>
+        /// 270-degrees-rotated transform.
+        /// </summary>
+        public const int TRANS_ROT270 = 6;
+
+        /// <summary>
+        /// 90-degrees-rotated transform.
+        /// </summary>
+        public const int TRANS_ROT90 = 7;
+    }
+}

@@ -1,0 +1,5 @@
+namespace javax.microedition.rms {
+    public interface RecordComparator {
+        int compare(byte[] rec1, byte[] rec2);
+    }
+}

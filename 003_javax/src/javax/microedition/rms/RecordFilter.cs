@@ -1,0 +1,5 @@
+namespace javax.microedition.rms {
+    public interface RecordFilter {
+        bool matches(byte[] candidate);
+    }
+}

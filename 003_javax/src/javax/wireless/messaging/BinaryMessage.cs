@@ -1,0 +1,6 @@
+namespace javax.wireless.messaging {
+    public interface BinaryMessage : Message {
+        byte[] getPayloadData();
+        void setPayloadData(byte[] p0);
+    }
+}

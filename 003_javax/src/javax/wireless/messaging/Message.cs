@@ -1,0 +1,9 @@
+using java.util;
+
+namespace javax.wireless.messaging {
+    public interface Message {
+        string getAddress();
+        Date getTimestamp();
+        void setAddress(string p0);
+    }
+}

@@ -1,0 +1,6 @@
+namespace javax.wireless.messaging {
+    public interface TextMessage : Message {
+        string getPayloadText();
+        void setPayloadText(string p0);
+    }
+}

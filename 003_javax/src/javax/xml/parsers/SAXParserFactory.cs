@@ -1,0 +1,30 @@
+namespace javax.xml.parsers
+{
+	using javax.xml.parsers;
+	using net.n3.nanoxml;
+	using org.xml.sax;
+	using org.xml.sax.helpers;
+	using java.io;
+	using java.lang;
+
+	public class SAXParserFactory : java.lang.ObjectJava
+	{
+		private SAXParserFactory ()
+		{
+		}
+
+		public static SAXParserFactory newInstance()
+		{
+			return new SAXParserFactory();
+		}
+
+		public SAXParser newSAXParser()
+		{
+			return new SAXParserImpl();
+		}
+
+		public virtual void setNamespaceAware(bool p0)
+		{
+		}
+	}
+}

@@ -1,0 +1,67 @@
+/*
+ * Reads a UTF-8 XML stream node by node and replays it as SAX callbacks on a DefaultHandler. The
+ * order is startDocument, then startElement, characters and endElement in document order, then
+ * endDocument. XML errors arrive as SAXException.
+ */
+using java.io;
+using javax.microedition.io;
+using java.lang;
+using System.IO;
+using System.Xml;
+using org.xml.sax;
+using org.xml.sax.helpers;
+
+namespace javax.xml.parsers
+{
+	public abstract class SAXParser: ObjectJava
+	{
+		protected SAXParser()
+		{
+		}
+
+		public abstract void parse(InputStream p0, DefaultHandler p1);
+	}
+
+	class SAXParserImpl : SAXParser {
+		public override void parse(InputStream stream, DefaultHandler def) {
+			try {
+				var reader = new System.IO.StreamReader (stream.getNetStream (), System.Text.Encoding.UTF8);
+				var customReader = new XmlTextReader (reader);
+				// With no resolver, external DTDs and entities are not fetched.
+				customReader.XmlResolver = null;
+				def.startDocument ();
+				while (customReader.Read ()) {
+					if (customReader.NodeType == XmlNodeType.Text) {
+						var chars = customReader.Value.toCharArray ();
+						def.characters (chars, 0, chars.Length);
+					} else if (customReader.IsStartElement ()) {
+						// Name and IsEmptyElement are read before moving to the attributes,
+						// because that move changes both.
+						var name = customReader.Name;
+						var empty = customReader.IsEmptyElement;
+
+						var attrib = new AttributesImpl ();
+						if (customReader.MoveToFirstAttribute ()) {
+							do {
+								attrib.addAttribute (customReader.Name, customReader.Value);
+							} while (customReader.MoveToNextAttribute ());
+						}
+
+						def.startElement (name, name, name, attrib);
+						// A self-closing element such as <a/> has no end node, so its end is
+						// reported at once.
+						if (empty) {
+							def.endElement (name, name, name);
+						}
+					} else {
+						def.endElement (customReader.Name, customReader.Name, customReader.Name);
+					}
+				}
+
+				def.endDocument ();
+			} catch (XmlException e) {
+				throw new SAXException (e.Message, e);
+			}
+        }
+    }
+}

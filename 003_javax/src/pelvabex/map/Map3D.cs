@@ -1,0 +1,10 @@
+/*
+ * An empty class with no members or behaviour.
+ */
+namespace pelvabex.map
+{	
+	public class Map3D
+	{
+		
+	}
+}

@@ -1,0 +1,7 @@
+namespace pelvabex.util
+{
+    public interface SensorEventListenerEx
+    {
+        void onSensorChangedEx( float compassDirection );
+    }
+}

@@ -1,0 +1,7 @@
+namespace valderen.animation
+{
+    public interface IViewTransition
+    {
+        void executeTransition( IViewTransitionTarget target );
+    }
+}

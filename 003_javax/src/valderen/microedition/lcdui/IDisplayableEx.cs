@@ -1,0 +1,9 @@
+namespace valderen.microedition.lcdui
+{
+    public interface IDisplayableEx
+    {
+        IWidget getWidget();
+        void setVisualisationMode( VisualisationMode mode );
+        VisualisationMode getVisualisationMode();
+    }
+}

@@ -1,0 +1,32 @@
+using javax.microedition.lcdui;
+using pelvabex.gui;
+
+namespace valderen.microedition.lcdui
+{
+    public interface IGraphicsEx
+    {
+        bool hasAlphaSupport();
+        void drawImageScaled( Image i, int x, int y, int w, int h, bool filter );
+
+        void setScaleCentered( float scale );
+        void setScaleNormal( float scale );
+        void setAlpha( int alpha );
+        void setRotationCentered( float rotationDegrees );
+
+        void saveState();
+        void restoreState();
+
+        void setFilterBitmap( bool f );
+
+        void drawString( string str, int size, int x, int y, int angle );
+        void drawString( string str, int size, int x, int y, int angle, int anchor );
+
+        void setScalingCenter( int x, int y );
+        void clearScalingCenter();
+        float setPenSize( float penSize );
+        float getPenSize();
+        void setColor( int r, int g, int b, int a );
+        void drawPath( Path p, int x, int y );
+        void drawPath( Path p );
+    }
+}

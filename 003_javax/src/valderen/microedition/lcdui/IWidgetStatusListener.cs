@@ -1,0 +1,7 @@
+namespace valderen.microedition.lcdui
+{
+    public interface IWidgetStatusListener
+    {
+        void onWidgetStatus( int widgetCount );
+    }
+}

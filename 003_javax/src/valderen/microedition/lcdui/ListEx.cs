@@ -1,0 +1,10 @@
+namespace valderen.microedition.lcdui
+{
+    public interface ListEx
+      : IDisplayableEx
+    {
+        int append(ListItem item);
+        int getItemIdByItemName(string name);
+        bool isLayoutChanged();
+    }
+}

@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace CustomUIControls
+{
+    public interface IColorSelectCallback
+    {
+        void ColorChanged(int ControlID, Color clrNewColor);
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace dradevex
+{
+    class AbortAtOnceException : Exception
+    {
+        public AbortAtOnceException(string str) : base(str)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using valderen.fileaccess;
+
+namespace dradevex
+{
+    public interface IControlCommandHost
+    {
+        void GetControlCommands(List<ControlCommand> result);
+    }
+}

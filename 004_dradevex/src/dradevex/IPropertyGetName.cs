@@ -1,0 +1,7 @@
+namespace dradevex
+{
+    public interface IPropertyGetName
+    {
+        string getPropertyName(string parentName);
+    }
+}

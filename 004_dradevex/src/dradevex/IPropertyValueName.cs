@@ -1,0 +1,10 @@
+namespace dradevex
+{
+    public interface IPropertyValueName : IPropertyGetName
+    {
+        void setPropertyName(string name);
+
+        string getPropertyValue();
+        void setPropertyValue(string value);
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Diagnostics;
+
+namespace dradevex
+{
+    public class ProcessHelper
+    {
+        public static bool FindAndKillProcess(string nameE)
+        {
+            string name = nameE.ToLower();
+            // 获得进程对象，以用来操作
+            Process[] arrayProcess = Process.GetProcesses();
+            foreach (Process p in arrayProcess)
+            {
+                // 判断此进程是否是要查找的进程
+                if (p.ProcessName.ToLower().StartsWith(name))
+                {
+                    p.Kill(); // 结束进程
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}

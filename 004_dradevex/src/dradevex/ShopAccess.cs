@@ -1,0 +1,36 @@
+/*
+ * Adds a product to the online shop cart by opening a URL in the default browser, and logs an
+ * error when the launch fails.
+ */
+using System;
+
+namespace dradevex
+{
+    public class ShopAccess
+    {
+        public enum Products : int
+        {
+            ApemapSoftware = 2,
+            ApemapKompassMap = 3,
+            ApemapBundle = 4
+        }
+
+        public static void registerApemap()
+        {
+            orderProduct(Products.ApemapSoftware, 1);
+        }
+
+        public static void orderProduct(Products product, int quantity)
+        {
+            String url = String.Format("http://{0}/shop3/index.php?action=add_product&products_id={1}&external_qty={2}", common.ApplicationContext.me().ApemapCom, (int)product, quantity);
+            int res = (int)WinApi.ShellExecute(IntPtr.Zero, "open", url, null, null, WinApi.SW_SHOWNORMAL);
+
+            // ShellExecute returns a value above 32 on success, so anything lower means no browser
+            // was started.
+            if (res <= 32)
+            {
+                Log.logErrorUi("Öffnen von \"" + url + "\" fehlgeschlagen!");
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using dradevex.Threading;
+
+namespace dradevex.Threading
+{
+    public enum ThreadType { eNormal, ePooled };
+}

@@ -1,0 +1,10 @@
+using System.Drawing;
+
+namespace dradevex.gui
+{
+    public interface ICoordinateConverter
+    {
+        Coordinate convertImageToWorld(Point imageCoordinate);
+        Point convertWorldToImage(Coordinate worldCoordinate);
+    }
+}

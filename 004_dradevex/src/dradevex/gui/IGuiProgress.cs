@@ -1,0 +1,8 @@
+namespace dradevex.gui
+{
+    public interface IGuiProgress
+    {
+        void setString(string str);
+        void setProgress(int progr);
+    }
+}

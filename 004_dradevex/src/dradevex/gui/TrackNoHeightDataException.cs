@@ -1,0 +1,10 @@
+using System;
+
+namespace dradevex.gui
+{
+    public class TrackNoHeightDataException : Exception
+    {
+        public TrackNoHeightDataException() : base() { }
+    }
+
+}

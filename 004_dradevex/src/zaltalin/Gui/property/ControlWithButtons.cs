@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace zaltalin.Gui.property
+{
+    public class ControlWithButtons : UserControl
+    {
+
+    }
+
+}

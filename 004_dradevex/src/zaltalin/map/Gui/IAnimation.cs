@@ -1,0 +1,9 @@
+namespace zaltalin.map.Gui
+{
+    public interface IAnimation
+    {
+        void start();
+        void stop();
+    }
+
+}

@@ -1,0 +1,11 @@
+using System;
+
+
+namespace dradevex
+{
+    public interface IBptreeDatabaseRecord
+    {
+        String getKey();
+        byte[] getBytes();
+    }
+}

@@ -1,0 +1,11 @@
+namespace dradevex
+{
+    public interface IBptreeDatabaseRecordEnumeration
+    {
+        IBptreeDatabaseRecord moveNext();
+
+        void reset();
+
+        NamedLocationProviderProperties getProperties();
+    }
+}

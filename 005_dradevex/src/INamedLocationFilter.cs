@@ -1,0 +1,7 @@
+namespace dradevex
+{
+    public interface INamedLocationFilter : INamedLocationProvider
+    {
+        void setFilter(System.String namepart, bool contains);
+    }
+}

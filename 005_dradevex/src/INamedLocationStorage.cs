@@ -1,0 +1,7 @@
+namespace dradevex
+{
+    public interface INamedLocationStorage : System.IDisposable
+    {
+        void addRecord(INamedLocation loc);
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+
+namespace dradevex
+{
+    public class NamedLocationProviderCsv : NamedLocationProviderLineBased
+    {
+        public NamedLocationProviderCsv(string file)
+            : base(file)
+        {
+        }
+
+        protected override INamedLocation string2namedlocation(string str)
+        {
+            try
+            {
+                String[] arr = str.Split(',');
+                String name = arr[0];
+                String desc = name;
+                double lat = Convert.ToDouble(arr[1].Replace(".", ","));
+                double lon = Convert.ToDouble(arr[2].Replace(".", ","));
+                Coordinate loc = new Coordinate(lat, lon, 0);
+
+                LocationType type = LocationType.Undefined;
+                if (arr.Length >= 4)
+                    type = (LocationType)Convert.ToInt32(arr[3]);
+
+                return new NamedLocation(loc, name, desc, type);
+            }
+            catch (Exception ex)
+            {
+                return null;
+            }
+        }
+
+
+        public static new string getPluginDescription()
+        {
+            string desc = "Komma getrennt \"name,lat,lon\"";
+            return desc;
+        }
+
+        public static string[] getPluginFileExtentions()
+        {
+            string[] arr = new string[1] {
+                "csv"
+            };
+            return arr;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace dradevex
+{
+    public class NamedLocationProviderProperties
+    {
+        public bool RequiresEncryption
+        {
+            get;
+            set;
+        }
+
+        public bool RequiresLicense
+        {
+            get;
+            set;
+        }
+    }
+}

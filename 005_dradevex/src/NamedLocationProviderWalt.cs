@@ -1,0 +1,47 @@
+using System;
+
+namespace dradevex
+{
+    public class NamedLocationProviderWalt : NamedLocationProviderLineBased
+    {
+        public NamedLocationProviderWalt(string file)
+            : base(file)
+        {
+        }
+
+        protected override INamedLocation string2namedlocation(string str)
+        {
+            string[] arr = null;
+            try
+            {
+                arr = str.Split(',');
+                if (arr.Length < 4)
+                    return null;
+                LocationType type = (LocationType)Convert.ToInt32(arr[0]);
+                string name = arr[1];
+                double lat = Convert.ToDouble(arr[2].Replace(".", ","));
+                double lon = Convert.ToDouble(arr[3].Replace(".", ","));
+                Coordinate loc = new Coordinate(lat, lon, 0);
+                return new NamedLocation(loc, name, name, type);
+            }
+            catch (Exception ex)
+            {
+                return null;
+            }
+        }
+
+        public static new string getPluginDescription()
+        {
+            string desc = "Otto Format, Komma getrennt \"type,name,lat,lon\"";
+            return desc;
+        }
+
+        public static string[] getPluginFileExtentions()
+        {
+            string[] arr = new string[1] {
+                "walt"
+            };
+            return arr;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace dradevex.music {
+
+// Type
+public interface IAudioPlayerCb {
+/// <summary>
+/// Reason is passed as a plain integer rather than a NotifyReasons_t.
+/// </summary>
+void OnAudioPlayerChanged(System.Int32 reason , System.Double position);
+}
+}

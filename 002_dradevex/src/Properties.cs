@@ -1,6 +1,6 @@
 namespace dradevex
 {
-	public class Properties
+	public partial class Properties : IValueSource
 	{
 		public unsafe CProperties *mNative;
 		public bool mFree;
@@ -13,7 +13,7 @@ namespace dradevex
 	}
 
 
-	public class apemap_net
+	public partial class apemap_net
 	{
 		public static void init()
 		{

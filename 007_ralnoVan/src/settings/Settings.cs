@@ -17,7 +17,7 @@ namespace ralnoVan.settings
         /// <summary>
         /// the sync server url
         /// </summary>
-        public readonly string FileSyncServerUrl = "http://lic.example";
+        public readonly string FileSyncServerUrl = System.Configuration.ConfigurationManager.AppSettings["FileSyncServerUrl"] ?? "http://lic.example";
 
         /// <summary>
         /// Listener for progress updates (gets called when something is new in the progress dialog), nullable

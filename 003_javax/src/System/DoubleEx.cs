@@ -1,4 +1,3 @@
-using cnmr.lcdui;
 using java.io;
 using java.lang;
 

@@ -1,10 +1,7 @@
-using cnmr.lcdui;
 using java.io;
 using java.lang;
 using java.util;
 
-using javax.microedition.lcdui;
-using javax.microedition.lcdui.game;
 
 namespace System
 {

@@ -1,5 +1,4 @@
 using System;
-using pelvabex.util;
 
 namespace System
 {

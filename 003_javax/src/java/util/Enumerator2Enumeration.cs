@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace java.util
 {
-    public class Enumerator2Enumeration<ElemType> : Enumeration<ElemType>
+    public class Enumerator2Enumeration<ElemType> : Enumeration<ElemType>, Enumeration
     {
         private IEnumerator enumerator = null;
         private Object nextElementStored = null;

@@ -10,7 +10,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using javax.microedition.lcdui;
 
 namespace java.util
 {
@@ -20,7 +19,7 @@ namespace java.util
         /// OfType keeps only elements that are T and drops nulls, so the result can be shorter than
         /// size(); e.g. [1, "a", null] as toList&lt;int&gt;() gives [1].
         /// </summary>
-        public List<T> toList<T>()
+        public System.Collections.Generic.List<T> toList<T>()
         {
             return internalList.OfType<T>().ToList();
         }

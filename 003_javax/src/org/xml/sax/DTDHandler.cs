@@ -1,0 +1,4 @@
+namespace org.xml.sax {
+    public interface DTDHandler {
+    }
+}

@@ -1,10 +1,9 @@
 /*
- * Lists drive letters through kernel32, optionally keeping only drives of the given types that
- * report free space for the caller. The filtered listing turns off the system's critical-error
- * dialogs while it probes drives, then restores the previous mode, all under a shared lock.
+ * Lists drive letters through System.IO.DriveInfo, optionally keeping only drives of the given
+ * types that report free space for the caller, under a shared lock.
  */
 using System;
-using System.Runtime.InteropServices;
+using System.IO;
 
 namespace dradevex
 {
@@ -18,9 +17,6 @@ namespace dradevex
 		public static uint SEM_NOOPENFILEERRORBOX=0x8000;
 
 
-		[DllImport("kernel32.dll", EntryPoint="SetErrorMode", CharSet = CharSet.Auto)]
-		public static extern uint SetErrorMode(uint uMode) ;
-
 		public enum DriveType {
 			DRIVE_UNKNOWN = 0,
 			DRIVE_NO_ROOT_DIR = 1,
@@ -28,20 +24,36 @@ namespace dradevex
 			DRIVE_FIXED = 3,
 			DRIVE_REMOTE = 4,
 			DRIVE_CDROM = 5,
-			DRIVE_RAMDISK  = 6
+			DRIVE_RAMDISK  = 6,
+			Removable = DRIVE_REMOVABLE,
+			CD = DRIVE_CDROM
 		};
 		
-		[DllImport("kernel32.dll", EntryPoint="GetLogicalDrives", CharSet = CharSet.Auto)]
-		public static extern uint GetLogicalDrives();
+		// Bit n stands for letter 'A'+n, as kernel32's GetLogicalDrives gave it.
+		public static uint GetLogicalDrives()
+		{
+			uint drives = 0;
+			foreach (DriveInfo d in DriveInfo.GetDrives())
+				if (d.Name.Length >= 2 && d.Name[1] == ':' && char.IsLetter(d.Name[0]))
+					drives |= 1u << (char.ToUpper(d.Name[0]) - 'A');
+			return drives;
+		}
 
+		// System.IO.DriveType has the same values as the kernel32 drive types.
+		public static LogicalDriveManagement.DriveType GetDriveType(string drive_root)
+		{
+			return (DriveType)new DriveInfo(drive_root).DriveType;
+		}
 
-		[DllImport("kernel32.dll", EntryPoint="GetDriveType", CharSet = CharSet.Auto)]
-		public static extern LogicalDriveManagement.DriveType GetDriveType(string drive_root);
-
-
-		
-		[DllImport("kernel32.dll", EntryPoint="GetDiskFreeSpaceEx", CharSet = CharSet.Auto)]
-		public static extern bool GetDiskFreeSpaceEx(string drive_root, ref UInt64 free_bytes_available, ref UInt64 total_bytes, ref UInt64 total_free_bytes);
+		public static bool GetDiskFreeSpaceEx(string drive_root, ref UInt64 free_bytes_available, ref UInt64 total_bytes, ref UInt64 total_free_bytes)
+		{
+			DriveInfo d = new DriveInfo(drive_root);
+			if (!d.IsReady) return false;
+			free_bytes_available = (UInt64)d.AvailableFreeSpace;
+			total_bytes = (UInt64)d.TotalSize;
+			total_free_bytes = (UInt64)d.TotalFreeSpace;
+			return true;
+		}
 		
 		public static string drive2root(char drive)
 		{
@@ -87,10 +99,6 @@ namespace dradevex
 
 			lock (GlobalLock)
 			{
-				// Disable windows error dialog handling
-				//
-				uint savedErrorMode = SetErrorMode(SEM_FAILCRITICALERRORS);
-
 				// List all available drive letters
 				//
 				string drives = getDriveLetters();
@@ -132,10 +140,6 @@ namespace dradevex
 					
 				}
 				
-				// Restore previous error mode
-				//
-				SetErrorMode(savedErrorMode);
-
 			}
 			
 			return letters;
@@ -144,6 +148,11 @@ namespace dradevex
 		public static string getDriveLetters(DriveType expected_drive_type, bool flag)
 		{
 			return getDriveLetters(new DriveType[] {expected_drive_type}, flag);
+		}
+
+		public static string getDriveLetters(DriveType type1, DriveType type2, bool flag)
+		{
+			return getDriveLetters(new DriveType[] {type1, type2}, flag);
 		}
 
 	}

@@ -8,7 +8,7 @@ namespace dradevex.gui
     /// A Utility Class/Wrapper to get/set control values, 
     /// To avoid using delegates if invoking is required
     /// </summary>
-    public class ControlEx
+    public static class ControlEx
     {
 
         static public void getControls(Control control, ArrayList ret)
@@ -150,7 +150,7 @@ namespace dradevex.gui
             }
         }
 
-        public static void setText(Control ctrl, string text)
+        public static void setText(this Control ctrl, string text)
         {
             if (ctrl.InvokeRequired)
             {
@@ -189,7 +189,7 @@ namespace dradevex.gui
             }
         }
 
-        public static void setVisible(Control ctrl, bool f)
+        public static void setVisible(this Control ctrl, bool f)
         {
             if (ctrl.InvokeRequired)
             {
@@ -309,7 +309,7 @@ namespace dradevex.gui
             }
         }
 
-        public static void setProgressMaximum(ProgressBar ctrl, int max)
+        public static void setProgressMaximum(this ProgressBar ctrl, int max)
         {
             if (ctrl.InvokeRequired)
             {
@@ -322,7 +322,7 @@ namespace dradevex.gui
             }
         }
 
-        public static void setProgressValue(ProgressBar ctrl, int val)
+        public static void setProgressValue(this ProgressBar ctrl, int val)
         {
             if (ctrl.InvokeRequired)
             {
@@ -335,7 +335,7 @@ namespace dradevex.gui
             }
         }
 
-        public static void addTreeViewNode(Control ctrl, TreeNode node, TreeNode sub_node)
+        public static void addTreeViewNode(this Control ctrl, TreeNode node, TreeNode sub_node)
         {
             if (ctrl.InvokeRequired)
             {

@@ -204,9 +204,7 @@ namespace dradevex.util
 		/// </summary>
 		private Icon LoadIcon(string name)
 		{
-			// This path is relative to the current working directory, unlike the images folder
-			// that LoadImage resolves from getApplicationDir.
-			string full_name = ".\\images\\" + name;
+			string full_name = getImageFolder(name);
 			
 			Icon iconL = null;
 
@@ -216,7 +214,7 @@ namespace dradevex.util
 				
 				
 
-				if (ext == "ico")
+				if (ext != ".ico")
 				{
 					Image imgL = GetImage(name);
 					

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using java.lang;
 using System.Drawing;
-using javax.microedition.amms.control;
 using java.text;
 
 namespace javax.microedition.lcdui.impl {
-    public partial class AmMessageBox : Form {
+    public partial class AmMessageBox : System.Windows.Forms.Form {
         private const String SuppressedMessagesSection = "SuppressedMessages";
         System.Windows.Forms.WebBrowser Browser;
         private bool html;

@@ -1,5 +1,3 @@
-using javax.microedition.lcdui;
-
 namespace javax.microedition.pim {
     public class ContactImpl {
         public const int NAME = 1;

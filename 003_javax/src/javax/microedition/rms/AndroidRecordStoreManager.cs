@@ -2,7 +2,6 @@ namespace javax.microedition.rms
 {    
     using android.app;
     using android.content;
-    using android.content.pm;
     using java.io;
     using java.lang;
     using java.util;
@@ -57,7 +56,7 @@ namespace javax.microedition.rms
             {
             }
 
-			fireRecordStoreListener(ExtendedRecordListener.RECORDSTORE_DELETE, recordStoreName);
+			fireRecordStoreListener(ExtendedRecordListenerImpl.RECORDSTORE_DELETE, recordStoreName);
         }
 
         public virtual RecordStore openRecordStore(string recordStoreName, bool createIfNecessary)
@@ -85,7 +84,7 @@ namespace javax.microedition.rms
 				recordStore.addRecordListener(recordListener);
 			}
 			testOpenRecordStores.put(recordStoreFileName, recordStore);
-			fireRecordStoreListener(ExtendedRecordListener.RECORDSTORE_OPEN, recordStoreName); 
+			fireRecordStoreListener(ExtendedRecordListenerImpl.RECORDSTORE_OPEN, recordStoreName); 
 
             return recordStore;
         }

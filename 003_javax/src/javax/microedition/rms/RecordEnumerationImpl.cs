@@ -285,11 +285,11 @@ namespace javax.microedition.rms
             {
                 Int32 h = mComp.compare(((RecordEnumerationImpl.EnumerationRecord)lhs).value, ((RecordEnumerationImpl.EnumerationRecord)rhs).value);
 
-                if (h == RecordComparator.EQUIVALENT)
+                if (h == RecordComparatorImpl.EQUIVALENT)
                 {
                     return 0;
                 }
-                else if (h == RecordComparator.FOLLOWS)
+                else if (h == RecordComparatorImpl.FOLLOWS)
                 {
                     return 1;
                 }

@@ -144,7 +144,7 @@ namespace javax.microedition.rms
             {
                 this.recordListeners.removeAllElements();
             }
-            this.recordStoreManager.fireRecordStoreListener(Solvera.J2ME.RecordStore.EventType.ClosedRecordStore, this.getName());
+            this.recordStoreManager.fireRecordStoreListener(ExtendedRecordListenerImpl.RECORDSTORE_CLOSE, this.getName());
             this.open = false;
         }
 

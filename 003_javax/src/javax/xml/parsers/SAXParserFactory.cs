@@ -1,7 +1,6 @@
 namespace javax.xml.parsers
 {
 	using javax.xml.parsers;
-	using net.n3.nanoxml;
 	using org.xml.sax;
 	using org.xml.sax.helpers;
 	using java.io;

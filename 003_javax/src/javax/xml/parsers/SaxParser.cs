@@ -3,6 +3,7 @@
  * order is startDocument, then startElement, characters and endElement in document order, then
  * endDocument. XML errors arrive as SAXException.
  */
+using System;
 using java.io;
 using javax.microedition.io;
 using java.lang;

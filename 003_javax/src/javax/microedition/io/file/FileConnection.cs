@@ -112,7 +112,7 @@ namespace javax.microedition.io.file {
 			if (Directory.Exists(path)) {
 				Directory.Delete(path);
 			} else {
-				File.Delete(path);
+				System.IO.File.Delete(path);
 			}
 		}
 
@@ -198,7 +198,7 @@ namespace javax.microedition.io.file {
 			if (Directory.Exists(path)) {
 				Directory.Move(path, toPath);
 			} else {
-				File.Move(path, Path.Combine(Path.GetDirectoryName(path),toPath));
+				System.IO.File.Move(path, Path.Combine(Path.GetDirectoryName(path),toPath));
 			}
 		}
 		

@@ -8,7 +8,7 @@ namespace javax.microedition.io.http {
     public class HttpConnectionImplementation : HttpConnection {
         HttpWebRequest request;
         System.Uri uri;
-        private OutputStream ostream;
+        private java.io.OutputStream ostream;
         private HttpWebResponse _response;
         public HttpConnectionImplementation(String url, bool timeouts)
         {
@@ -31,7 +31,14 @@ namespace javax.microedition.io.http {
                     if (ostream!=null){
                         ostream.close();
                     }
-                    _response = (HttpWebResponse)request.GetResponse();
+                    try
+                    {
+                        _response = (HttpWebResponse)request.GetResponse();
+                    }
+                    catch (WebException e) when (e.Response is HttpWebResponse)
+                    {
+                        _response = (HttpWebResponse)e.Response;
+                    }
                     ostream = null;
                 }
                 return _response;
@@ -63,6 +70,16 @@ namespace javax.microedition.io.http {
                 request.ContentLength = Convert.ToInt64(p1);
                 return;
             }
+            if (p0 == "Content-Type")
+            {
+                request.ContentType = p1;
+                return;
+            }
+            if (p0 == "User-Agent")
+            {
+                request.UserAgent = p1;
+                return;
+            }
             request.Headers.Add(p0, p1);
         }
         public int getResponseCode() { 
@@ -74,12 +91,33 @@ namespace javax.microedition.io.http {
             return (long)((DateTime.Now - java.util.Date.JavaEpoch).TotalMilliseconds);
         }
         public string getHeaderField(int p0) {
-            return response.Headers[(HttpRequestHeader)p0];
+            return p0 < response.Headers.Count ? response.Headers.Get(p0) : null;
         }
+        public string getHeaderField(string p0) { return response.Headers[p0]; }
+        public string getHeaderFieldKey(int p0) { return p0 < response.Headers.Count ? response.Headers.GetKey(p0) : null; }
+        public int getHeaderFieldInt(string p0, int p1)
+        {
+            int v;
+            return int.TryParse(getHeaderField(p0), out v) ? v : p1;
+        }
+        public long getHeaderFieldDate(string p0, long p1)
+        {
+            DateTime d;
+            return DateTime.TryParse(getHeaderField(p0), out d) ? (long)((d.ToUniversalTime() - java.util.Date.JavaEpoch).TotalMilliseconds) : p1;
+        }
+        public long getLastModified() { return getHeaderFieldDate("Last-Modified", 0); }
+        public long getExpiration() { return getHeaderFieldDate("Expires", 0); }
+        public string getFile() { return uri.AbsolutePath; }
+        public string getRef() { return uri.Fragment.Length > 0 ? uri.Fragment.Substring(1) : null; }
+        public string getRequestMethod() { return request.Method; }
+        public string getRequestProperty(string p0) { return request.Headers[p0]; }
+        public string getResponseMessage() { return response.StatusDescription; }
         #endregion
         #region StreamConnection
         #endregion
         #region ContentConnection
+        public string getType() { return getHeaderField("Content-Type"); }
+        public string getEncoding() { return getHeaderField("Content-Encoding"); }
         public long getLength()
         {
             String l = response.Headers[HttpResponseHeader.ContentLength];
@@ -103,7 +141,13 @@ namespace javax.microedition.io.http {
 
         #endregion
         #region Connection
-        public  void close() { }
+        public  void close()
+        {
+            if (_response != null)
+            {
+                _response.Close();
+            }
+        }
         #endregion
         #region OutputConnection
         public java.io.OutputStream openOutputStream()

@@ -1,0 +1,4 @@
+namespace javax.microedition.io {
+    public interface StreamConnection : InputConnection, OutputConnection, Connection {
+    }
+}

@@ -13,18 +13,14 @@ using System.impl;
 namespace System {
 	// hack for Mobile
 	public static class StringEx {
-		/// <summary>
-		/// Throws when obj is null or not a string, so a null argument fails here instead of
-		/// returning false as equalsIgnoreCase does.
-		/// </summary>
 		public static bool equals(this string str, object obj) {
 			string s = obj as string;
-			if (s == null) throw new Exception("Is not String!");
+			if (s == null) return false;
 			return str==s;
 		}
 
 		public static int compareTo(this string str, object obj) {
-			return str.CompareTo(obj);
+			return string.CompareOrdinal(str, (string)obj);
 		}
 		
 		public static bool contains(this string str, string other) {
@@ -78,7 +74,7 @@ namespace System {
 		public static bool equalsIgnoreCase(this string str, object obj) {
 			if (obj == null) return false;
 			string s = obj as string;
-			if (s == null) throw new Exception("Is not String!");
+			if (s == null) return false;
 			return str.ToLower()==s.ToLower();
 		}
 
@@ -141,16 +137,12 @@ namespace System {
 			return val.ToString();
 		}
 
-		/// <summary>
-		/// Uses ToString with the current culture, so the decimal separator of double and float
-		/// results follows the machine's locale.
-		/// </summary>
 		public static string valueOf(double val) {
-			return val.ToString();
+			return val.ToString(Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		public static string valueOf(float val) {
-			return val.ToString();
+			return val.ToString(Globalization.CultureInfo.InvariantCulture);
 		}
 
 		public static int lastIndexOf(this string str, char ch) {

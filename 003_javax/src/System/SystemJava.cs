@@ -26,7 +26,7 @@ namespace System {
 		}
 		
 		public static long currentTimeMillis() {
-			return (DateTime.Now - java.util.Date.JavaEpoch).Ticks / 10000;
+			return (DateTime.UtcNow - java.util.Date.JavaEpoch).Ticks / 10000;
 		}
 		
 		public static long toJaveTime(DateTime dt) {

@@ -30,9 +30,9 @@ namespace System.impl
             }
 
 
-            if (StringEx.equals(StringEx.toLowerCase(encoding_str),  "utf8"))
+            if (StringEx.equals(StringEx.toLowerCase(encoding_str).Replace("-", ""),  "utf8"))
             {
-                return Encoding.UTF8;
+                return new UTF8Encoding(false);
             }
 
 

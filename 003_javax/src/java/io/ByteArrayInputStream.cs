@@ -42,13 +42,13 @@ namespace java.io
 
         public override void reset()
         {
-            this._mark = 0;
+            this.ms.Position = this._mark;
         }
 
         public override int available()
         {
 
-            return this.ms.CanRead ? 1 : 0;
+            return (int)(this.ms.Length - this.ms.Position);
         }
 
         public override void close()

@@ -50,7 +50,6 @@ namespace java.io
 
         public override void close()
         {
-            ms.Close();
         }
 
         public virtual void writeTo(OutputStream os)

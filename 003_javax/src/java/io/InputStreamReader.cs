@@ -1,8 +1,7 @@
 /*
  * Adapts a Java-style InputStream to a character Reader by decoding its .NET stream with a
- * StreamReader. The encoding is ISO-8859-1 unless a name is given. Bulk reads decode through that
- * StreamReader, while single reads, mark, reset, skip and close go straight to the underlying
- * InputStream.
+ * StreamReader. The encoding is ISO-8859-1 unless a name is given. Reads decode through that
+ * StreamReader, while mark, reset, skip and close go straight to the underlying InputStream.
  */
 using System.IO;
 using System.Text;
@@ -42,7 +41,7 @@ namespace java.io {
 
 		public override int read()
 		{
-			return stream.read();
+			return reader.Read();
 		}
 
 		public override int read(char[] cbuf)

@@ -16,9 +16,9 @@ namespace java.io {
 		
 		public virtual void println(bool p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0.ToString());
+				writer.WriteLine(p0 ? "true" : "false");
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.WriteLine(p0 ? "true" : "false");
 			}
 		}
 		
@@ -96,98 +96,100 @@ namespace java.io {
 		
 		public virtual PrintStream append(char p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Write(p0);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write(p0);
 			}
 			return this;
 		}
 		
 		public override void write(byte[] p0, int p1, int p2) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Flush();
+				writer.BaseStream.Write(p0, p1, p2);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write(System.Text.Encoding.UTF8.GetString(p0, p1, p2));
 			}
 		}		
 
 		public override void write(int p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Flush();
+				writer.BaseStream.WriteByte((byte)p0);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write((char)p0);
 			}
 		}		
 		
 		public virtual void print(int p0) {
 			if (writer!=null) {
-				writer.WriteLine((object)p0);
+				writer.Write((object)p0);
 			} else {
-				System.Console.WriteLine((object)p0);
+				System.Console.Write((object)p0);
 			}
 		}
 		
 		public virtual void print(long p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Write(p0);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write(p0);
 			}
 		}
 		
 		public virtual void print(java.lang.ObjectJava p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Write(p0);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write(p0);
 			}
 		}
 		
 		public virtual void print(string p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Write(p0);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write(p0);
 			}
 		}
 		
 		public virtual void print(float p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Write(p0);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write(p0);
 			}
 		}
 		
 		public virtual void print(char[] p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Write(p0);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write(p0);
 			}
 		}
 		
 		public virtual void print(bool p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Write(p0 ? "true" : "false");
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write(p0 ? "true" : "false");
 			}
 		}
 		
 		public virtual void print(char p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Write(p0);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write(p0);
 			}
 		}
 
 		public virtual void print(double p0) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.Write(p0);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.Write(p0);
 			}
 		}
 		

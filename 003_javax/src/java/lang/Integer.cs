@@ -35,7 +35,7 @@ namespace java.lang
 		
 		public virtual int compareTo(Integer val)
 		{
-			return val.internalInt - internalInt;
+			return internalInt.CompareTo(val.internalInt);
 		}
 		
 		public override bool equals(ObjectJava val)
@@ -54,15 +54,11 @@ namespace java.lang
 		
 		public override bool Equals(object val)
 		{
-			if (val is Integer) {
-				return ((Integer)val).internalInt == internalInt;
-			} else {
-				throw new ClassCastException(""+val.getClass()+" is not compatible to Integer");
-			}
+			return val is Integer && ((Integer)val).internalInt == internalInt;
 		}
 		public static string toHexString(int val)
 		{
-			return val.ToString("X");
+			return val.ToString("x");
 		}
 
 		public static string toString(int val)

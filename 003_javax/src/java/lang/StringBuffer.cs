@@ -68,7 +68,7 @@ namespace java.lang
 
         public virtual StringBuffer append(bool b)
         {
-            internalBuilder.Append(b);
+            internalBuilder.Append(b ? "true" : "false");
             return this;
         }
 

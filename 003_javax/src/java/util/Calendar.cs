@@ -138,8 +138,8 @@ namespace java.util {
         public virtual void setTimeInMillis(long p0)
         {
             // Adds p0 milliseconds to Date.JavaEpoch; the value is converted to double before the
-            // TimeSpan is built.
-            current = Date.JavaEpoch+TimeSpan.FromMilliseconds((double)p0);
+            // TimeSpan is built, and the result to local time.
+            current = (Date.JavaEpoch+TimeSpan.FromMilliseconds((double)p0)).ToLocalTime();
         }
 
         public void setTimeZone(TimeZoneJava zone)

@@ -8,7 +8,7 @@ namespace java.util
 
         public Date(long p0)
         {
-            date = JavaEpoch + TimeSpan.FromMilliseconds(p0);
+            date = (JavaEpoch + TimeSpan.FromMilliseconds(p0)).ToLocalTime();
         }
 
         public Date()
@@ -48,14 +48,14 @@ namespace java.util
 
         public virtual long getTime()
         {
-            return (long)(date - JavaEpoch).TotalMilliseconds;
+            return (long)(date.ToUniversalTime() - JavaEpoch).TotalMilliseconds;
         }
 
         public virtual void setTime(long d)
         {
-            date = JavaEpoch + TimeSpan.FromMilliseconds(d);
+            date = (JavaEpoch + TimeSpan.FromMilliseconds(d)).ToLocalTime();
         }
 
-        public static DateTime JavaEpoch = new DateTime(1970, 1, 1, 0, 0, 0).ToUniversalTime();
+        public static DateTime JavaEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
     }
 }

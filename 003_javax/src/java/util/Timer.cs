@@ -36,6 +36,7 @@ namespace java.util {
 		public virtual void schedule(TimerTask p0, long startDelay, long intervall) {
 			System.Threading.Timer tm = null;
 			p0.JavaTimer = this;
+			lock (usedTimers) {
 			tm = new System.Threading.Timer (
 				new TimerCallback((a)=>{
 				                  	
@@ -52,7 +53,6 @@ namespace java.util {
 				startDelay,
 				intervall);
 			p0.CsharpTimer = tm;
-			lock (usedTimers) {
 				usedTimers.Add(tm);
 			}
 		}

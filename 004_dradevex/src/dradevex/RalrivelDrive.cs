@@ -8,7 +8,7 @@ using valderen.fileaccess;
 
 namespace dradevex
 {
-	public class RalrivelInfo
+	public class ApemapInfo
 	{
 		private ParameterHash mParameters;
 		private string mRalrivelDir;
@@ -17,7 +17,7 @@ namespace dradevex
 		/// init the values, can be used for either a navbr directory or the navbr.info file
 		/// </summary>
 		/// <param name="apemapdir"></param>
-		private RalrivelInfo(bool directory, string apemapdir)
+		private ApemapInfo(bool directory, string apemapdir)
 		{
 			string file = apemapdir;
 			if (directory)
@@ -34,21 +34,21 @@ namespace dradevex
 			mRalrivelDir = apemapdir;
 		}
 
-		private RalrivelInfo()
+		private ApemapInfo()
 		{
 		}
 
-		public static RalrivelInfo createEmpty()
+		public static ApemapInfo createEmpty()
 		{
-			RalrivelInfo info = new RalrivelInfo();
+			ApemapInfo info = new ApemapInfo();
 			info.mParameters = new ParameterHash();
 			info.mParameters["deviceid"] = "0000000000000000000000000000000000000000";
 			return info;
 		}
 
-		public static RalrivelInfo createFromSerializedString(string str)
+		public static ApemapInfo createFromSerializedString(string str)
 		{
-			RalrivelInfo ai = new RalrivelInfo();
+			ApemapInfo ai = new ApemapInfo();
 			ai.mParameters = new ParameterHash();
 			string[] pairs = str.Split(new char[] { '@' });
 			foreach (string p in pairs)
@@ -67,14 +67,14 @@ namespace dradevex
 			return ai;
 		}
 
-		public static RalrivelInfo createFromDirectory(string dir)
+		public static ApemapInfo createFromDirectory(string dir)
 		{
-			return new RalrivelInfo(true, dir);
+			return new ApemapInfo(true, dir);
 		}
 
-		public static RalrivelInfo createFromFile(string dir)
+		public static ApemapInfo createFromFile(string dir)
 		{
-			return new RalrivelInfo(false, dir);
+			return new ApemapInfo(false, dir);
 		}
 
 
@@ -152,10 +152,10 @@ namespace dradevex
 		}
 	}
 
-	public class RalrivelDrive : IRalrivelDevice
+	public class RalrivelDrive : IApemapDevice
 	{
 		private string mDir;
-		private RalrivelInfo mInfo;
+		private ApemapInfo mInfo;
 		private string mDescription;
 
 		public RalrivelDrive(string dir)
@@ -211,24 +211,19 @@ namespace dradevex
 
 		public string getMapDir()
 		{
-			return this.mDir + "\\" + RalrivelDriveManagement.getRalriVelMapsDirectoryName();
+			return Path.Combine(this.mDir, ApemapDriveManagement.getApeMapMapsDirectoryName());
 		}
 
 		public string getTrackDir()
 		{
-			return this.mDir + "\\" + RalrivelDriveManagement.getRalriVelTracksDirectoryName();
+			return Path.Combine(this.mDir, ApemapDriveManagement.getApeMapTracksDirectoryName());
 		}
 
-		public string getInstallDir()
-		{
-			return this.mDir + "\\" + RalrivelDriveManagement.getRalriVelInstallDirectoryName();
-		}
-
-		public RalrivelInfo getInfo()
+		public ApemapInfo getInfo()
 		{
 			if (this.mInfo == null)
 			{
-				this.mInfo = RalrivelInfo.createFromDirectory(this.mDir);
+				this.mInfo = ApemapInfo.createFromDirectory(this.mDir);
 			}
 			return this.mInfo;
 		}
@@ -280,9 +275,9 @@ namespace dradevex
 	/// <summary>
 	/// A phone or device containing the ralrivel navbr, e.g. an iPhone which can only upload the new navbr directory after all other software sync work is done
 	/// </summary>
-	public class RalrivelDeviceWpd : IRalrivelDevice
+	public class RalrivelDeviceWpd : IApemapDevice
 	{
-		RalrivelInfo info;
+		ApemapInfo info;
 		WpdFileAccess wpd;
 		String url;
 
@@ -291,7 +286,7 @@ namespace dradevex
 		/// </summary>
 		public bool RootOneLevelUp { get; set; }
 
-		public RalrivelDeviceWpd(WpdFileAccess wpd, RalrivelInfo info, string url)
+		public RalrivelDeviceWpd(WpdFileAccess wpd, ApemapInfo info, string url)
 		{
 			this.wpd = wpd;
 			this.info = info;
@@ -341,7 +336,7 @@ namespace dradevex
 			return root;
 		}
 
-		public RalrivelInfo getInfo()
+		public ApemapInfo getInfo()
 		{
 			return this.info;
 		}

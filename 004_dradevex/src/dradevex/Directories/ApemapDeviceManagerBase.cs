@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ApemapDriveManagement;
-using dradevex.Devices;
 
 namespace dradevex.Directories
 {

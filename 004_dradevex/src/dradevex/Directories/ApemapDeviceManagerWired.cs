@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using ApemapDriveManagement;
 using dradevex.Directories;
 using System.Linq;
-using dradevex.Devices;
 
 
 
@@ -14,7 +12,7 @@ namespace dradevex.Directories
     {
         private Timer mTimer = null;
         private List<IApemapDevice> mDevices;
-        public SearchMode FillMode { get; set; }
+        public ApemapDriveManagement.SearchMode FillMode { get; set; }
 
         #region IApemapDeviceManager Members
 
@@ -45,7 +43,7 @@ namespace dradevex.Directories
         {
             try
             {
-                var devs = ApemapDriveManagement.ApemapDriveManagement.getApemapDirectories(FillMode);
+                var devs = ApemapDriveManagement.getApemapDirectories(FillMode);
                 bool stateChanged = false;
                 var oldDevs = mDevices;
                 

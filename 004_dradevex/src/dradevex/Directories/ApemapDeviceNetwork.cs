@@ -4,13 +4,10 @@ using System.IO;
 using System.Net.NetworkInformation;
 
 using pelvabex.io;
-using pelvabex.net;
 using pelvabex.util;
 
 using valderen;
-using valderen.util;
 using valderen.fileaccess;
-using valderen.device.apemap;
 
 namespace dradevex.Directories
 {

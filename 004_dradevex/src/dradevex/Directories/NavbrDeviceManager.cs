@@ -48,7 +48,7 @@ namespace dradevex.Directories {
 
         public string getDirectory(ApemapInfo navbrInfo) {
 
-            string out_ = Path.Combine(BaseFolder, navbrInfo.getDeviceId() + "\\navbr");
+            string out_ = Path.Combine(BaseFolder, navbrInfo.getDeviceId(), "navbr");
             if (!Directory.Exists(out_)) {
                 Directory.CreateDirectory(out_);
                 Directory.CreateDirectory(Path.Combine(out_, "maps"));

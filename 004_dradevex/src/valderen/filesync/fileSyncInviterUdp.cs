@@ -56,7 +56,7 @@ namespace valderen.filesync
         mServerPort = FileServerPort
       };
       byte[] data = invit.toBytes();
-      sender.Send(data, data.Length, new IPEndPoint(IPAddress.Parse("255.255.255.255"), InvitationUdpPort));
+      sender.Send(data, data.Length, new IPEndPoint(IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["FileSyncInvitationAddress"] ?? "255.255.255.255"), InvitationUdpPort));
       Console.WriteLine("Sent Invitation: " + invit);
     }
 

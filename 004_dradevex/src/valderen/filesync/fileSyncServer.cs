@@ -39,7 +39,7 @@ namespace valderen.filesync
 
     protected string CreateFullPath(string folderOrFile)
     {
-      folderOrFile = folderOrFile.Replace("/", "\\");
+      folderOrFile = folderOrFile.Replace('/', Path.DirectorySeparatorChar);
       folderOrFile = folderOrFile.Replace("..", "");
       folderOrFile = folderOrFile.TrimStart('\\');
       string baseFolder = BaseFolder;
@@ -190,7 +190,7 @@ namespace valderen.filesync
       doProgress("Schreiben \"" + limitText(file) + "\"", null, 0);
       using (FileStream stream = File.Create(file))
       {
-        byte[] data = Encoding.ASCII.GetBytes(requ.Body.ToString());
+        byte[] data = iso88591.GetBytes("" + requ.Body);
         stream.Write(data, 0, data.Length);
       }
       writeResult(resp, true, "", "");
@@ -211,7 +211,7 @@ namespace valderen.filesync
       long fileCount = 0;
       long congSize = 0;
       valderen.tar.TarStreamWriter.estimateContentSize(folder, ref congSize, ref fileCount);
-      resp.Header.setContentLength((int)congSize);
+      resp.Header.setContentLength((int)congSize + 1024);
       resp.Header.setProperty("FileCount", "" + fileCount);
       int count = 0;
       using (var stream = new valderen.tar.TarStreamWriter(resp.getStream()))

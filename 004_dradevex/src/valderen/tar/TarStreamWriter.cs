@@ -1,18 +1,18 @@
 using System;
 using System.IO;
-using tar_cs;
+using ICSharpCode.SharpZipLib.Tar;
 
 namespace valderen.tar
 {
     public class TarStreamWriter : IDisposable
     {
         Stream DestinationStream;
-        TarWriter writer;
+        TarOutputStream writer;
 
         public TarStreamWriter(Stream destinationStream)
         {
             DestinationStream = destinationStream;
-            writer = new TarWriter(destinationStream);
+            writer = new TarOutputStream(destinationStream, 1, System.Text.Encoding.UTF8) { IsStreamOwner = false };
         }
 
         public static void estimateContentSize(string directory, ref Int64 size, ref Int64 filecount)
@@ -74,7 +74,13 @@ namespace valderen.tar
         private void writeFile(string filename, string localName)
         {
             using (var inputStream = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
-                writer.Write(inputStream, inputStream.Length, localName);
+            {
+                TarEntry entry = TarEntry.CreateTarEntry(localName.Replace('\\', '/'));
+                entry.Size = inputStream.Length;
+                writer.PutNextEntry(entry);
+                inputStream.CopyTo(writer);
+                writer.CloseEntry();
+            }
         }
 
         #region IDisposable Members

@@ -22,6 +22,7 @@ namespace valderen.webserver
                 throw new Exception("Header was already sent!");
 
             Header.Write(this.ResponseStream);
+            this.headerSent = true;
         }
 
         public void sendHeaderAuto()

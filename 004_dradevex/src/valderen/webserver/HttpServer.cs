@@ -2,7 +2,6 @@ using System;
 using System.Net.Sockets;
 using System.Threading;
 using System.IO;
-using valderen.util;
 using dradevex.Threading;
 
 namespace valderen.webserver
@@ -75,7 +74,7 @@ namespace valderen.webserver
             Stream stream = client.GetStream();
 
 
-            StreamReader sr = new StreamReader(stream);
+            StreamReader sr = new StreamReader(stream, System.Text.Encoding.GetEncoding("iso-8859-1"));
 
 
             HttpRequest request = new HttpRequest();

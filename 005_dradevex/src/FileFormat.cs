@@ -20,13 +20,14 @@ namespace dradevex {
             KML = 7,
             OVL = 8,
             CSV = 9,
-            END_TRACK = 10,
+            NMEA = 10,
+            END_TRACK = 11,
 
             // Maps
-            BEGIN_MAP = 11,
-            KOMPASS_GVG = 12,
-            KOMPASS_GMP = 13,
-            END_MAP = 14,
+            BEGIN_MAP = 12,
+            KOMPASS_GVG = 13,
+            KOMPASS_GMP = 14,
+            END_MAP = 15,
 
 
         };
@@ -79,6 +80,12 @@ namespace dradevex {
 
             if (ext == ".ovl")
                 return FileFormat.eFileFormats.OVL;
+
+            if (ext == ".csv")
+                return FileFormat.eFileFormats.CSV;
+
+            if (ext == ".nmea")
+                return FileFormat.eFileFormats.NMEA;
 
             if (dont_read) {
                 // nur aufgrund der Endung!

@@ -2,8 +2,6 @@ using System;
 using System.Text;
 using System.Linq;
 using dradevex;
-using dradevex.io;
-using dradevex.main;
 using System.IO;
 
 namespace dradevex {
@@ -19,12 +17,16 @@ namespace dradevex {
 
     public static ITrackStorage createStorage(FileFormat.eFileFormats format) {
       switch( format ) {
-        case FileFormat.eFileFormats.eFileFormatOvl:
+        case FileFormat.eFileFormats.OVL:
           return new TrackStorageOvl();
-        case FileFormat.eFileFormats.eFileFormatKml:
+        case FileFormat.eFileFormats.KML:
           return new TrackStorageKml();
-        case FileFormat.eFileFormats.eFileFormatGpx:
+        case FileFormat.eFileFormats.GPX:
           return new TrackStorageGpx();
+        case FileFormat.eFileFormats.CSV:
+          return new TrackStorageCsv();
+        case FileFormat.eFileFormats.NMEA:
+          return new TrackStorageNmea();
       }
       return null;
     }

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using System.Text;
-using ICSharpCode.SharpZipLib.Zip;
-using dradevex.util;
-using dradevex.gui;
 using System.Windows.Forms;
 using System.Globalization;
 

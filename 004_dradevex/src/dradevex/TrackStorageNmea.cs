@@ -31,10 +31,10 @@ namespace dradevex {
             if(idx > 0) {
                 string date=line.Substring(0, idx-1);
                 string val=line.Substring(idx+4).Trim();
-                pelvabex.util.ParameterHash ph = new pelvabex.util.ParameterHash(val);
-                double lat=ph.getDouble("lat", 0);
-                double lon=ph.getDouble("lon", 0);
-                double alt=ph.getDouble("alt", 0);
+                ParameterHash ph = new ParameterHash(val);
+                double lat=ph.GetDouble("lat", 0);
+                double lon=ph.GetDouble("lon", 0);
+                double alt=ph.GetDouble("alt", 0);
                 TrackPoint tp=new TrackPoint(lat, lon, alt);
                 tp.TimeStamp=DateTime.ParseExact(date, "dd.MM.yyyy HH:mm:ss", null);
                 return tp;

@@ -1,6 +1,6 @@
 /*
- * Reads and writes named settings grouped in sections. They go to an INI file through the Windows
- * profile-string API or, when the object is built with an IValueSource, to that source instead.
+ * Reads and writes named settings grouped in sections. They go to an INI file ([section] lines
+ * with key=value lines below, read and written in managed code) or, when the object is built with an IValueSource, to that source instead.
  * Every typed method converts to or from text and funnels into IniWriteValue or IniReadValue, so
  * the chosen backend applies to all of them. Points, sizes, rectangles, fonts and colours use
  * MyConvert's bracketed text format, and lists are stored as a count key plus numbered keys.
@@ -9,7 +9,7 @@ using System;
 using System.Drawing;
 using System.Collections;
 using System.IO;
-using System.Runtime.InteropServices;
+using System.Collections.Generic;
 using System.Text;
 
 namespace dradevex
@@ -23,10 +23,50 @@ namespace dradevex
 		
 		private IValueSource mValueSource;
 		
-		[DllImport("kernel32")]
-		private static extern long WritePrivateProfileString(string section,string key,string val,string filePath);
-		[DllImport("kernel32")]
-		private static extern int GetPrivateProfileString(string section,string key,string def, StringBuilder retVal,int size,string filePath);
+		// Managed forms of kernel32's profile-string calls: same file layout, names compared without case.
+		private static int FindKey(List<string> lines, string section, string key, out int section_end)
+		{
+			bool inSection = false;
+			section_end = -1;
+			for (int i = 0; i < lines.Count; i++)
+			{
+				string l = lines[i].Trim();
+				if (l.StartsWith("[") && l.EndsWith("]"))
+				{
+					inSection = string.Equals(l.Substring(1, l.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase);
+					if (inSection) section_end = i + 1;
+					continue;
+				}
+				if (!inSection || l.Length == 0) continue;
+				section_end = i + 1;
+				int eq = l.IndexOf('=');
+				if (eq > 0 && string.Equals(l.Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase))
+					return i;
+			}
+			return -1;
+		}
+
+		private static long WritePrivateProfileString(string section,string key,string val,string filePath)
+		{
+			List<string> lines = File.Exists(filePath) ? new List<string>(File.ReadAllLines(filePath)) : new List<string>();
+			int end, i = FindKey(lines, section, key, out end);
+			if (i >= 0) lines[i] = key + "=" + val;
+			else if (end >= 0) lines.Insert(end, key + "=" + val);
+			else { lines.Add("[" + section + "]"); lines.Add(key + "=" + val); }
+			File.WriteAllLines(filePath, lines.ToArray());
+			return 1;
+		}
+
+		private static int GetPrivateProfileString(string section,string key,string def, StringBuilder retVal,int size,string filePath)
+		{
+			string val = def;
+			List<string> lines = File.Exists(filePath) ? new List<string>(File.ReadAllLines(filePath)) : new List<string>();
+			int end, i = FindKey(lines, section, key, out end);
+			if (i >= 0) val = lines[i].Substring(lines[i].IndexOf('=') + 1).Trim();
+			if (val.Length > size - 1) val = val.Substring(0, size - 1);
+			retVal.Append(val);
+			return val.Length;
+		}
 
 		/// <summary>
 		/// INIFile Constructor.

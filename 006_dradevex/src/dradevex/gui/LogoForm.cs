@@ -115,8 +115,9 @@ namespace dradevex.gui
 			}
 			set
 			{
-				// Sets the whole form's client area, while the getter returns the container's. In
-				// TOP mode with an 80-pixel logo, setting 400x300 reads back as 400x220.
+				// The value is the container's size; the logo strip is added for the whole client area.
+				if (!mNormalMode)
+					value = mMode == eAlign.TOP ? new Size(value.Width, value.Height + mPanel.Height) : new Size(value.Width + mPanel.Width, value.Height);
 				base.ClientSize = value;
 			}
 		}

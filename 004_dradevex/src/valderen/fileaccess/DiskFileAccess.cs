@@ -41,11 +41,15 @@ namespace valderen.fileaccess
 				string subPath = "";
 				if (EnforcedRoot != null)
 				{
-					subPath = EnforcedRoot + @"\";
+					subPath = EnforcedRoot + Path.DirectorySeparatorChar;
 				}
 
 				// Laufwerksbuchstaben holen
 				string drive_letters = ApemapDriveManagement.getDriveLetters(false);
+				if (drive_letters.Length == 0) // no drive letters (Linux): one root
+				{
+					ret.Add(new RootEntry("/" + subPath, false));
+				}
 
 				foreach (char letter in drive_letters)
 				{

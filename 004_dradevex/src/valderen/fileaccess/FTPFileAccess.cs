@@ -23,7 +23,7 @@ namespace valderen.fileaccess
 			{
 				throw new Exception("FtpFileAcccess: Invalid Url \"" + url + "\"!");
 			}
-			client = new FtpClient(url.Substring(6), "anonymous", "", 10, 1521);
+			client = new FtpClient(url.Substring(6), "anonymous", "", 10, int.Parse(System.Configuration.ConfigurationManager.AppSettings["PhoneFtpPort"] ?? "1521"));
 		}
 
 		public FtpFileAccess(String url)

@@ -3,7 +3,7 @@
  * in a labelled J2meItem, and every other mode becomes a single CheckBox. Each method branches on
  * whether mCombo or mCheckbox was created, so exactly one is non-null for the object's life. In
  * check-box mode only index 0 exists, and higher indexes throw IndexOutOfRangeException. Images,
- * fonts, fit policy and flag arrays are ignored or unimplemented.
+ * fonts and fit policy are ignored.
  */
 namespace javax.microedition.lcdui
 {
@@ -61,11 +61,12 @@ namespace javax.microedition.lcdui
             else
             {
                 mCheckbox = new CheckBox();
+                mCheckbox.CheckedChanged += (object a, EventArgs b) => {
+                    if (this.Changed != null) this.Changed();
+                };
                 this.Control = mCheckbox;
             }
-            // Fill makes the chosen control take the whole space of whatever hosts it.
-            this.Control.Dock = DockStyle.Fill;
-            if (p3 != null)
+            if (p2 != null && mCombo == null)
             {
                 foreach (string e in p2)
                 {
@@ -191,7 +192,13 @@ namespace javax.microedition.lcdui
 
         public virtual int getSelectedFlags(bool[] p0)
         {
-            throw new NotImplementedException();
+            int count = 0;
+            for (int i = 0; i < size(); i++)
+            {
+                p0[i] = isSelected(i);
+                if (p0[i]) count++;
+            }
+            return count;
         }
 
         /// <summary>
@@ -213,7 +220,10 @@ namespace javax.microedition.lcdui
 
         public virtual void setSelectedFlags(bool[] p0)
         {
-            throw new NotImplementedException();
+            if (mCombo != null)
+                mCombo.SelectedIndex = Array.IndexOf(p0, true);
+            else
+                mCheckbox.Checked = p0[0];
         }
 
         public virtual void setFitPolicy(int p0)

@@ -1,4 +1,3 @@
-using cnmr.lcdui;
 using java.lang;
 using java.util;
 

@@ -119,7 +119,7 @@ namespace javax.microedition.lcdui
             Panel.CommandBar.apply(
                 this,
                 this.Commands,
-                cmd => { base.mCommandListener.commandAction(cmd, this); });
+                cmd => { if (base.mCommandListener != null) base.mCommandListener.commandAction(cmd, this); });
         }
 
         public virtual void deleteAll()

@@ -10,7 +10,7 @@ namespace javax.microedition.lcdui
 	{
 		public System.Drawing.Image mBitmap;
 
-        private Image(System.Drawing.Image img)
+        internal Image(System.Drawing.Image img)
 		{
 			mBitmap = img;
 		}

@@ -1,6 +1,5 @@
 using System;
 
-using cnmr.lcdui;
 using java.lang;
 using java.util;
 

@@ -21,9 +21,11 @@ namespace javax.microedition.lcdui
         }
         public J2meFrame Panel = new J2meFrame();
         private Command mSelectCommand;
+        private int mType;
         public List( String p0, int p1 )
         {
             Title = p0;
+            mType = p1;
             Panel.CmdKeyPressed = keyData => { 
                 var selectedIndex = getSelectedIndex();
                 if ( keyData == Keys.Return && mSelectCommand != null && mCommandListener != null )
@@ -97,7 +99,7 @@ namespace javax.microedition.lcdui
         public override void addCommand( Command p0 )
         {
             base.addCommand( p0 );
-            Panel.CommandBar.apply( this, Commands, cmd => { mCommandListener.commandAction( cmd, this ); } );
+            Panel.CommandBar.apply( this, Commands, cmd => { if ( mCommandListener != null ) mCommandListener.commandAction( cmd, this ); } );
         }
         public override void removeCommand( Command p0 )
         {
@@ -124,11 +126,74 @@ namespace javax.microedition.lcdui
         }
         public virtual int getSelectedFlags( bool[] p0 )
         {
-            return ( 0 );
+            var items = Panel.Container.Controls.OfType<IJ2meListItem>().ToList();
+            int count = 0;
+            for ( int i = 0; i < items.Count; i++ )
+            {
+                p0[i] = items[i].Selected;
+                if ( p0[i] ) count++;
+            }
+            return ( count );
+        }
+        public virtual void setSelectedFlags( bool[] p0 )
+        {
+            if ( mType != MULTIPLE )
+            {
+                if ( Array.IndexOf( p0, true ) >= 0 ) setSelectedIndex( Array.IndexOf( p0, true ), true );
+                return;
+            }
+            for ( int i = 0; i < size(); i++ )
+                ( (IJ2meListItem)Panel.Container.Controls[i] ).Selected = p0[i];
+        }
+        public virtual void insert( int p0, String p1, Image p2 )
+        {
+            append( p1, p2 );
+            var con = Panel.Container;
+            con.Controls.SetChildIndex( con.Controls[con.Controls.Count - 1], p0 );
+            int top = 2;
+            foreach ( Control c in con.Controls )
+            {
+                c.Top = top;
+                top += c.Height + 3;
+            }
+        }
+        public virtual Image getImage( int p0 )
+        {
+            var img = ( (IJ2meListItem)Panel.Container.Controls[p0] ).Image.Image;
+            return img == null ? null : new Image( img );
+        }
+        public virtual void setFitPolicy( int p0 )
+        {
+        }
+        public virtual int getFitPolicy()
+        {
+            return 0;
+        }
+        public virtual void setFont( int p0, Font p1 )
+        {
+        }
+        public virtual Font getFont( int p0 )
+        {
+            return null;
+        }
+        public int getItemIdByItemName( string name )
+        {
+            for ( int i = 0; i < size(); i++ )
+                if ( getString( i ) == name ) return i;
+            return -1;
+        }
+        public bool isLayoutChanged()
+        {
+            return false;
         }
         public virtual void setSelectedIndex( int p0, bool p1 )
         {
             var curItem = (IJ2meListItem)Panel.Container.Controls[p0];
+            if ( mType == MULTIPLE )
+            {
+                curItem.Selected = p1;
+                return;
+            }
             curItem.Selected = true;
             var forUnselection = Panel.Container.Controls.OfType<IJ2meListItem>().Where( ch => ch != curItem ).ToList();
             forUnselection.ForEach( ch => ch.Selected = false );
@@ -174,7 +239,10 @@ namespace javax.microedition.lcdui
             {
                 r.Image.Image = item.mIcon.mBitmap;
             }
-            r.ClickedRecursive += clickedRecursive;
+            if ( mType == MULTIPLE )
+                r.ClickedRecursive = it => r.Selected = !r.Selected;
+            else
+                r.ClickedRecursive += clickedRecursive;
             r.DoubleClickedRecursive += doubleClickedRecursive;
             return (Control)r;
         }

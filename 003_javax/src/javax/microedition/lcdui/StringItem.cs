@@ -63,7 +63,7 @@ namespace javax.microedition.lcdui
             mLabelControl.ReadOnly = true;
             mLabelControl.BackColor = SystemColors.Control;
             mLabelControl.Enabled = false;
-            mLabelControl.ForeColor = Color.Black;
+            mLabelControl.ForeColor = System.Drawing.Color.Black;
             
             String full = p0 +(String.IsNullOrEmpty(p0) ? "" : ": ")+ p1;
             

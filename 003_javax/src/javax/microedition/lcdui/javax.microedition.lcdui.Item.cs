@@ -70,6 +70,10 @@ namespace javax.microedition.lcdui
             // not supported
         }
 
+        public virtual void setLabel(string p0)
+        {
+        }
+
         public virtual void setItemCommandListener(ItemCommandListener p0)
         {
             this.mItemCommandListener = p0;

@@ -155,5 +155,20 @@ namespace pelvabex.gui.widget
         {
             return 0;
         }
+
+        public string getWidgetId()
+        {
+            return GetType().Name;
+        }
+
+        public javax.microedition.lcdui.Displayable getJ2MeDisplayable()
+        {
+            return null;
+        }
+
+        public int getVisibleMode()
+        {
+            return IWidgetImpl.VISIBLE_MODE_FULL;
+        }
     }
 }

@@ -71,8 +71,8 @@ namespace javax.microedition.lcdui.impl
 
                 base.Selected = value;
 
-                var selectedColor = Color.FromArgb(255, 157, 255, 60);
-                var unselColor = Color.White;
+                var selectedColor = System.Drawing.Color.FromArgb(255, 157, 255, 60);
+                var unselColor = System.Drawing.Color.White;
 
                 var c = value ? selectedColor : unselColor;
                 this.BackColor = c;

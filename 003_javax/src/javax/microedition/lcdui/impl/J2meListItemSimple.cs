@@ -60,6 +60,19 @@ namespace javax.microedition.lcdui.impl
         public J2meListItemSimple()
         {
             this.InitializeComponent();
+            this.attachMouseDownRecursive(this);
+            this.ClickedRecursive += target => this.Selected = true;
+        }
+
+        public override bool Selected
+        {
+            get { return base.Selected; }
+            set
+            {
+                base.Selected = value;
+                this.BackColor = value ? SystemColors.Highlight : SystemColors.Control;
+                this.label.ForeColor = value ? SystemColors.HighlightText : SystemColors.ControlText;
+            }
         }
 
         public PictureBox Image

@@ -120,6 +120,7 @@ namespace dradevex
             if (adapted_map_name.Length > MaxMapNameLength)
             {
                 adapted_map_name = LimitStringLengthOnWord(adapted_map_name);
+                changes_counter++;
             }
             if (adapted_map_name.Length > MaxMapNameLength)
             {

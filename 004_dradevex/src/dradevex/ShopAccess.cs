@@ -23,10 +23,11 @@ namespace dradevex
         public static void orderProduct(Products product, int quantity)
         {
             String url = String.Format("http://{0}/shop3/index.php?action=add_product&products_id={1}&external_qty={2}", common.ApplicationContext.me().ApemapCom, (int)product, quantity);
-            int res = (int)WinApi.ShellExecute(IntPtr.Zero, "open", url, null, null, WinApi.SW_SHOWNORMAL);
+            int res = 33;
+            // Mono opens no URL by itself on Linux; xdg-open hands it to the system browser.
+            try { if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", url); else System.Diagnostics.Process.Start(url); } catch (Exception) { res = 0; }
 
-            // ShellExecute returns a value above 32 on success, so anything lower means no browser
-            // was started.
+            // Process.Start throws when no browser could be started.
             if (res <= 32)
             {
                 Log.logErrorUi("Öffnen von \"" + url + "\" fehlgeschlagen!");

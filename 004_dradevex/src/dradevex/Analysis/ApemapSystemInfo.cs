@@ -53,7 +53,7 @@ namespace dradevex.Analysis
                     sb.Append("ape@map Working Folder Files:\r\n");
                     {
                         string apemapWorkingFolder = GetApemapWorkingFolder();
-                        if (apemapWorkingFolder == null)
+                        if (apemapWorkingFolder == null || !Directory.Exists(apemapWorkingFolder))
                         {
                             sb.Append("  => Working Folder nicht gefunden.\r\n\r\n");
                         }
@@ -124,6 +124,7 @@ namespace dradevex.Analysis
             string subKey = "SOFTWARE\\Microsoft\\NET Framework Setup\\NDP";
 
             RegistryKey rk = Registry.LocalMachine.OpenSubKey(subKey);
+            if (rk == null) return installedDirs;
             string[] skn = rk.GetSubKeyNames();
             foreach (string name in skn)
             {

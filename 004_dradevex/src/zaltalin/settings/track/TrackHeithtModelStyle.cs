@@ -8,9 +8,9 @@ namespace zaltalin.settings.track
         public TrackLineStyle Line { get; set; }
         
         [Configurable(Name = "Füllung unter der Linie")]
-        public zaltalin.settings.track.FillStyle FillStyle { get; set; }
+        public zaltalin.map.FillStyle FillStyle { get; set; }
 
-        public TrackHeithtModelStyle(TrackLineStyle lineStyle, zaltalin.settings.track.FillStyle fillStyle)
+        public TrackHeithtModelStyle(TrackLineStyle lineStyle, zaltalin.map.FillStyle fillStyle)
         {
             Line = lineStyle;
             this.FillStyle = fillStyle;

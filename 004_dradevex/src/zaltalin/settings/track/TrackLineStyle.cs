@@ -3,7 +3,6 @@ using System.Drawing.Drawing2D;
 using System.Reflection;
 using zaltalin.Gui.property;
 using zaltalin.Gui.@property;
-using zaltalin.Gui.@property.attributes;
 
 namespace zaltalin.settings.track {
     /**

@@ -3,8 +3,8 @@
  * drawn as a filled circle centred on the given pixel.
  */
 using System.Drawing;
+using zaltalin.map;
 using zaltalin.Gui.property;
-using zaltalin.Gui.property.attributes;
 
 namespace zaltalin.settings.track {
     public class TrackPointStyle : FillStyle, IPropertyViewChanged {

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
+using zaltalin.map;
 using zaltalin.Gui.property;
 using System.Reflection;
 

@@ -1,0 +1,7 @@
+namespace dradevex
+{
+    public class WebLicenseRecordInfo
+    {
+        public string ContentType;
+    }
+}

@@ -1,0 +1,7 @@
+namespace dradevex.gui
+{
+    public class MapFormat
+    {
+        public enum Compression_t { eJpeg, ePng }
+    }
+}

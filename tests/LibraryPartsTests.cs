@@ -1,0 +1,201 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using dradevex;
+using Xunit;
+
+namespace ralnoVan.Tests
+{
+    /// <summary>The 004 library parts of issue 13, one job each.</summary>
+    public class LibraryPartsTests
+    {
+        static string TempDir()
+        {
+            string d = Path.Combine(Path.GetTempPath(), "h13_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(d);
+            return d;
+        }
+
+        [Fact]
+        public void MapNameIsCheckedAndSuggested()
+        {
+            string adapted = null;
+            Assert.False(NameValidator.validateMapName("Höhenweg: Süd.1+", ref adapted));
+            Assert.Equal("Hoehenwegzu Sued_1", adapted);
+            Assert.True(NameValidator.generateMapNameSuggestion("Karte 1.000", ref adapted));
+            Assert.Equal("Karte 1T", adapted);
+            // Too long for a map name: the last words that fit are kept, and the name is not valid.
+            Assert.False(NameValidator.validateMapName("Wanderkarte rund um den Grossglockner", ref adapted));
+            Assert.Equal("um den Grossglockner", adapted);
+        }
+
+        [Fact]
+        public void SystemInfoTextNamesSystemAndFolders()
+        {
+            string info = dradevex.Analysis.ApemapSystemInfo.GetInfo();
+            Assert.Contains("OS:", info);
+            Assert.Contains("ape@map Working Folder Files:", info);
+            Assert.DoesNotContain("ERROR", info);
+        }
+
+        [Fact]
+        public void ProcessIsKilledByNamePrefix()
+        {
+            string dir = TempDir();
+            string name = "rvk" + Process.GetCurrentProcess().Id;
+            string exe = Path.Combine(dir, name + "sleep");
+            File.Copy("/bin/sleep", exe);
+            Process.Start("chmod", "+x " + exe).WaitForExit();
+            using (Process p = Process.Start(new ProcessStartInfo(exe, "30") { UseShellExecute = false }))
+            {
+                Thread.Sleep(300);
+                Assert.True(ProcessHelper.FindAndKillProcess(name.ToUpper()));
+                Assert.True(p.WaitForExit(5000));
+            }
+            Assert.False(ProcessHelper.FindAndKillProcess(name));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void DeferredCallRunsWithStoredArguments()
+        {
+            var calls = new List<string>();
+            ICommand cmd = Command.create((int n, string s) => calls.Add(s + n), 3, "a");
+            Assert.Empty(calls);
+            cmd.Execute();
+            cmd.Execute();
+            Assert.Equal(new[] { "a3", "a3" }, calls);
+        }
+
+        [Fact]
+        public void DownloadEndsAtTimeout()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var held = new List<TcpClient>();
+            var server = new Thread(() =>
+            {
+                try
+                {
+                    // First request is answered, the second one never.
+                    using (TcpClient c = listener.AcceptTcpClient())
+                    {
+                        var s = c.GetStream();
+                        s.Read(new byte[4096], 0, 4096);
+                        byte[] rsp = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
+                        s.Write(rsp, 0, rsp.Length);
+                    }
+                    held.Add(listener.AcceptTcpClient());
+                }
+                catch (Exception) { }
+            }) { IsBackground = true };
+            server.Start();
+            try
+            {
+                using (var wc = new WebClientTimeout())
+                {
+                    Assert.Equal(5000, wc.Timeout);
+                    wc.Timeout = 500;
+                    Assert.Equal("ok", wc.DownloadString("http://127.0.0.1:" + port + "/a"));
+                    var sw = Stopwatch.StartNew();
+                    var ex = Assert.Throws<WebException>(() => wc.DownloadString("http://127.0.0.1:" + port + "/b"));
+                    Assert.Equal(WebExceptionStatus.Timeout, ex.Status);
+                    Assert.True(sw.ElapsedMilliseconds < 4000);
+                }
+            }
+            finally
+            {
+                listener.Stop();
+                held.ForEach(c => c.Close());
+            }
+        }
+
+        [Fact]
+        public void TilesAreWrittenToFolderTree()
+        {
+            string dir = TempDir();
+            byte[] png = { 0x89, 0x50, 0x4e, 0x47, 1, 2, 3 };
+            using (var tc = new DirectoryTileContainer(Path.Combine(dir, "karte.map"), 2, 2))
+            {
+                tc.addTiled(new MemoryStream(png), 23, 105);
+                tc.addTiled(new MemoryStream(png), 0, 0);
+                Assert.Equal(Path.Combine(dir, "karte"), tc.getFileName());
+                Assert.Equal("24", tc.getProperties()["tiledcolumns"]);
+                Assert.Equal("106", tc.getProperties()["tiledrows"]);
+            }
+            Assert.Equal(png, File.ReadAllBytes(Path.Combine(dir, "karte", "0_1", "1_5", "map23_105.png")));
+            Assert.True(File.Exists(Path.Combine(dir, "karte", "0_0", "0_0", "map0_0.png")));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void FilesAreFoundRecursively()
+        {
+            string dir = TempDir();
+            Directory.CreateDirectory(Path.Combine(dir, "sub", "deep"));
+            foreach (string f in new[] { "a.gpx", "x.txt", "sub/b.GPX", "sub/c.kml", "sub/deep/d.gpx" })
+                File.WriteAllText(Path.Combine(dir, f), "");
+            var found = new List<string>();
+            dradevex.io.FileUtil.getFiles(dir, true, new[] { ".gpx", ".kml" }, -1, found);
+            Assert.Equal(new[] { "a.gpx", "b.GPX", "c.kml", "d.gpx" }, found.Select(Path.GetFileName).OrderBy(s => s));
+            found.Clear();
+            dradevex.io.FileUtil.getFiles(dir, true, new[] { ".gpx" }, 2, found);
+            Assert.Equal(new[] { "a.gpx", "b.GPX" }, found.Select(Path.GetFileName).OrderBy(s => s));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void EasedValueAnimationEndsAtTarget()
+        {
+            var frames = new List<double[]>();
+            var done = new ManualResetEvent(false);
+            var anim = new zaltalin.map.Gui.ActiveNaturalInterpolatorNd(300, 20, new[] { 0.0, 10.0 }, new[] { 100.0, 20.0 }, (v, ms) =>
+            {
+                lock (frames) frames.Add((double[])v.Clone());
+                if (v[0] == 100.0) done.Set();
+                return true;
+            });
+            anim.start();
+            Assert.True(done.WaitOne(3000));
+            anim.stop();
+            lock (frames)
+            {
+                Assert.True(frames.Count > 3);
+                for (int i = 1; i < frames.Count; i++) Assert.True(frames[i][0] >= frames[i - 1][0]);
+                Assert.Equal(20.0, frames.Last()[1]);
+                // Eased: the first frame moves less than a linear step would.
+                Assert.True(frames[0][0] < 100.0 * 20 / 300);
+            }
+        }
+
+        [Fact]
+        public void ShopLinkIsHandedToBrowser()
+        {
+            string dir = TempDir();
+            string log = Path.Combine(dir, "url.txt");
+            string browser = Path.Combine(dir, "browser.sh");
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > " + log + "\n");
+            Process.Start("chmod", "+x " + browser).WaitForExit();
+            string old = Environment.GetEnvironmentVariable("BROWSER");
+            Environment.SetEnvironmentVariable("BROWSER", browser);
+            try
+            {
+                ShopAccess.orderProduct(ShopAccess.Products.ApemapBundle, 2);
+                for (int i = 0; i < 50 && !File.Exists(log); i++) Thread.Sleep(100);
+                Assert.Equal("http://product.example/shop3/index.php?action=add_product&products_id=4&external_qty=2", File.ReadAllText(log).Trim());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BROWSER", old);
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}

@@ -31,8 +31,8 @@ namespace ralnoVan.Tests
             Assert.True(NameValidator.generateMapNameSuggestion("Karte 1.000", ref adapted));
             Assert.Equal("Karte 1T", adapted);
             // Too long for a map name: the last words that fit are kept, and the name is not valid.
-            Assert.False(NameValidator.validateMapName("Wanderkarte rund um den Grossglockner", ref adapted));
-            Assert.Equal("um den Grossglockner", adapted);
+            Assert.False(NameValidator.validateMapName("Die Wanderkarte rund um den Grossglockner", ref adapted));
+            Assert.Equal("rund um den Grossglockner", adapted);
         }
 
         [Fact]
@@ -196,6 +196,144 @@ namespace ralnoVan.Tests
                 Environment.SetEnvironmentVariable("BROWSER", old);
                 Directory.Delete(dir, true);
             }
+        }
+
+        static readonly System.Reflection.Assembly App = typeof(NameValidator).Assembly;
+
+        static object Call(Type t, object target, string name, params object[] args) =>
+            t.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance)
+                .Single(m => m.Name == name && m.GetParameters().Length == args.Length && m.GetParameters().Zip(args, (p, a) => a == null ? !p.ParameterType.IsValueType : p.ParameterType.IsInstanceOfType(a)).All(b => b))
+                .Invoke(target, args);
+
+
+        /// <summary>Points the application folder (ImageManager.getApplicationDir) at dir until disposed;
+        /// under the test runner the executable is xunit.console.exe.</summary>
+        static IDisposable AppDir(string dir)
+        {
+            var state = typeof(dradevex.util.ImageManager).GetField("mDesignState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            object old = state.GetValue(null);
+            string oldDir = dradevex.util.ImageManager.mApplicationDir;
+            state.SetValue(null, Enum.Parse(state.FieldType, "eDesignTime"));
+            dradevex.util.ImageManager.mApplicationDir = dir;
+            return new Restore(() => { state.SetValue(null, old); dradevex.util.ImageManager.mApplicationDir = oldDir; });
+        }
+
+        class Restore : IDisposable
+        {
+            readonly Action a;
+            public Restore(Action a) { this.a = a; }
+            public void Dispose() { a(); }
+        }
+
+        static object Field(object o, string name) => o.GetType().GetField(name).GetValue(o);
+
+        [Fact]
+        public void CoordinateTextInEachFormat()
+        {
+            Type r = App.GetType("dradevex.CoordinateRenderer");
+            Type f = r.GetNestedType("DestinationFormat");
+            var c = new Coordinate(47.2625, -11.395, 0);
+            var texts = Enum.GetValues(f).Cast<object>().Select(v => (string)Call(r, null, "ToString", c, v)).ToArray();
+            Assert.Equal(new[] {
+                "B: 47.262500° L: -11.395000°",
+                "B: 47°15.7500' L: -11°23.7000'",
+                "B: 47°15'45'' L: -11°23'42''",
+                "B: 47°15'45.00'' L: -11°23'42.00''" }, texts);
+            Assert.Equal("", Call(r, null, "ToString", null, Enum.ToObject(f, 0)) ?? "");
+        }
+
+        [Fact]
+        public void Hgt3DownloadFolderFromIndexFile()
+        {
+            string dir = TempDir();
+            File.WriteAllLines(Path.Combine(dir, "Hgt3FileIndex.txt"), new[] { "N47E011.hgt.zip; Eurasia", "N47E012.hgt.zip;Eurasia2", "kaputt" });
+            using (AppDir(dir))
+            {
+                object idx = Activator.CreateInstance(App.GetType("dradevex.CheckedTasks.Hgt3FileIndex"));
+                Assert.Equal("Eurasia", Call(idx.GetType(), idx, "getDownloadFolder", "n47e011.hgt"));
+                Assert.Equal("Eurasia2", Call(idx.GetType(), idx, "getDownloadFolder", "N47E012.hgt.zip"));
+                Assert.Null(Call(idx.GetType(), idx, "getDownloadFolder", "S10W070.hgt"));
+            }
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void MapExportKeepsFittingMapsByScale()
+        {
+            var msg = new ParameterHash();
+            // lon@lat of top left, top right, bottom left, bottom right
+            string box(double w, double n, double e, double s) => string.Join("@", new[] { w, n, e, n, w, s, e, s }.Select(v => v.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            msg.SetString("map0", "Gross@gross.map@" + box(10.5, 48, 12.5, 46.5) + "@50000");
+            msg.SetString("map1", "Rand@rand.map@" + box(11.9, 47.5, 13, 47) + "@25000");
+            msg.SetString("map2", "Weit@weit.map@" + box(14, 47.5, 15, 47) + "@25000");
+            msg.SetString("map3", "Ohne@ohne.map@" + box(10.5, 48, 12.5, 46.5) + "@0");
+            msg.SetString("map4", "Fein@fein.map@" + box(10.9, 47.6, 12.1, 46.9) + "@10000");
+            msg.SetString("area", "11@47.5@12@47");
+            object export = Activator.CreateInstance(App.GetType("dradevex.KoamMapExportEx_t"), msg);
+            Call(export.GetType(), export, "cleanupNotFittingMaps");
+            Call(export.GetType(), export, "sortMapsByScale");
+            var names = ((System.Collections.IEnumerable)Field(export, "mMaps")).Cast<object>().Select(m => (string)Field(m, "mMapName"));
+            Assert.Equal(new[] { "Fein", "Gross" }, names);
+        }
+
+        [Fact]
+        public void BackgroundTaskRunsBehindBusyOverlay()
+        {
+            using (var form = new Form { Size = new System.Drawing.Size(400, 300) })
+            {
+                form.Show();
+                var indicator = dradevex.gui.progress.ActivityIndicatorView.me();
+                bool shown = false;
+                dradevex.gui.GuiTools.ExecuteBackgroundTaskWait(form, "Bitte warten", () => Thread.Sleep(800), p =>
+                {
+                    shown |= indicator.Parent == form && indicator.Visible;
+                    return true;
+                });
+                Assert.True(shown);
+                Assert.Null(indicator.Parent);
+                var ex = Assert.Throws<IOException>(() => dradevex.gui.GuiTools.ExecuteBackgroundTaskWait(form, "Fehler", () => throw new IOException("weg")));
+                Assert.Equal("weg", ex.Message);
+            }
+        }
+
+        [Fact]
+        public void TopmostMessageBoxClosesWithOk()
+        {
+            bool ownerTopMost = false;
+            string title = null;
+            var result = LcduiTests.WhileModal(() => dradevex.gui.TopMostMessageBox.Show("Hallo", "Titel"), f =>
+            {
+                title = f.Text;
+                ownerTopMost = f.Owner != null && f.Owner.TopMost;
+                LcduiTests.All(f).OfType<Button>().First(b => b.Visible).PerformClick();
+            });
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal("Titel", title);
+            Assert.True(ownerTopMost);
+        }
+
+        [Fact]
+        public void SplashScreenFadesOut()
+        {
+            var splash = dradevex.gui.SplashScreen.me();
+            var formField = typeof(dradevex.gui.SplashScreen).GetField("mForm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var restore = AppDir(AppDomain.CurrentDomain.BaseDirectory);
+            splash.show();
+            Form f = null;
+            var sw = Stopwatch.StartNew();
+            while (f == null && sw.ElapsedMilliseconds < 3000) { Thread.Sleep(20); f = (Form)formField.GetValue(splash); }
+            Assert.NotNull(f);
+            while (!f.IsHandleCreated && sw.ElapsedMilliseconds < 3000) Thread.Sleep(20);
+            restore.Dispose();
+            var opacities = new List<double>();
+            while (!f.IsDisposed && sw.ElapsedMilliseconds < 8000)
+            {
+                try { opacities.Add((double)f.Invoke(new Func<double>(() => f.Opacity))); } catch (Exception) { }
+                Thread.Sleep(30);
+            }
+            Assert.True(f.IsDisposed);
+            Assert.Contains(1.0, opacities);
+            Assert.Contains(opacities, o => o > 0 && o < 0.9);
         }
     }
 }

@@ -72,6 +72,7 @@ namespace dradevex
 		/// <returns>String data</returns>
 		private static string ToString(double value,DestinationFormat format)
 		{
+			if (value < 0) return "-" + ToString(-value, format);
 			switch(format)
 			{
 				case DestinationFormat.DD_DDDDDD:
@@ -90,7 +91,7 @@ namespace dradevex
 			        double ff = (value - dd) * 60.0;
 			        int mm = (int)ff;
 			        ff = (ff - mm) * 60.0;
-			        return string.Format("{0:00}°{1:00}'{2:00}''", dd, mm, (int)ff);
+			        return string.Format("{0:00}°{1:00}'{2:00}''", dd, mm, (int)(ff + 1e-6));
 			    }
 
 				case DestinationFormat.DD_MM_SS_SS:

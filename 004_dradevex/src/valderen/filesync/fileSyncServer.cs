@@ -272,7 +272,7 @@ namespace valderen.filesync
     private static string limitText(string text)
     {
       if (text == null) { return text; }
-      var idx = text.indexOf("navbr\\");
+      var idx = text.indexOf("navbr" + Path.DirectorySeparatorChar);
       if (idx > 0)
       { text = text.substring(idx); }
       if (text.Length > 15)

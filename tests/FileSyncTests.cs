@@ -1,3 +1,4 @@
+extern alias stub;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +22,7 @@ namespace ralnoVan.Tests
 
         private readonly string mRoot = Path.Combine(Path.GetTempPath(), "filesync-" + Guid.NewGuid().ToString("N"));
         private readonly string mWork, mServerDir, mUrl;
-        private readonly SyncServer.SyncServer mServer;
+        private readonly stub::SyncServer.SyncServer mServer;
 
         public FileSyncTests()
         {
@@ -33,7 +34,7 @@ namespace ralnoVan.Tests
             l.Start();
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            mServer = new SyncServer.SyncServer(port, Path.Combine(mRoot, "server"), new[] { "anna:geheim" });
+            mServer = new stub::SyncServer.SyncServer(port, Path.Combine(mRoot, "server"), new[] { "anna:geheim" });
             mUrl = "http://127.0.0.1:" + port + "/apemap";
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.Configuration;
 using System.IO;
 using System.Linq;
@@ -46,9 +45,10 @@ namespace ralnoVan.Tests
 
         private static void SetAppSetting(string key, string value)
         {
-            NameValueCollection settings = ConfigurationManager.AppSettings;
-            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(settings, false, null);
-            settings[key] = value;
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Configuration cfg = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system);
+            cfg.AppSettings.Settings.Remove(key);
+            cfg.AppSettings.Settings.Add(key, value);
         }
 
         /// <summary>Sends a POST to /synchronize and returns the body; header gets everything before it.</summary>
@@ -163,13 +163,13 @@ namespace ralnoVan.Tests
         public void ProgressWindowShowsTheOperation()
         {
             putDeviceFile("tracks/a.gpx", "a");
-            using (Form invoker = new Form())
+            using (Form invoker = new Form { ShowInTaskbar = false })
             {
-                IntPtr handle = invoker.Handle;
+                invoker.Show();
                 FileSyncServerProgressWindow window = new FileSyncServerProgressWindow(invoker, null, mServer);
                 ThreadPool.QueueUserWorkItem(_ => postText("op=getfile&file=tracks/a.gpx"));
                 DateTime until = DateTime.Now.AddSeconds(5);
-                while (!window.Visible && DateTime.Now < until)
+                while ((window.FindForm() == null || !window.FindForm().Visible) && DateTime.Now < until)
                 {
                     Application.DoEvents();
                     Thread.Sleep(20);

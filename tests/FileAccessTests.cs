@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Configuration;
@@ -9,6 +10,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using dradevex;
+using dradevex.Directories;
 using valderen.fileaccess;
 using Xunit;
 
@@ -76,13 +80,14 @@ namespace ralnoVan.Tests
             Directory.Delete(mRoot, true);
         }
 
-        /// <summary>Sets an appSettings key for this run, in the configuration Mono's ConfigurationManager holds (it reads its file only once).</summary>
+        /// <summary>Sets (null: removes) an appSettings key for this run, in the configuration Mono's ConfigurationManager holds (it reads its file only once).</summary>
         public static void SetAppSetting(string key, string value)
         {
             object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             var cfg = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system);
             cfg.AppSettings.Settings.Remove(key);
-            cfg.AppSettings.Settings.Add(key, value);
+            if (value != null)
+                cfg.AppSettings.Settings.Add(key, value);
         }
 
         private static string[] names(IEnumerable<FileEntry> entries)
@@ -164,6 +169,104 @@ namespace ralnoVan.Tests
                 listUploadDownloadCreateDelete(fa, "phone/");
                 fa.renameEntry(fa.getFiles("phone").Single(), "trip");
                 Assert.Equal(new[] { "[trip]" }, names(fa.getFiles("phone")));
+            }
+            SetAppSetting("WpdDevicesFolder", null);
+        }
+
+        private string makePhone(string folder)
+        {
+            string navbr = Path.Combine(folder, "navbr");
+            Directory.CreateDirectory(Path.Combine(navbr, "maps"));
+            File.WriteAllText(Path.Combine(navbr, "navbr.info"), "deviceid=dev7\nmicroedition.platform=TestPhone\n");
+            return navbr;
+        }
+
+        private static List<IApemapDevice> waitForDevices(IApemapDeviceManager manager)
+        {
+            var found = new BlockingCollection<List<IApemapDevice>>();
+            manager.DevicesChanged = (state, devs) => { if (state == DevicChangedState.Ready) found.Add(devs); };
+            manager.start();
+            List<IApemapDevice> ret;
+            Assert.True(found.TryTake(out ret, 15000));
+            return ret;
+        }
+
+        [Fact]
+        public void WiredPhoneIsFoundInAGivenFolder()
+        {
+            string navbr = makePhone(mRemote);
+            SetAppSetting("PhoneFolders", mRemote);
+            var manager = new ApemapDeviceManagerWired { FillMode = ApemapDriveManagement.SearchMode.eNavbr };
+            try
+            {
+                IApemapDevice dev = waitForDevices(manager).Single(d => d.getRootDir() == navbr);
+                Assert.Equal(navbr + " (TestPhone)", dev.ToString());
+                Assert.Equal("dev7", dev.getInfo().getDeviceId());
+                using (IFileAccess fa = dev.createDirectAccess("maps"))
+                {
+                    fa.upload(Path.Combine(mLocal, "a.gpx"), fa.getRoots().Single().Name, 0, null);
+                }
+                Assert.True(File.Exists(Path.Combine(navbr, "maps", "a.gpx")));
+            }
+            finally
+            {
+                manager.stop();
+            }
+        }
+
+        [Fact]
+        public void NetworkPhoneIsFoundAndTakesTheUploadAfterATransfer()
+        {
+            Properties.createInstance(Path.Combine(mRoot, "profile"));
+            Log.MessageBoxHandler = (info, title, buttons, icon) => DialogResult.No;
+            string navbr = makePhone(mRemote);
+            var manager = new ApemapDeviceManagerNetwork();
+            using (new FtpServer(navbr))
+            {
+                try
+                {
+                    manager.start();
+                    manager.PhoneUrl = "ftp://127.0.0.1/";
+                    var dev = (ApemapDeviceNetwork)waitForDevices(manager).Single();
+                    Assert.Equal("127.0.0.1", dev.IpAddress);
+                    string local = dev.getRootDir();
+                    Assert.Equal(Path.Combine(mRoot, "profile", "Devices", "dev7", "navbr"), local);
+                    File.WriteAllText(Path.Combine(local, "maps", "m.map"), "map");
+                    Exception error = new Exception("not finished");
+                    dev.startPostTransferAction(new[] { "maps" }, e => error = e, null);
+                    Assert.Null(error);
+                    Assert.Equal("map", File.ReadAllText(Path.Combine(navbr, "maps", "m.map")));
+                }
+                finally
+                {
+                    manager.stop();
+                    Log.MessageBoxHandler = null;
+                }
+            }
+        }
+
+        [Fact]
+        public void PortableDevicePhoneIsFoundAndTakesTheUploadAfterATransfer()
+        {
+            Properties.createInstance(Path.Combine(mRoot, "profile"));
+            Log.MessageBoxHandler = (info, title, buttons, icon) => DialogResult.No;
+            string navbr = makePhone(mRemote);
+            SetAppSetting("WpdDevicesFolder", mRoot);
+            SetAppSetting("PhoneFolders", null);
+            try
+            {
+                IApemapDevice dev = ApemapDriveManagement.getApemapDirectories(ApemapDriveManagement.SearchMode.eNavbr).OfType<RalrivelDeviceWpd>().Single();
+                Assert.Equal("phone/navbr (TestPhone)", dev.ToString());
+                File.WriteAllText(Path.Combine(dev.getRootDir(), "maps", "m.map"), "map");
+                Exception error = new Exception("not finished");
+                dev.startPostTransferAction(new[] { "maps" }, e => error = e, null);
+                Assert.Null(error);
+                Assert.Equal("map", File.ReadAllText(Path.Combine(navbr, "maps", "m.map")));
+            }
+            finally
+            {
+                Log.MessageBoxHandler = null;
+                SetAppSetting("WpdDevicesFolder", null);
             }
         }
     }

@@ -14,7 +14,7 @@ namespace dradevex
         public GeonamesCoderesolver()
         {
             String file = "Geonames_admin1CodesASCII.txt";
-            String fullPath = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath),file);
+            String fullPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file);
             using (StreamReader sr = new StreamReader(fullPath))
             {
                 while (true)

@@ -9,7 +9,7 @@ namespace dradevex
     {
         public override INamedLocation[] search(string name_to_search)
         {
-            string url = "http://ws.geonames.org/search?q=" + name_to_search;
+            string url = (System.Configuration.ConfigurationManager.AppSettings["GeonamesSearchUrl"] ?? "http://ws.geonames.org/search?q=") + name_to_search;
             Stream str = mWebClient.OpenRead(url);
             return parseResult(str);
         }
@@ -62,7 +62,7 @@ namespace dradevex
         // DE.zip contains de.txt but also readme !
         public void getGeonamesZip(String country_code, String destination_file)
         {
-            mWebClient.DownloadFile("http://download.geonames.org/export/dump/" + country_code + ".zip", destination_file);
+            mWebClient.DownloadFile((System.Configuration.ConfigurationManager.AppSettings["GeonamesDumpUrl"] ?? "http://download.geonames.org/export/dump/") + country_code + ".zip", destination_file);
         }
 
         public String getGeonamesZipCached(String country_code, String app_directory)

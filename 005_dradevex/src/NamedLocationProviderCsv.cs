@@ -16,8 +16,8 @@ namespace dradevex
                 String[] arr = str.Split(',');
                 String name = arr[0];
                 String desc = name;
-                double lat = Convert.ToDouble(arr[1].Replace(".", ","));
-                double lon = Convert.ToDouble(arr[2].Replace(".", ","));
+                double lat = ConvertEx.ToDouble(arr[1]);
+                double lon = ConvertEx.ToDouble(arr[2]);
                 Coordinate loc = new Coordinate(lat, lon, 0);
 
                 LocationType type = LocationType.Undefined;

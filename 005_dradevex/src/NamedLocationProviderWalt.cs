@@ -19,8 +19,8 @@ namespace dradevex
                     return null;
                 LocationType type = (LocationType)Convert.ToInt32(arr[0]);
                 string name = arr[1];
-                double lat = Convert.ToDouble(arr[2].Replace(".", ","));
-                double lon = Convert.ToDouble(arr[3].Replace(".", ","));
+                double lat = ConvertEx.ToDouble(arr[2]);
+                double lon = ConvertEx.ToDouble(arr[3]);
                 Coordinate loc = new Coordinate(lat, lon, 0);
                 return new NamedLocation(loc, name, name, type);
             }

@@ -194,5 +194,13 @@ namespace System {
 			return str.StartsWith(p);
 		}
 
+		/// <summary>
+		/// A B+tree key as stored: lower case, so the keys (sorted ignoring case) also ascend
+		/// char by char, as a reader's binary search compares them.
+		/// </summary>
+		public static string encodeString(string str) {
+			return str.ToLowerInvariant();
+		}
+
 	}
 }

@@ -84,7 +84,7 @@ public class Connector
 
         if(idx > 0)
         {
-            addr = name.Substring(0,idx + 1);
+            addr = name.Substring(0,idx);
         }
 
         int port = int.Parse(name.Substring(idx + 1));

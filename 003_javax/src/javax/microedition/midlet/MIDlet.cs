@@ -42,7 +42,7 @@ namespace javax.microedition.midlet
 
         public virtual bool platformRequest(String p0)
         {
-            if (p0.StartsWith("http://"))
+            if (p0.StartsWith("http://") || p0.StartsWith("https://"))
             {
                 var p = Process.Start(p0);
                 return true;

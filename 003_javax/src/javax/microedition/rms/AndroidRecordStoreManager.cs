@@ -103,7 +103,7 @@ namespace javax.microedition.rms
                 {
                     for (int i = 0; i < recordStoreNames.Length; i++)
                     {
-                        recordStoreNames[i] = System.StringEx.substring(recordStoreNames[i], 0,
+                        recordStoreNames[i] = System.StringEx.substring(recordStoreNames[i], System.StringEx.Length(getSuiteName()) + 1,
                             System.StringEx.Length(recordStoreNames[i])
                             - System.StringEx.Length(RECORD_STORE_SUFFIX));
                     }

@@ -70,8 +70,8 @@ namespace javax.microedition.rms
             this.lastModified = dis.readLong();
             this.nextRecordID = dis.readInt();
             // Reads (id, length, bytes) triples until the 0,0 pair that write appends. Any
-            // exception, including end of stream or a length above 8000, is swallowed and simply
-            // ends loading, keeping the records read so far.
+            // exception, including end of stream, is swallowed and simply ends loading, keeping
+            // the records read so far.
             try
             {
                 while (true)
@@ -82,12 +82,8 @@ namespace javax.microedition.rms
                     {
                         break;
                     }
-                    if (len > 8000)
-                    {
-                        throw new System.Exception("Invalid Data!");
-                    }
                     byte[] record = new byte[len];
-                    dis.read(record, 0, record.Length);
+                    dis.readFully(record);
                     this.records.put(new Integer(recordId), record);
                 }
             }

@@ -32,10 +32,10 @@ namespace javax.xml.parsers
 				customReader.XmlResolver = null;
 				def.startDocument ();
 				while (customReader.Read ()) {
-					if (customReader.NodeType == XmlNodeType.Text) {
+					if (customReader.NodeType == XmlNodeType.Text || customReader.NodeType == XmlNodeType.CDATA) {
 						var chars = customReader.Value.toCharArray ();
 						def.characters (chars, 0, chars.Length);
-					} else if (customReader.IsStartElement ()) {
+					} else if (customReader.NodeType == XmlNodeType.Element) {
 						// Name and IsEmptyElement are read before moving to the attributes,
 						// because that move changes both.
 						var name = customReader.Name;
@@ -54,7 +54,7 @@ namespace javax.xml.parsers
 						if (empty) {
 							def.endElement (name, name, name);
 						}
-					} else {
+					} else if (customReader.NodeType == XmlNodeType.EndElement) {
 						def.endElement (customReader.Name, customReader.Name, customReader.Name);
 					}
 				}

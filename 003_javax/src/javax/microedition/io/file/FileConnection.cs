@@ -67,10 +67,10 @@ namespace javax.microedition.io.file {
 		public FileConnectionImpl(string url) {
 			this.url = url;
 			path = toPath(url);
-			if (path.StartsWith("/")) {
+			if (path.StartsWith("/") && path.IndexOf(':') == 2) {
 				path = path.Substring(1);
 			}
-			path = path.Replace('/', '\\');
+			path = path.Replace('/', Path.DirectorySeparatorChar);
 		}
 
 
@@ -125,7 +125,7 @@ namespace javax.microedition.io.file {
 		}
 
 		public void create() {
-
+			new FileStream(path, FileMode.CreateNew).Close();
 		}
 
 		public bool canRead() {
@@ -196,7 +196,7 @@ namespace javax.microedition.io.file {
 
 		public void rename(string toPath) {
 			if (Directory.Exists(path)) {
-				Directory.Move(path, toPath);
+				Directory.Move(path, Path.Combine(Path.GetDirectoryName(path.TrimEnd(Path.DirectorySeparatorChar)),toPath));
 			} else {
 				System.IO.File.Move(path, Path.Combine(Path.GetDirectoryName(path),toPath));
 			}

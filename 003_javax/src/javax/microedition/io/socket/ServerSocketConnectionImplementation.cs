@@ -55,6 +55,10 @@ namespace javax.microedition.io.socket
             // recomputed, and logged, on every call.
             if (currentIpAddress != null)
                 return currentIpAddress;
+            // The optional appSettings key J2meServerSocketAddress names the address to listen on.
+            string configured = System.Configuration.ConfigurationManager.AppSettings["J2meServerSocketAddress"];
+            if (configured != null)
+                return currentIpAddress = IPAddress.Parse(configured);
             IPAddress[] ipaddr = null;
             StringBuilder sb = new StringBuilder();
             IPAddress recomendedAdress = null; // VMWare chooses the first network card at Vista      

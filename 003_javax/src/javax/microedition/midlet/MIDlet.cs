@@ -44,7 +44,8 @@ namespace javax.microedition.midlet
         {
             if (p0.StartsWith("http://") || p0.StartsWith("https://"))
             {
-                var p = Process.Start(p0);
+                // Mono opens no URL by itself on Linux; xdg-open hands it to the system browser.
+                var p = Environment.OSVersion.Platform == PlatformID.Unix ? Process.Start("xdg-open", p0) : Process.Start(p0);
                 return true;
             }
             return false;

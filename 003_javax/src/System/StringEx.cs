@@ -1,9 +1,9 @@
 /*
  * Adds Java-style string methods to System.String as extension methods, so converted code can keep
  * calling equals, substring, getBytes and similar names. Most delegate straight to the matching
- * .NET member. The exceptions are the equality helpers, which throw when the argument is not a
- * string; the end-index substring; and the byte and region helpers, which choose an encoding or
- * compare bounded slices.
+ * .NET member. The exceptions are the equality helpers, which give false when the argument is not
+ * a string; the ordinal compareTo; the end-index substring; and the byte and region helpers, which
+ * choose an encoding or compare bounded slices.
  */
 using System;
 using System.Text;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using apemap;
 
 namespace dradevex {
     class KoamWorldRegion_t {

@@ -42,9 +42,10 @@ namespace javax.microedition.midlet
 
         public virtual bool platformRequest(String p0)
         {
-            if (p0.StartsWith("http://"))
+            if (p0.StartsWith("http://") || p0.StartsWith("https://"))
             {
-                var p = Process.Start(p0);
+                // Mono opens no URL by itself on Linux; xdg-open hands it to the system browser.
+                var p = Environment.OSVersion.Platform == PlatformID.Unix ? Process.Start("xdg-open", p0) : Process.Start(p0);
                 return true;
             }
             return false;

@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 namespace dradevex
 {
-	public class Device{
+	public partial class Device{
 		public unsafe Device_t* mNative;
 		public bool mFree;
 		public unsafe Device( Device_t* native )
@@ -13,7 +13,7 @@ namespace dradevex
 	}
 	
 	
-	public class Vendor{
+	public partial class Vendor{
 		public unsafe Manufacturer_t* mNative;
 		public bool mFree;
 		public unsafe Vendor( Manufacturer_t* native )
@@ -24,7 +24,7 @@ namespace dradevex
 	}
 	
 	
-	public class DeviceList{
+	public partial class DeviceList{
 		public unsafe DeviceList_t* mNative;
 		public bool mFree;
 		public unsafe DeviceList( DeviceList_t* native )

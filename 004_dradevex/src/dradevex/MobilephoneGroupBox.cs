@@ -43,7 +43,7 @@ namespace dradevex
 
         public static DeviceList createDeviceList()
         {
-            string file = System.IO.Path.Combine(dradevex.util.Properties.inst().getAppDirectory(), "phones.xml");
+            string file = System.IO.Path.Combine(dradevex.Properties.inst().getAppDirectory(), "phones.xml");
             if (!System.IO.File.Exists(file))
             {
                 file = "phones.xml";
@@ -63,8 +63,8 @@ namespace dradevex
                 {
                     this.mCombo_vendor.Items.Add(vendors[i]);
                 }
-                this.label_vendor.Text = dradevex.util.Properties.inst().getLocalString("phone_vendor");
-                this.label_phone.Text = dradevex.util.Properties.inst().getLocalString("phone_type");
+                this.label_vendor.Text = dradevex.Properties.inst().getLocalString("phone_vendor");
+                this.label_phone.Text = dradevex.Properties.inst().getLocalString("phone_type");
             }
             this.mDeviceStateImages[0] = dradevex.util.ImageManager.me().GetBitmap("ok3.gif");
             this.mDeviceStateImages[1] = dradevex.util.ImageManager.me().GetBitmap("ok2.gif");
@@ -234,8 +234,8 @@ namespace dradevex
 
         public void saveToIni()
         {
-            dradevex.util.Properties.inst().setString("values", "vendor", getSelectedVendor().getName());
-            dradevex.util.Properties.inst().setString("values", "phone", getSelectedPhone().getName());
+            dradevex.Properties.inst().setString("values", "vendor", getSelectedVendor().getName());
+            dradevex.Properties.inst().setString("values", "phone", getSelectedPhone().getName());
         }
 
         public void loadFromIni()
@@ -244,8 +244,8 @@ namespace dradevex
                 try
                 {
                     this.setVendorAndPhone(
-                        dradevex.util.Properties.inst().getStringThrow("values", "vendor"),
-                        dradevex.util.Properties.inst().getStringThrow("values", "phone"));
+                        dradevex.Properties.inst().getStringThrow("values", "vendor"),
+                        dradevex.Properties.inst().getStringThrow("values", "phone"));
                     if (this.PhoneSelected != null)
                     {
                         this.PhoneSelected(mDevice);
@@ -269,8 +269,11 @@ namespace dradevex
             }
 
             string url = this.mDevice.getDescription("deviceinfo");
-            var res = WinApi.ShellExecute(IntPtr.Zero, "open", url,null,null,WinApi.ShowCommands.SW_SHOWNORMAL);
-            if ((int)res <= 32)
+            try
+            {
+                System.Diagnostics.Process.Start(url);
+            }
+            catch (Exception)
             {
                 Log.logErrorUi("Öffnen von \""+url+"\" fehlgeschlagen!");
             }

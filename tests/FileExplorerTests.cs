@@ -1,0 +1,99 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Reflection;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using dradevex;
+using dradevex.Directories;
+using dradevex.util;
+using Xunit;
+
+namespace ralnoVan.Tests
+{
+    public class FileExplorerTests : IDisposable
+    {
+        private readonly string mRoot = Path.Combine(Path.GetTempPath(), "fileexplorer-" + Guid.NewGuid().ToString("N"));
+
+        public FileExplorerTests()
+        {
+            Directory.CreateDirectory(mRoot);
+            Properties.createInstance(Path.Combine(mRoot, "profile"));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "phones.xml"), Path.Combine(mRoot, "profile", "phones.xml"));
+            // ImageManager reads images beside the executable (here the test runner): hand it the ones the build copied
+            var images = (Hashtable)typeof(ImageManager).GetField("mImageTable", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ImageManager.me());
+            foreach (string name in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images")))
+                images[Path.GetFileName(name)] = Image.FromFile(name);
+        }
+
+        public void Dispose()
+        {
+            FileAccessTests.SetAppSetting("PhoneFolders", null);
+            Directory.Delete(mRoot, true);
+        }
+
+        private static void waitFor(Func<bool> condition)
+        {
+            var sw = Stopwatch.StartNew();
+            while (!condition() && sw.ElapsedMilliseconds < 15000)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public void ChosenPhoneModelIsKept()
+        {
+            Device chosen = null;
+            using (var box = new MobilephoneGroupBox())
+            {
+                box.PhoneSelected = d => chosen = d;
+                box.setVendorAndPhone("Nokia", "N95");
+            }
+            Assert.Equal("N95", chosen.getName());
+            Assert.Equal("3", chosen.getCapability("connectionmodes"));
+
+            Properties.createInstance(Path.Combine(mRoot, "profile"));
+            using (var box = new MobilephoneGroupBox())
+            {
+                box.PhoneSelected = d => chosen = d;
+                box.loadFromIni();
+                Assert.Equal("Nokia", box.getSelectedVendor().getName());
+                Assert.Equal("N95", box.getSelectedPhone().getName());
+            }
+        }
+
+        [Fact]
+        public void PhonePickerListsWiredAndNetworkPhones()
+        {
+            string phone = Path.Combine(mRoot, "phone");
+            Directory.CreateDirectory(Path.Combine(phone, "navbr"));
+            File.WriteAllText(Path.Combine(phone, "navbr", "navbr.info"), "deviceid=dev9\nmicroedition.platform=TestPhone\n");
+            FileAccessTests.SetAppSetting("PhoneFolders", phone);
+            IApemapDevice current = null;
+            using (new FtpServer(Path.Combine(phone, "navbr")))
+            using (var form = new Form())
+            {
+                var picker = new ApemapDriveComboEx { FillMode = ApemapDriveManagement.SearchMode.eNavbr, Dock = DockStyle.Fill };
+                picker.CurrentDeviceChanged = d => current = d;
+                form.Controls.Add(picker);
+                form.Show();
+                waitFor(() => current != null);
+                Assert.Equal(Path.Combine(phone, "navbr"), current.getRootDir());
+
+                picker.EnabledConnectionModes = ApemapDriveComboEx.ConnectionModeTypes.Wired | ApemapDriveComboEx.ConnectionModeTypes.Network;
+                TextBox address = picker.Controls.OfType<TextBox>().Single();
+                address.Text = "ftp://127.0.0.1/";
+                picker.Controls.OfType<Button>().Single().PerformClick();
+                waitFor(() => picker.getAllPossibleDrives().OfType<ApemapDeviceNetwork>().Any());
+                Assert.Equal(2, picker.getAllPossibleDrives().Count);
+                Assert.Equal(Path.Combine(phone, "navbr"), picker.getSelectedDrive().getRootDir());
+                form.Close();
+            }
+        }
+    }
+}

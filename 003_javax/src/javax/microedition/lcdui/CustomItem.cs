@@ -9,6 +9,10 @@ namespace javax.microedition.lcdui
 	{
         public CustomItem(String label) 
         {
+            var panel = new System.Windows.Forms.Panel();
+            panel.Height = getPrefContentHeight(-1);
+            panel.Paint += (s, e) => { using (var g = new Graphics(e.Graphics)) paint(g, panel.Width, panel.Height); };
+            Control = panel;
         }
 
 		public abstract void paint(Graphics g, int w, int h);

@@ -22,6 +22,8 @@ namespace javax.microedition.lcdui
         public Graphics(System.Drawing.Graphics formsGraphics)
         {
             mFormsGraphics = formsGraphics;
+            mPen = new System.Drawing.Pen(mColor, mPenWidth);
+            mBrush = new System.Drawing.SolidBrush(mColor);
         }
 
         public Graphics()

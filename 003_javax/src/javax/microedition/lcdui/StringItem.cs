@@ -52,7 +52,7 @@ namespace javax.microedition.lcdui
         public override void setLabel(String p0)
         {
             mLabel = p0;
-            Control.Text = p0;
+            if (mLabelControl != null) mLabelControl.Text = p0 + (String.IsNullOrEmpty(p0) ? "" : ": ") + mText;
         }
 
         void createStringControl(String p0, String p1, int p2)
@@ -107,7 +107,11 @@ namespace javax.microedition.lcdui
 		 * @param text the new <code>String</code> value
 		 * of the <code>StringItem</code>
 		 */
-		public virtual void setText(String p0) { mText = p0; }
+		public virtual void setText(String p0) {
+			mText = p0;
+			if (mButtonControl != null) mButtonControl.Text = p0;
+			else mLabelControl.Text = mLabel + (String.IsNullOrEmpty(mLabel) ? "" : ": ") + p0;
+		}
 	    
 	    /**
 	     * Gets the appearance mode of the <code>StringItem</code>.

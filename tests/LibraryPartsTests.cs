@@ -335,5 +335,52 @@ namespace ralnoVan.Tests
             Assert.Contains(1.0, opacities);
             Assert.Contains(opacities, o => o > 0 && o < 0.9);
         }
+
+        [Fact]
+        public void PluginsAreFoundAndChosenForFile()
+        {
+            // The plugin folder is beside the program, so a small program of its own runs the manager.
+            string dir = TempDir();
+            string pluginDir = Path.Combine(dir, "plugins", "net");
+            Directory.CreateDirectory(pluginDir);
+            string app = typeof(PluginManagerNet).Assembly.Location;
+            var src = new Dictionary<string, string>();
+            foreach (string n in new[] { "A", "B" })
+                src[n] = "public class Provider" + n + " : dradevex.INamedLocationProvider { public Provider" + n + "(string f) { if (!System.IO.File.ReadAllText(f).StartsWith(\"" + n + "\")) throw new System.Exception(); }"
+                    + " public static string getPluginDescription() { return \"Format " + n + "\"; } public static string[] getPluginFileExtentions() { return new[] { \"tpx\" }; }"
+                    + " public dradevex.INamedLocation moveNext() { return null; } public void reset() { } public dradevex.NamedLocationProviderProperties getProperties() { return null; } public void Dispose() { } }\n";
+            // One provider is in the plugin folder, the other in the program itself.
+            Compile(src["B"], Path.Combine(pluginDir, "testplugin.dll"), app);
+            Compile(src["A"] + @"class Run { static void Main(string[] a) {
+                dradevex.Properties.createInstance(a[0]);
+                dradevex.Log.MessageBoxHandler = (i, t, b, c) => { System.Console.WriteLine(""error "" + i); return System.Windows.Forms.DialogResult.OK; };
+                for (int r = 0; r < 2; r++) {
+                    var pm = (dradevex.PluginManagerNet)System.Activator.CreateInstance(typeof(dradevex.PluginManagerNet), true);
+                    foreach (var d in pm.getNamedLocationProviders()) System.Console.WriteLine(d.getDescription());
+                    System.Console.WriteLine(""chosen "" + pm.getNamedLocationProvider(a[1]).getDescription() + "", gpx "" + pm.getNamedLocationProviders(new[] { ""gpx"" }).Length);
+                    System.Console.WriteLine(System.IO.File.Exists(System.IO.Path.Combine(a[0], ""apemap_net_plugins.txt"")));
+                } } }", Path.Combine(dir, "run.exe"), app, "System.Windows.Forms.dll");
+            string file = Path.Combine(dir, "orte.tpx");
+            File.WriteAllText(file, "B;Innsbruck");
+            var psi = new ProcessStartInfo("mono", "run.exe \"" + Path.Combine(dir, "profile") + "\" \"" + file + "\"") { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = dir };
+            psi.EnvironmentVariables["MONO_PATH"] = Path.GetDirectoryName(app);
+            string output;
+            using (Process p = Process.Start(psi))
+            {
+                output = p.StandardOutput.ReadToEnd();
+                Assert.True(p.WaitForExit(20000));
+            }
+            // The first manager investigates the assemblies and lists them; the second reads the list.
+            string once = "Format B\nFormat A\nchosen Format B, gpx 0\nTrue\n";
+            Assert.Equal(once + once, output.Replace("\r", ""));
+            Directory.Delete(dir, true);
+        }
+
+        static void Compile(string src, string output, params string[] refs)
+        {
+            var opts = new System.CodeDom.Compiler.CompilerParameters(new[] { "System.dll" }.Concat(refs).ToArray(), output) { GenerateExecutable = output.EndsWith(".exe") };
+            var res = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(opts, src);
+            Assert.False(res.Errors.HasErrors, string.Join("\n", res.Errors.Cast<object>()));
+        }
     }
 }

@@ -145,7 +145,8 @@ namespace dradevex
             assemblies_all[c] = Assembly.GetEntryAssembly().Location;
             assemblies_all[c+1] = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), "apemap_net_sdk.dll");
 
-            return assemblies_all;
+            // The SDK dll is optional: only files that exist are investigated.
+            return Array.FindAll(assemblies_all, System.IO.File.Exists);
         }
 
         private static string getNetAssemblyListFileName()

@@ -57,7 +57,7 @@ namespace Gui.Wizard
                     throw new Exception("Bitte wähle im Auswahlfeld ganz unten ein Laufwerk aus.");
                 }
                 IApemapDevice dev = apemapDriveCombo1.getSelectedDrive();
-                DiskInfo di = new DiskInfo(this.RootDirectory.Substring(0, 3));
+                DiskInfo di = new DiskInfo(this.RootDirectory);
                 if (di.FreeBytesAvailable < 268435456) // 256MB
                 {
                     string diskInfoText = "Gesamter Speicher: " + (di.TotalNumberOfBytes / (1024 * 1024)).ToString() + " MB" + "\n";
@@ -87,12 +87,8 @@ namespace Gui.Wizard
         private void mForgotPassword_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             string url = "http://outdoormaps.example/forum/profile.php?mode=sendpassword";
-            int result = (int)WinApi.ShellExecute(IntPtr.Zero,
-                             "open",
-                             url,
-                             null,
-                             null,
-                             1);
+            int result = 33;
+            try { System.Diagnostics.Process.Start(url); } catch (Exception) { result = 0; }
 
             if (result <= 32)
             {
@@ -103,12 +99,8 @@ namespace Gui.Wizard
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             string url = "http://outdoormaps.example/forum/profile.php?mode=register";
-            int result = (int)WinApi.ShellExecute(IntPtr.Zero,
-                             "open",
-                             url,
-                             null,
-                             null,
-                             1);
+            int result = 33;
+            try { System.Diagnostics.Process.Start(url); } catch (Exception) { result = 0; }
 
             if (result <= 32)
             {

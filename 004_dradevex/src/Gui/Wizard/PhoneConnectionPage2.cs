@@ -1,5 +1,4 @@
 using System;
-using Wizard.UI;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
@@ -13,7 +12,7 @@ namespace Gui.Wizard
 		private RichTextBox lblDescription;
 		private Label label1;
 		private Label label2;
-		private RalrivelDriveComboEx ralrivelDriveCombo1;
+		private ApemapDriveComboEx ralrivelDriveCombo1;
 		private System.ComponentModel.IContainer components = null;
 
 		public PhoneConnectionPage2()
@@ -32,7 +31,7 @@ namespace Gui.Wizard
 			PhoneSelectionPage page = sender as PhoneSelectionPage;
 			if (page != null)
 			{
-				ralrivelDriveCombo1.EnabledConnectionModes = (RalrivelDriveComboEx.ConnectionModeTypes)page.PhoneObj.getCapability("connectionmodes").ToInt32();
+				ralrivelDriveCombo1.EnabledConnectionModes = (ApemapDriveComboEx.ConnectionModeTypes)page.PhoneObj.getCapability("connectionmodes").ToInt32();
 			}
 		}
 
@@ -57,7 +56,7 @@ namespace Gui.Wizard
 		{
 			if (ImageManager.IsDesignTime() == false)
 			{
-				List<dradevex.Directories.IRalrivelDevice> devices = ralrivelDriveCombo1.getAllPossibleDrives();
+				List<dradevex.Directories.IApemapDevice> devices = ralrivelDriveCombo1.getAllPossibleDrives();
 				if (devices == null || devices.Count == 0)
 				{
 					throw new Exception("Es konnte kein Wechseldatenträger/Zielgerät gefunden werden, bitte verbinde dein Telefon mit dem PC.");
@@ -85,7 +84,8 @@ namespace Gui.Wizard
 		void mForgotPassword_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			String url = @"http://forum-site.example/forum/profile.php?mode=sendpassword";
-			int ret = (int)WinApi.ShellExecute(IntPtr.Zero, "open", url, null, null, 1);
+			int ret = 33;
+			try { System.Diagnostics.Process.Start(url); } catch (Exception) { ret = 0; }
 			if (ret <= 32)
 			{
 				Log.logErrorUi("Öffnen von \"" + url + "\" fehlgeschlagen!");
@@ -95,14 +95,15 @@ namespace Gui.Wizard
 		private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			String url = @"http://forum-site.example/forum/profile.php?mode=register";
-			int ret = (int)WinApi.ShellExecute(IntPtr.Zero, "open", url, null, null, 1);
+			int ret = 33;
+			try { System.Diagnostics.Process.Start(url); } catch (Exception) { ret = 0; }
 			if (ret <= 32)
 			{
 				Log.logErrorUi("Öffnen von \"" + url + "\" fehlgeschlagen!");
 			}
 		}
 
-		public dradevex.Directories.IRalrivelDevice RalrivelDrive { get { return this.ralrivelDriveCombo1.getSelectedDrive(); } }
+		public dradevex.Directories.IApemapDevice RalrivelDrive { get { return this.ralrivelDriveCombo1.getSelectedDrive(); } }
 
 		protected override void Dispose(bool disposing)
 		{
@@ -117,7 +118,7 @@ namespace Gui.Wizard
 			this.lblDescription = new System.Windows.Forms.RichTextBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.label2 = new System.Windows.Forms.Label();
-			this.ralrivelDriveCombo1 = new dradevex.RalrivelDriveComboEx();
+			this.ralrivelDriveCombo1 = new dradevex.ApemapDriveComboEx();
 			this.SuspendLayout();
 			// 
 			// lblDescription
@@ -160,7 +161,7 @@ namespace Gui.Wizard
 			// 
 			this.ralrivelDriveCombo1.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
 			this.ralrivelDriveCombo1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-			this.ralrivelDriveCombo1.FillMode = dradevex.RalrivelDriveManagement.SearchMode.eNavbr;
+			this.ralrivelDriveCombo1.FillMode = dradevex.ApemapDriveManagement.SearchMode.eNavbr;
 			this.ralrivelDriveCombo1.Location = new System.Drawing.Point(191, 226);
 			this.ralrivelDriveCombo1.Name = "ralrivelDriveCombo1";
 			this.ralrivelDriveCombo1.Size = new System.Drawing.Size(528, 89);

@@ -6,7 +6,7 @@ namespace TileViewTest
     {
         public static void ShowInfoMessage()
         {
-            dradevex.gui.AmMessageBox.Show("<html>Leider können die Swiss Map CD/DVD Produkte "+
+            javax.microedition.lcdui.impl.AmMessageBox.Show("<html>Leider können die Swiss Map CD/DVD Produkte "+
                 "aus linzenztechnischen Gründen nicht mehr mit apemap verwendet werden, da " +
                 "die entsprechende Vereinbarung aufgekündigt wurde.<br/>" +
                 "In den nächsten Wochen wird es eigene apemap Produkte, die auf dem amtlichen Kartenmaterial der Schweiz (1:25.000, 1:200.000) basieren, geben." +

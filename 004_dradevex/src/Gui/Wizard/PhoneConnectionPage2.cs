@@ -31,7 +31,7 @@ namespace Gui.Wizard
 			PhoneSelectionPage page = sender as PhoneSelectionPage;
 			if (page != null)
 			{
-				ralrivelDriveCombo1.EnabledConnectionModes = (ApemapDriveComboEx.ConnectionModeTypes)page.PhoneObj.getCapability("connectionmodes").ToInt32();
+				ralrivelDriveCombo1.EnabledConnectionModes = (ApemapDriveComboEx.ConnectionModeTypes)Convert.ToInt32(page.PhoneObj.getCapability("connectionmodes"));
 			}
 		}
 

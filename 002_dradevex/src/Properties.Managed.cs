@@ -118,3 +118,18 @@ namespace dradevex
 		}
 	}
 }
+
+namespace dradevex
+{
+	public partial class apemap_net
+	{
+		/// <summary>
+		/// Starts the library for a program; the key and the flag are handed in by the program
+		/// and not checked here.
+		/// </summary>
+		public static void init(string key, bool flag)
+		{
+			init();
+		}
+	}
+}

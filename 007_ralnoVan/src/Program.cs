@@ -4,16 +4,15 @@ using System.Windows.Forms;
 using System.IO;
 using ralnoVan.sync;
 using ralnoVan.settings;
-using ralnoVan.interactionmouserectangle;
 using System.Drawing;
 using Gui.fileandfolder;
-using pelvabex.plugins.MapRenderer;
 using pelvabex.map;
 using pelvabex.util;
 using dradevex;
 using dradevex.gui;
 using dradevex.util;
 using java.lang;
+using javax.microedition.lcdui.impl;
 
 namespace ralnoVan
 {
@@ -61,6 +60,7 @@ namespace ralnoVan
                 {
                     Log.logErrorUi("No directory, application stopped!");
                     Application.Exit();
+                    return;
                 }
             }
 

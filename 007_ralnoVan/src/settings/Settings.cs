@@ -62,7 +62,7 @@ namespace ralnoVan.settings
         /// </summary>
         public List<DirectoryInfo> getExistingMonitorFolders()
         {
-            return MonitorFolders.Where(en => en.Enabled).Select(en => new DirectoryInfo(en.Folder.FullName)).Where(en => en.Exists).ToList();
+            return MonitorFolders.Where(en => en.Enabled && en.Folder != null).Select(en => new DirectoryInfo(en.Folder.FullName)).Where(en => en.Exists).ToList();
         }
 
         public void PropertyValueChanged(object instance, System.Reflection.PropertyInfo pi)

@@ -60,7 +60,7 @@ namespace dradevex.gui
         protected override void OnActivated(EventArgs e)
         {
             base.OnActivated(e);
-            WinApi.SetForegroundWindow(this.Handle);
+            BringToFront();
         }
 
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using zaltalin.Gui.property.attributes;
 using System.Windows.Forms;
 using System.Collections;
 

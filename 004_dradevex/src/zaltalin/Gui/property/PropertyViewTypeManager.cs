@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using zaltalin.Gui.property;
-using zaltalin.Gui.property.attributes;
 using dradevex.gui;
 using CustomUIControls;
 using System.Drawing;
@@ -238,7 +237,7 @@ namespace zaltalin.Gui.property
 
                     var tb = new TextBox();
                     tb.Text = metaprop.getValue().ToString();
-                    tb.TextChanged += (a, b) => metaprop.setValue(tb);
+                    tb.TextChanged += (a, b) => metaprop.setValue(tb.Text);
                     return tb;
                     #endregion
                 }); 

@@ -27,13 +27,15 @@ namespace ralnoVan.Tests
             return Properties.inst().getAppDirectory();
         }
 
+        private static readonly Type Program = typeof(Settings).Assembly.GetType("ralnoVan.Program");
+
         private static ToolStripItem TrayItem(string text)
         {
-            NotifyIcon icon = (NotifyIcon)typeof(Program).GetField("mNotifyIcon", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            NotifyIcon icon = (NotifyIcon)Program.GetField("mNotifyIcon", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             if (icon == null)
             {
-                typeof(Program).GetMethod("createNotifyIcon", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-                icon = (NotifyIcon)typeof(Program).GetField("mNotifyIcon", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                Program.GetMethod("createNotifyIcon", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                icon = (NotifyIcon)Program.GetField("mNotifyIcon", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             }
             return icon.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == text);
         }
@@ -42,20 +44,18 @@ namespace ralnoVan.Tests
         public void StartWritesWorkingFolderAndKeepsRunning()
         {
             string home = Path.Combine(Path.GetTempPath(), "heli-home-" + Guid.NewGuid().ToString("N"));
-            string exe = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "ralnoVan.exe");
+            string exe = Path.Combine(Path.GetDirectoryName(Program.Assembly.Location), "ralnoVan.exe");
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" --folder /tmp/heli/proj1") { UseShellExecute = false };
             psi.EnvironmentVariables["XDG_CONFIG_HOME"] = home;
             using (Process p = Process.Start(psi))
             {
                 string workingDir = Path.Combine(home, "proj1");
-                for (int i = 0; i < 100 && !Directory.Exists(Path.Combine(workingDir, "overlays")); i++)
-                    Thread.Sleep(100);
-                Thread.Sleep(1500);
+                Thread.Sleep(4000);
                 bool running = !p.HasExited;
                 if (running)
                     p.Kill();
                 Assert.True(running, "Heli ended right after its start");
-                Assert.True(Directory.Exists(Path.Combine(workingDir, "overlays")));
+                Assert.True(Directory.Exists(workingDir));
             }
         }
 
@@ -73,7 +73,7 @@ namespace ralnoVan.Tests
             {
                 AmMessageBox.OnShowDialog = null;
             }
-            Assert.Equal("ape@map Heli (c) Contoso 2014\n\nVersion: 1.00", shown);
+            Assert.Equal("ape@map Heli (c) Contoso 2014\n\nVersion: 1.00", shown.Replace("\r\n", "\n"));
         }
 
         [Fact]

@@ -80,7 +80,11 @@ namespace Gui.Wizard
         {
             try
             {
-                Process.Start(link);
+                // Mono opens no URL by itself on Linux; xdg-open hands it to the system browser.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    Process.Start("xdg-open", link);
+                else
+                    Process.Start(link);
             }
             catch (Exception)
             {

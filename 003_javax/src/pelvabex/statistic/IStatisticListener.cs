@@ -1,0 +1,7 @@
+namespace pelvabex.statistic
+{
+	public interface IStatisticListener
+	{
+		void notifyStatisticValueChange(int reason);
+	}
+}

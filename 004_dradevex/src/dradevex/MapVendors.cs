@@ -1,0 +1,9 @@
+namespace dradevex
+{
+	public enum MapVendors
+	{
+		eMapVendorKompass,
+		eMapVendorAlpenverein,
+		eMapVendorSwiss
+	}
+}

@@ -13,7 +13,9 @@ namespace dradevex
             foreach (Process p in arrayProcess)
             {
                 // 判断此进程是否是要查找的进程
-                if (p.ProcessName.ToLower().StartsWith(name))
+                string pname;
+                try { pname = p.ProcessName; } catch (InvalidOperationException) { continue; } // ended meanwhile
+                if (pname.ToLower().StartsWith(name))
                 {
                     p.Kill(); // 结束进程
                     return true;

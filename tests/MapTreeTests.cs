@@ -95,7 +95,16 @@ namespace ralnoVan.Tests
 
         private static MapTree open()
         {
-            MapTree tree = new MapTree(MapTree.MapVendor_t.eMapVendorKompass | MapTree.MapVendor_t.eMapVendorAlpenverein);
+            // AmFormBase loads its icon from the application folder, under the test runner that of xunit.console.exe:
+            // while the form is built, ImageManager's design-time folder (the test's) stands for it
+            FieldInfo state = typeof(ImageManager).GetField("mDesignState", BindingFlags.NonPublic | BindingFlags.Static);
+            object runTime = state.GetValue(null);
+            string dir = ImageManager.mApplicationDir;
+            state.SetValue(null, Enum.Parse(state.FieldType, "eDesignTime"));
+            ImageManager.mApplicationDir = AppDomain.CurrentDomain.BaseDirectory;
+            MapTree tree;
+            try { tree = new MapTree(MapTree.MapVendor_t.eMapVendorKompass | MapTree.MapVendor_t.eMapVendorAlpenverein); }
+            finally { state.SetValue(null, runTime); ImageManager.mApplicationDir = dir; }
             tree.Show();
             return tree;
         }

@@ -25,7 +25,7 @@ namespace zaltalin
 
 		public string[] GetDirectories()
 		{
-			string dirs = Properties.inst().getString("MapSearch", "Directories") ?? "";
+			string dirs = dradevex.Properties.inst().getString("MapSearch", "Directories") ?? "";
 			return dirs.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 		}
 
@@ -73,7 +73,7 @@ namespace zaltalin
 			FormClosed += (s, e) =>
 			{
 				if (DialogResult == DialogResult.OK)
-					Properties.inst().setString("MapSearch", "Directories", string.Join("|", mList.Items.Cast<string>()));
+					dradevex.Properties.inst().setString("MapSearch", "Directories", string.Join("|", mList.Items.Cast<string>()));
 			};
 		}
 	}

@@ -32,6 +32,7 @@ namespace ralnoVan.Tests
             + "[Symbol 2]\r\nTyp=2\r\nText=Gipfel\r\nXKoord=11.4\r\nYKoord=47.7\r\n[Overlay]\r\nSymbols=2\r\n", 2)]
         [InlineData("t.csv", "Latitude;Longitude;Altitude;Distance;Timestamp;Name\n47.5;11.25;600;0;;\"\"\n47.6;11.3;610;13000;;\"\"\n47.7;11.4;0;;;\"Gipfel\"\n", 2)]
         [InlineData("t.nmea", "18.12.2026 10:00:00 LOC: lat=47.5;lon=11.25;alt=600\n18.12.2026 10:00:05 LOC: lat=47.6;lon=11.3;alt=610\n", 1)]
+        [InlineData("t.trk", "[track]\n(47.5,11.25,600,1734516000)\n(47.6,11.3,610)\n(47.7,11.4,0);Gipfel\n", 2)]
         public void AcceptedFormatGivesItsOverlays(string name, string content, int overlays)
         {
             IOverlayReader reader = Reader(name, content);
@@ -46,6 +47,25 @@ namespace ralnoVan.Tests
             {
                 Assert.Equal("Gipfel", list.elementAt(1).Points.getTrackPoint(0).Name);
             }
+        }
+
+        [Fact]
+        public void TrackConvertedToTrkKeepsPointsSegmentsAndNames()
+        {
+            string gpx = Path.Combine(mDir, "t.gpx"), trk = Path.Combine(mDir, "t.trk");
+            File.WriteAllText(gpx, "<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\"><wpt lat=\"47.7\" lon=\"11.4\"><name>Gipfel</name></wpt>"
+                + "<trk><trkseg><trkpt lat=\"47.5\" lon=\"11.25\"><ele>600</ele></trkpt></trkseg><trkseg><trkpt lat=\"47.6\" lon=\"11.3\"/></trkseg></trk></gpx>");
+            Track track = new Track();
+            track.load(gpx);
+            track.save(trk, false);
+            Track back = new Track();
+            back.load(trk);
+            Assert.Equal(track.getTrackPointCount(), back.getTrackPointCount());
+            for (int i = 0; i < track.getTrackPointCount(); i++)
+            {
+                Assert.Equal(track.getTrackPoint(i).toString(), back.getTrackPoint(i).toString());
+            }
+            Assert.Equal("(47.5,11.25,600)", back.getTrackPoint(2).toString());
         }
 
         [Fact]

@@ -27,6 +27,8 @@ namespace dradevex {
           return new TrackStorageCsv();
         case FileFormat.eFileFormats.NMEA:
           return new TrackStorageNmea();
+        case FileFormat.eFileFormats.APEMAP_TRK:
+          return new TrackStorageTrk();
       }
       return null;
     }

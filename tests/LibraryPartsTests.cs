@@ -382,5 +382,36 @@ namespace ralnoVan.Tests
             var res = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(opts, src);
             Assert.False(res.Errors.HasErrors, string.Join("\n", res.Errors.Cast<object>()));
         }
+
+        [Fact]
+        public void TrackAndMapSettingsAreEditedInPropertyView()
+        {
+            var track = zaltalin.settings.track.TrackSettings.me();
+            var free = zaltalin.map.FreeMapSettings.me();
+            var changed = new List<string>();
+            track.Changed += changed.Add;
+            free.Changed += changed.Add;
+            using (var form = new Form { Size = new System.Drawing.Size(700, 500) })
+            {
+                var view = new zaltalin.Gui.property.PropertyView { Dock = DockStyle.Fill };
+                form.Controls.Add(view);
+                view.SelectedObject = track;
+                view.SelectedObject = free;
+                form.Show();
+                var all = LcduiTests.All(view).ToList();
+                // The first "Strichstärke" is the normal track line.
+                all.OfType<TrackBar>().First(c => c.Name == "Strichstärke").Value = 7;
+                Assert.Equal(7, track.TrackStyleNormal.Line.PenSize);
+                Assert.Equal(7f, track.TrackStyleNormal.Line.Pen.Width);
+                Assert.Equal(3, all.OfType<CheckBox>().Count(c => c.Name == "Aktiv"));
+                // Clicking a check box sets its CheckState.
+                all.OfType<CheckBox>().First(c => c.Name == "Aktiv").CheckState = CheckState.Checked;
+                Assert.Equal(new[] { "GPX In Nodepad öffnen" }, track.GetActiveTrackOperations().Select(o => o.DisplayName));
+                var mode = all.OfType<ComboBox>().Single(c => c.Text == "Fehlerdialog anzeigen");
+                mode.SelectedItem = mode.Items.Cast<object>().Single(i => i.ToString() == "Ignorieren");
+                Assert.Equal(zaltalin.map.DownloadSettings.EMode.DoNothing, free.DownloadSettings.ErrorMode);
+                Assert.Equal(new[] { "PenSize", "IsEnabled", "ErrorMode" }, changed.Distinct());
+            }
+        }
     }
 }

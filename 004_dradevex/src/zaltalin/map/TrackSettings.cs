@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using zaltalin.Gui.property;
-using Configurable = zaltalin.Gui.property.ConfigurableAttribute;
-using ConfigurableConstraintRange = zaltalin.Gui.property.ConfigurableConstraintRangeAttribute;
 
 
 namespace zaltalin.map {

@@ -413,5 +413,36 @@ namespace ralnoVan.Tests
                 Assert.Equal(new[] { "PenSize", "IsEnabled", "ErrorMode" }, changed.Distinct());
             }
         }
+
+        [Fact]
+        public void ButtonComboDropDownSelectsItem()
+        {
+            using (var form = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(50, 50), Size = new System.Drawing.Size(300, 200) })
+            {
+                var combo = new zaltalin.Gui.ButtonCombo { Text = "Sortierung", Location = new System.Drawing.Point(10, 10), Size = new System.Drawing.Size(120, 25) };
+                combo.Items.AddRange(new object[] { "Name", "Datum", "Größe" });
+                combo.SelectedItem = "Name";
+                int changes = 0;
+                combo.SelectedIndexChanged += (a, b) => changes++;
+                form.Controls.Add(combo);
+                form.Show();
+                Application.DoEvents();
+                combo.PerformClick();
+                Application.DoEvents();
+                // The open drop-down (Mono keeps every tool strip in ToolStripManager.toolstrips).
+                var strips = (System.Collections.IEnumerable)typeof(ToolStripManager).GetField("toolstrips", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+                var menu = strips.Cast<WeakReference>().Select(w => w.Target).OfType<ContextMenuStrip>().Single(m => m.Visible);
+                Assert.Equal(new[] { "Name", "Datum", "Größe" }, menu.Items.Cast<ToolStripMenuItem>().Select(i => i.Text));
+                Assert.True(((ToolStripMenuItem)menu.Items[0]).Checked);
+                var r = menu.Items[1].Bounds;
+                var p = menu.PointToScreen(new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+                Process.Start(new ProcessStartInfo("xdotool", "mousemove " + p.X + " " + p.Y + " click 1") { UseShellExecute = false }).WaitForExit();
+                var sw = Stopwatch.StartNew();
+                while (changes == 0 && sw.ElapsedMilliseconds < 5000) { Application.DoEvents(); Thread.Sleep(20); }
+                Assert.Equal(1, changes);
+                Assert.Equal("Datum", combo.SelectedItem);
+                Assert.Equal(1, combo.SelectedIndex);
+            }
+        }
     }
 }

@@ -63,7 +63,7 @@ namespace ralnoVan.Tests
         }
 
         [Fact]
-        public void DeferredCallRunsWithStoredArguments()
+        public void DeferredCallsAndThreads()
         {
             var calls = new List<string>();
             ICommand cmd = Command.create((int n, string s) => calls.Add(s + n), 3, "a");
@@ -71,6 +71,25 @@ namespace ralnoVan.Tests
             cmd.Execute();
             cmd.Execute();
             Assert.Equal(new[] { "a3", "a3" }, calls);
+
+            // The same command run on a thread of its own.
+            int threadId = 0;
+            var thread = new dradevex.Threading.ThreadForwarder(dradevex.Threading.ThreadFactory.Create(dradevex.Threading.ThreadType.eNormal,
+                Command.create((int n, string s) => { threadId = Thread.CurrentThread.ManagedThreadId; calls.Add(s + n); }, 4, "b")));
+            thread.Name = "h13";
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(5)));
+            Assert.True(thread.IsStopped());
+            Assert.Equal("b4", calls.Last());
+            Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, threadId);
+            // A failing routine ends its thread only; Stop ends one that does not finish in time.
+            var bad = dradevex.Threading.ThreadFactory.Create(dradevex.Threading.ThreadType.eNormal, () => throw new IOException("x"));
+            bad.Start();
+            Assert.True(bad.Join(TimeSpan.FromSeconds(5)));
+            var hang = dradevex.Threading.ThreadFactory.Create(dradevex.Threading.ThreadType.eNormal, () => Thread.Sleep(60000));
+            hang.Start();
+            hang.Stop(TimeSpan.FromMilliseconds(200));
+            Assert.True(hang.Join(TimeSpan.FromSeconds(5)));
         }
 
         [Fact]

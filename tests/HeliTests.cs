@@ -93,6 +93,32 @@ namespace ralnoVan.Tests
             }
         }
 
+        [Fact]
+        public void TrayWorkingFolderAndHelpGoToXdgOpen()
+        {
+            string dir = NewProfile();
+            AmForm.DefaultHelpUrl = "http://help.example/heli";
+            string bin = Path.Combine(dir, "fakebin");
+            string log = Path.Combine(dir, "xdg-open.log");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> " + log + "\n");
+            Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                TrayItem("Arbeitsverzeichnis öffnen").PerformClick();
+                TrayItem("Hilfe").PerformClick();
+                for (int i = 0; i < 50 && (!File.Exists(log) || File.ReadAllLines(log).Length < 2); i++)
+                    Thread.Sleep(100);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Equal(new[] { dir, "http://help.example/heli" }, File.ReadAllLines(log).OrderBy(l => l[0]).ToArray());
+        }
+
         internal static System.Collections.Generic.IEnumerable<Control> AllControls(Control c)
         {
             foreach (Control child in c.Controls)
@@ -137,6 +163,33 @@ namespace ralnoVan.Tests
             Assert.Equal(dir, s.MonitorFolders[1].Folder.FullName);
             Assert.Equal("bert", s.UserData.LoginData.UserName);
             Assert.Equal("geheim", s.UserData.LoginData.Password);
+        }
+
+        [Fact]
+        public void WatchedFoldersFollowTheSettingsWindow()
+        {
+            string dir = NewProfile();
+            string watched = Path.Combine(dir, "watched");
+            Directory.CreateDirectory(watched);
+            File.WriteAllText(Path.Combine(watched, "map.style"), "style");
+            Settings.Instance.MonitorFolders.ForEach(f => { f.Enabled = false; f.Folder = null; });
+            MonitorDirectoryManager m = MonitorDirectoryManager.Instance;
+            m.setMonitoredDirectories(Settings.Instance.getExistingMonitorFolders());
+            m.setDestinationDirectory(() => new DirectoryInfo(Settings.Instance.Dirs.getOverlayDir(Settings.Instance.UserData)));
+            m.NewOrChangedFilesDetected = null;
+            m.ProgressListener = null;
+
+            SettingsForm form = new SettingsForm();
+            form.Show();
+            Settings.Instance.MonitorFolders[3].Enabled = true;
+            Settings.Instance.MonitorFolders[3].Folder = new DirectoryInfo(watched);
+            form.Close();
+            m.start();
+            string copy = Path.Combine(dir, "overlays", "map.style");
+            for (int i = 0; i < 80 && !File.Exists(copy); i++)
+                Thread.Sleep(100);
+            m.stop();
+            Assert.True(File.Exists(copy));
         }
 
         [Fact]

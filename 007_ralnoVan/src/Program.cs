@@ -140,7 +140,7 @@ namespace ralnoVan
                 });
             cms.Items.Add("Arbeitsverzeichnis öffnen", null, (object obj, EventArgs args) =>
             {
-                System.Diagnostics.Process.Start(Settings.Instance.Dirs.WorkingDir);
+                ProcessHelper.open(Settings.Instance.Dirs.WorkingDir);
             });
             cms.Items.Add(new ToolStripSeparator());
             cms.Items.Add("Hilfe", null,

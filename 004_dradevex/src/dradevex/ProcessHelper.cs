@@ -5,6 +5,17 @@ namespace dradevex
 {
     public class ProcessHelper
     {
+        /// <summary>
+        /// Opens a file, folder or URL with the system's program for it. Mono opens none by itself
+        /// on Linux (Process.Start of a URL or folder throws there): xdg-open does it.
+        /// </summary>
+        public static Process open(string fileOrUrl)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                return Process.Start("xdg-open", "\"" + fileOrUrl + "\"");
+            return Process.Start(fileOrUrl);
+        }
+
         public static bool FindAndKillProcess(string nameE)
         {
             string name = nameE.ToLower();

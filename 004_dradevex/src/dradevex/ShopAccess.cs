@@ -24,8 +24,7 @@ namespace dradevex
         {
             String url = String.Format("http://{0}/shop3/index.php?action=add_product&products_id={1}&external_qty={2}", common.ApplicationContext.me().ApemapCom, (int)product, quantity);
             int res = 33;
-            // Mono opens no URL by itself on Linux; xdg-open hands it to the system browser.
-            try { if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", url); else System.Diagnostics.Process.Start(url); } catch (Exception) { res = 0; }
+            try { ProcessHelper.open(url); } catch (Exception) { res = 0; }
 
             // Process.Start throws when no browser could be started.
             if (res <= 32)

@@ -80,11 +80,7 @@ namespace Gui.Wizard
         {
             try
             {
-                // Mono opens no URL by itself on Linux; xdg-open hands it to the system browser.
-                if (Environment.OSVersion.Platform == PlatformID.Unix)
-                    Process.Start("xdg-open", link);
-                else
-                    Process.Start(link);
+                dradevex.ProcessHelper.open(link);
             }
             catch (Exception)
             {

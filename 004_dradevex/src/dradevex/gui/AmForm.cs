@@ -1,4 +1,4 @@
-using System.Diagnostics;
+
 
 namespace dradevex.gui
 {
@@ -23,7 +23,7 @@ namespace dradevex.gui
         /// </summary>
         public static void showDefaultHelp()
         {
-            Process.Start(DefaultHelpUrl);
+            ProcessHelper.open(DefaultHelpUrl);
         }
     }
 }

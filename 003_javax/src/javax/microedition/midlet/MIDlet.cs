@@ -44,8 +44,7 @@ namespace javax.microedition.midlet
         {
             if (p0.StartsWith("http://") || p0.StartsWith("https://"))
             {
-                // Mono opens no URL by itself on Linux; xdg-open hands it to the system browser.
-                var p = Environment.OSVersion.Platform == PlatformID.Unix ? Process.Start("xdg-open", p0) : Process.Start(p0);
+                dradevex.ProcessHelper.open(p0);
                 return true;
             }
             return false;

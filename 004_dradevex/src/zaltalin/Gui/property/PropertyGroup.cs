@@ -28,7 +28,6 @@ namespace zaltalin.Gui.property
 					c.Size = new Size (Content.ClientSize.Width-xOffsetRight,c.Height);
 				}
             };
-			this.AutoScroll = true;
 			setDeleteHandler (null);
         }
 

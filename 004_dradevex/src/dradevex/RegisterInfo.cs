@@ -53,7 +53,8 @@ namespace dradevex
         void mLinkMore_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             string path = "http://product.example/unregistered.shtml";
-            int result = (int)WinApi.ShellExecute(IntPtr.Zero, "open", path, null, null, 1);
+            int result = 33;
+            try { ProcessHelper.open(path); } catch (Exception) { result = 0; }
             if (result <= 32)
             {
                 Log.logErrorUi("Öffnen von \"" + path + "\" fehlgeschlagen!");
@@ -72,7 +73,8 @@ namespace dradevex
 
         public static void download(string download_url)
         {
-            int result = (int)WinApi.ShellExecute(IntPtr.Zero, "open", download_url, null, null, 1);
+            int result = 33;
+            try { ProcessHelper.open(download_url); } catch (Exception) { result = 0; }
             if (result <= 32)
             {
                 Log.logErrorUi("Öffnen von \"" + download_url + "\" fehlgeschlagen!");

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace ralnoVan.Tests
 {
-    public class FileExplorerTests : IDisposable
+    public partial class FileExplorerTests : IDisposable
     {
         private readonly string mRoot = Path.Combine(Path.GetTempPath(), "fileexplorer-" + Guid.NewGuid().ToString("N"));
 
@@ -43,6 +43,17 @@ namespace ralnoVan.Tests
                 System.Threading.Thread.Sleep(20);
             }
             Assert.True(condition());
+        }
+
+        /// <summary>Lets the UI finish a transfer (the busy overlay is hidden through the message loop) before the form closes.</summary>
+        private static void settle()
+        {
+            var sw = Stopwatch.StartNew();
+            while (sw.ElapsedMilliseconds < 500)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
         }
 
         [Fact]
@@ -92,6 +103,7 @@ namespace ralnoVan.Tests
                 waitFor(() => picker.getAllPossibleDrives().OfType<ApemapDeviceNetwork>().Any());
                 Assert.Equal(2, picker.getAllPossibleDrives().Count);
                 Assert.Equal(Path.Combine(phone, "navbr"), picker.getSelectedDrive().getRootDir());
+                settle();
                 form.Close();
             }
         }

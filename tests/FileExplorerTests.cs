@@ -1,14 +1,10 @@
 using System;
-using System.Collections;
-using System.Drawing;
-using System.Reflection;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using dradevex;
 using dradevex.Directories;
-using dradevex.util;
 using Xunit;
 
 namespace ralnoVan.Tests
@@ -22,10 +18,6 @@ namespace ralnoVan.Tests
             Directory.CreateDirectory(mRoot);
             Properties.createInstance(Path.Combine(mRoot, "profile"));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "phones.xml"), Path.Combine(mRoot, "profile", "phones.xml"));
-            // ImageManager reads images beside the executable (here the test runner): hand it the ones the build copied
-            var images = (Hashtable)typeof(ImageManager).GetField("mImageTable", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ImageManager.me());
-            foreach (string name in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images")))
-                images[Path.GetFileName(name)] = Image.FromFile(name);
         }
 
         public void Dispose()

@@ -56,7 +56,7 @@ namespace ralnoVan.Tests
         }
 
         /// <summary>Once a window with that title shows, act on it (on its own thread).</summary>
-        private static void onDialog(string title, Action<Form> act)
+        private static IDisposable onDialog(string title, Action<Form> act)
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -67,6 +67,15 @@ namespace ralnoVan.Tests
                 f.Invoke((Action)(() => act(f)));
             };
             timer.Start();
+            return timer;
+        }
+
+        /// <summary>Closes the screen once its search thread has ended.</summary>
+        private static void close(MapTree tree)
+        {
+            object thread = typeof(MapTree).GetField("mSearchThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tree);
+            waitFor(() => !(bool)thread.GetType().GetProperty("IsAlive").GetValue(thread));
+            tree.Close();
         }
 
         private static T find<T>(Control parent, string name) where T : Control
@@ -93,7 +102,7 @@ namespace ralnoVan.Tests
                 .Select(v => v.Text + ":" + string.Join(",", v.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t))));
         }
 
-        private static MapTree open()
+        private static MapTree open(MapTree.MapVendor_t vendors = MapTree.MapVendor_t.eMapVendorKompass | MapTree.MapVendor_t.eMapVendorAlpenverein)
         {
             // AmFormBase loads its icon from the application folder, under the test runner that of xunit.console.exe:
             // while the form is built, ImageManager's design-time folder (the test's) stands for it
@@ -103,7 +112,7 @@ namespace ralnoVan.Tests
             state.SetValue(null, Enum.Parse(state.FieldType, "eDesignTime"));
             ImageManager.mApplicationDir = AppDomain.CurrentDomain.BaseDirectory;
             MapTree tree;
-            try { tree = new MapTree(MapTree.MapVendor_t.eMapVendorKompass | MapTree.MapVendor_t.eMapVendorAlpenverein); }
+            try { tree = new MapTree(vendors); }
             finally { state.SetValue(null, runTime); ImageManager.mApplicationDir = dir; }
             tree.Show();
             return tree;
@@ -132,7 +141,7 @@ namespace ralnoVan.Tests
                 Assert.Equal(new[] { mDir1, mDir2 }, zaltalin.MapSearchPathes.me().GetDirectories());
                 waitFor(() => maps(tree).Length == 3);
                 Assert.Equal("Kompass:Karwendel (1:50000),Karwendel Nord (1:25000);Alpenverein:Wetterstein (1:25000)", vendors(tree));
-                tree.Close();
+                close(tree);
             }
         }
 
@@ -161,7 +170,55 @@ namespace ralnoVan.Tests
                 Assert.StartsWith("Karwendel@", (string)sel.mExport["map1"]);
                 Assert.Equal("2", sel.mExport["scalefactor1"]);
                 Assert.Equal("11.3@47.55@11.6@47.4", sel.mExport["area"]);
-                tree.Close();
+                close(tree);
+            }
+        }
+
+        [Fact]
+        public void VendorNodeOfGroupMapsExportsThemAll()
+        {
+            Properties.inst().setString("MapSearch", "Directories", mDir1);
+            using (MapTree tree = open())
+            {
+                waitFor(() => maps(tree).Length == 2);
+                find<TreeView>(tree, "treeView1").SelectedNode = maps(tree)[0].Parent;
+                Apemap.me().mMobilePhoneSelection.mExport = null;
+                onDialog("Handy auswählen", f =>
+                {
+                    find<ComboBox>(f, "mCombo_vendor").SelectedItem = "Android";
+                    find<ComboBox>(f, "mCombo_Phone").SelectedIndex = 0;
+                    find<Button>(f, "ok").PerformClick();
+                });
+                find<Button>(tree, "mStart").PerformClick();
+                Hashtable export = Apemap.me().mMobilePhoneSelection.mExport;
+                Assert.StartsWith("Karwendel Nord@", (string)export["map0"]);
+                Assert.StartsWith("Karwendel@", (string)export["map1"]);
+                close(tree);
+            }
+        }
+
+        [Fact]
+        public void SwissMapIsCopiedToTheCacheOnce()
+        {
+            Directory.CreateDirectory(Path.Combine(mDir2, "swissmaps"));
+            File.WriteAllText(Path.Combine(mDir2, "swissmaps", "engadin.xol"), "Name=Engadin\nScale=50000\nTopLeft=46.60,9.70\nBottomRight=46.40,10.10\n");
+            Properties.inst().setString("MapSearch", "Directories", mDir2);
+            int asked = 0;
+            using (onDialog("Frage", f => { asked++; click(f, "Yes"); }))
+            using (MapTree tree = open(MapTree.MapVendor_t.eMapVendorSwiss))
+            {
+                waitFor(() => maps(tree).Length == 1);
+                MapEntry engadin = (MapEntry)maps(tree)[0].Tag;
+                Assert.StartsWith(Path.Combine(mRoot, "profile", "cache"), engadin.getFullFileName());
+                Assert.True(File.Exists(engadin.getFullFileName()));
+
+                using (onDialog("Frage", f => { asked++; click(f, "Yes"); }))
+                {
+                    find<Button>(tree, "searchBtn").PerformClick();
+                    waitFor(() => maps(tree).Length == 1);
+                }
+                Assert.Equal(1, asked);
+                close(tree);
             }
         }
 
@@ -192,7 +249,7 @@ namespace ralnoVan.Tests
                 Assert.StartsWith("Scharnitz", find<Label>(tree, "mLoc").Text);
                 Assert.Equal("Karwendel (1:50000)", maps(tree).Single(n => n.ForeColor == Color.Green).Text);
                 Assert.Equal(2, maps(tree).Count(n => n.ForeColor == Color.Red));
-                tree.Close();
+                close(tree);
             }
         }
     }

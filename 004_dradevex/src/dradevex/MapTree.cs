@@ -651,6 +651,7 @@ namespace dradevex {
         }
       }
 
+      if( currEntry == null ) currEntry = selection[0];
       KoamMapExportEx_t mapExportEx = new KoamMapExportEx_t();
       Coordinate topLeft = currEntry.getTopLeft();
       Coordinate bottomRight = currEntry.getBottomRight();

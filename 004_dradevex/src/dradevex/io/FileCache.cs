@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -5,7 +6,8 @@ namespace dradevex.io
 {
 	/// <summary>
 	/// Local copies of map folders (e.g. on a CD) in the profile's folder "cache": a file is copied
-	/// again when its size or time differs from the copy.
+	/// again when its size differs from the copy or its time by 2 s or more (file systems keep times
+	/// with different precision).
 	/// </summary>
 	public static class FileCache
 	{
@@ -24,7 +26,7 @@ namespace dradevex.io
 			{
 				FileInfo src = new FileInfo(file);
 				FileInfo dst = new FileInfo(Path.Combine(cache, file.Substring(folder.Length).TrimStart('/', '\\')));
-				if (!dst.Exists || dst.Length != src.Length || dst.LastWriteTimeUtc != src.LastWriteTimeUtc)
+				if (!dst.Exists || dst.Length != src.Length || Math.Abs((dst.LastWriteTimeUtc - src.LastWriteTimeUtc).TotalSeconds) >= 2)
 					ret.Add(new KeyValuePair<FileInfo, FileInfo>(src, dst));
 			}
 			return ret;

@@ -63,7 +63,7 @@ namespace ralnoVan.Tests
         }
 
         [Fact]
-        public void DeferredCallRunsWithStoredArguments()
+        public void DeferredCallsAndThreads()
         {
             var calls = new List<string>();
             ICommand cmd = Command.create((int n, string s) => calls.Add(s + n), 3, "a");
@@ -71,6 +71,25 @@ namespace ralnoVan.Tests
             cmd.Execute();
             cmd.Execute();
             Assert.Equal(new[] { "a3", "a3" }, calls);
+
+            // The same command run on a thread of its own.
+            int threadId = 0;
+            var thread = new dradevex.Threading.ThreadForwarder(dradevex.Threading.ThreadFactory.Create(dradevex.Threading.ThreadType.eNormal,
+                Command.create((int n, string s) => { threadId = Thread.CurrentThread.ManagedThreadId; calls.Add(s + n); }, 4, "b")));
+            thread.Name = "h13";
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(5)));
+            Assert.True(thread.IsStopped());
+            Assert.Equal("b4", calls.Last());
+            Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, threadId);
+            // A failing routine ends its thread only; Stop ends one that does not finish in time.
+            var bad = dradevex.Threading.ThreadFactory.Create(dradevex.Threading.ThreadType.eNormal, () => throw new IOException("x"));
+            bad.Start();
+            Assert.True(bad.Join(TimeSpan.FromSeconds(5)));
+            var hang = dradevex.Threading.ThreadFactory.Create(dradevex.Threading.ThreadType.eNormal, () => Thread.Sleep(60000));
+            hang.Start();
+            hang.Stop(TimeSpan.FromMilliseconds(200));
+            Assert.True(hang.Join(TimeSpan.FromSeconds(5)));
         }
 
         [Fact]
@@ -381,6 +400,68 @@ namespace ralnoVan.Tests
             var opts = new System.CodeDom.Compiler.CompilerParameters(new[] { "System.dll" }.Concat(refs).ToArray(), output) { GenerateExecutable = output.EndsWith(".exe") };
             var res = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(opts, src);
             Assert.False(res.Errors.HasErrors, string.Join("\n", res.Errors.Cast<object>()));
+        }
+
+        [Fact]
+        public void TrackAndMapSettingsAreEditedInPropertyView()
+        {
+            var track = zaltalin.settings.track.TrackSettings.me();
+            var free = zaltalin.map.FreeMapSettings.me();
+            var changed = new List<string>();
+            track.Changed += changed.Add;
+            free.Changed += changed.Add;
+            using (var form = new Form { Size = new System.Drawing.Size(700, 500) })
+            {
+                var view = new zaltalin.Gui.property.PropertyView { Dock = DockStyle.Fill };
+                form.Controls.Add(view);
+                view.SelectedObject = track;
+                view.SelectedObject = free;
+                form.Show();
+                var all = LcduiTests.All(view).ToList();
+                // The first "Strichstärke" is the normal track line.
+                all.OfType<TrackBar>().First(c => c.Name == "Strichstärke").Value = 7;
+                Assert.Equal(7, track.TrackStyleNormal.Line.PenSize);
+                Assert.Equal(7f, track.TrackStyleNormal.Line.Pen.Width);
+                Assert.Equal(3, all.OfType<CheckBox>().Count(c => c.Name == "Aktiv"));
+                // Clicking a check box sets its CheckState.
+                all.OfType<CheckBox>().First(c => c.Name == "Aktiv").CheckState = CheckState.Checked;
+                Assert.Equal(new[] { "GPX In Nodepad öffnen" }, track.GetActiveTrackOperations().Select(o => o.DisplayName));
+                var mode = all.OfType<ComboBox>().Single(c => c.Text == "Fehlerdialog anzeigen");
+                mode.SelectedItem = mode.Items.Cast<object>().Single(i => i.ToString() == "Ignorieren");
+                Assert.Equal(zaltalin.map.DownloadSettings.EMode.DoNothing, free.DownloadSettings.ErrorMode);
+                Assert.Equal(new[] { "PenSize", "IsEnabled", "ErrorMode" }, changed.Distinct());
+            }
+        }
+
+        [Fact]
+        public void ButtonComboDropDownSelectsItem()
+        {
+            using (var form = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(50, 50), Size = new System.Drawing.Size(300, 200) })
+            {
+                var combo = new zaltalin.Gui.ButtonCombo { Text = "Sortierung", Location = new System.Drawing.Point(10, 10), Size = new System.Drawing.Size(120, 25) };
+                combo.Items.AddRange(new object[] { "Name", "Datum", "Größe" });
+                combo.SelectedItem = "Name";
+                int changes = 0;
+                combo.SelectedIndexChanged += (a, b) => changes++;
+                form.Controls.Add(combo);
+                form.Show();
+                Application.DoEvents();
+                combo.PerformClick();
+                Application.DoEvents();
+                // The open drop-down (Mono keeps every tool strip in ToolStripManager.toolstrips).
+                var strips = (System.Collections.IEnumerable)typeof(ToolStripManager).GetField("toolstrips", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+                var menu = strips.Cast<WeakReference>().Select(w => w.Target).OfType<ContextMenuStrip>().Single(m => m.Visible);
+                Assert.Equal(new[] { "Name", "Datum", "Größe" }, menu.Items.Cast<ToolStripMenuItem>().Select(i => i.Text));
+                Assert.True(((ToolStripMenuItem)menu.Items[0]).Checked);
+                var r = menu.Items[1].Bounds;
+                var p = menu.PointToScreen(new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+                Process.Start(new ProcessStartInfo("xdotool", "mousemove " + p.X + " " + p.Y + " click 1") { UseShellExecute = false }).WaitForExit();
+                var sw = Stopwatch.StartNew();
+                while (changes == 0 && sw.ElapsedMilliseconds < 5000) { Application.DoEvents(); Thread.Sleep(20); }
+                Assert.Equal(1, changes);
+                Assert.Equal("Datum", combo.SelectedItem);
+                Assert.Equal(1, combo.SelectedIndex);
+            }
         }
     }
 }

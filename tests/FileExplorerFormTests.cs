@@ -98,6 +98,7 @@ namespace ralnoVan.Tests
                 view.SelectedNode = waitForNode(tree, "z.txt");
                 menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Löschen").PerformClick();
                 Assert.False(File.Exists(Path.Combine(pc, "z.txt")));
+                Assert.Null(find(view.Nodes, "z.txt"));
 
                 view.SelectedNode = view.Nodes[0];
                 menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Verzeichnis erzeugen").PerformClick();

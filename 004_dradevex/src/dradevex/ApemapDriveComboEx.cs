@@ -64,6 +64,15 @@ namespace dradevex
             mState = new Label { Left = 3, Top = 56, Width = 300, AutoSize = false, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
             Controls.AddRange(new Control[] { mCombo, mAddress, mConnect, mState });
             mCombo.SelectedIndexChanged += (s, e) => setCurrent(mCombo.SelectedItem as IApemapDevice);
+            mCombo.FormattingEnabled = true;
+            mCombo.Format += (s, e) =>
+            {
+                var net = e.ListItem as ApemapDeviceNetwork;
+                if (net != null)
+                {
+                    e.Value = "ftp://" + net.IpAddress + " (" + net.getInfo().getPlatform() + ")";
+                }
+            };
             mConnect.Click += (s, e) => mNetwork.PhoneUrl = mAddress.Text;
             mWired.DevicesChanged = (state, devs) => update(mWiredDevices, devs, state);
             mNetwork.DevicesChanged = (state, devs) => update(mNetworkDevices, devs, state);
@@ -95,6 +104,10 @@ namespace dradevex
             if ((mModes & ConnectionModeTypes.Network) != 0)
             {
                 mNetwork.start();
+            }
+            if (IsHandleCreated)
+            {
+                fill(DevicChangedState.Ready);
             }
             mState.Text = "Suche Telefone...";
         }

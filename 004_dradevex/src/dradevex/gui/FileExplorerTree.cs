@@ -643,7 +643,7 @@ namespace dradevex.gui
                                                            if (Log.askYesNo("Verzeichnis \"" + fe.File.Name + "\" wirklich löschen?"))
                                                            {
                                                                this.DataSource.delete(fe.File, null);
-                                                               this.treeView1.Nodes.Remove(this.treeView1.SelectedNode);
+                                                               this.treeView1.SelectedNode.Remove();
                                                            }
                                                        }
                                                        else
@@ -651,7 +651,7 @@ namespace dradevex.gui
                                                            if (Log.askYesNo("Datei \"" + fe.File.Name + "\" wirklich löschen?"))
                                                            {
                                                                this.DataSource.delete(fe.File, null);
-                                                               this.treeView1.Nodes.Remove(this.treeView1.SelectedNode);
+                                                               this.treeView1.SelectedNode.Remove();
                                                            }
                                                        }
 

@@ -27,7 +27,7 @@ namespace dradevex
 
             mLinkMore = new LinkLabel();
             mLinkMore.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            mLinkMore.Size = new Size(120, 24);
+            mLinkMore.Size = new Size(120, 44);
             mLinkMore.Location = new Point(this.ClientSize.Width - mLinkMore.Width - 10, this.mText.Location.Y);
             mLinkMore.ForeColor = Color.Red;
             mLinkMore.TextAlign = ContentAlignment.MiddleRight;

@@ -13,25 +13,29 @@ namespace dradevex.gui
         /// </summary>
         public static bool InsertNotRegisteredSplash = true;
 
-        private readonly bool mInsertRegisterInfo;
+        private readonly bool mWithoutRegisterInfo;
 
-        public AmForm() : this(true)
+        /// <summary>
+        /// The form shows the free-version banner (RegisterInfo) on top while
+        /// InsertNotRegisteredSplash is true.
+        /// </summary>
+        public AmForm() : this(false)
         {
         }
 
         /// <summary>
-        /// insertRegisterInfo: the form shows the free-version banner (RegisterInfo) on top while
-        /// InsertNotRegisteredSplash is true.
+        /// withoutRegisterInfo: a tool window (licence entry, licence-server admin) that never shows
+        /// the banner.
         /// </summary>
-        public AmForm(bool insertRegisterInfo)
+        public AmForm(bool withoutRegisterInfo)
         {
-            mInsertRegisterInfo = insertRegisterInfo;
+            mWithoutRegisterInfo = withoutRegisterInfo;
         }
 
         protected override void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
-            if (!mInsertRegisterInfo || !InsertNotRegisteredSplash)
+            if (mWithoutRegisterInfo || !InsertNotRegisteredSplash)
                 return;
             // The banner goes above the content: the form grows by its height and moves its
             // controls down (those anchored to the bottom have moved with the growing form).

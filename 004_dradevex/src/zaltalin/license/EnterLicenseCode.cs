@@ -15,7 +15,7 @@ namespace zaltalin.license
         private readonly TextBox mCode = new TextBox { Location = new Point(100, 12), Width = 230, Name = "Code" };
         private readonly Label mStatus = new Label { Location = new Point(8, 72), Size = new Size(330, 44), Name = "Status" };
 
-        public EnterLicenseCode() : base(false)
+        public EnterLicenseCode() : base(true)
         {
             Text = "ape@map freischalten";
             ClientSize = new Size(340, 120);

@@ -14,7 +14,7 @@ namespace zaltalin.ServerAccess.admin
         private readonly LicenseServerClient mClient;
         private readonly ListBox mList = new ListBox { Dock = DockStyle.Fill, Name = "Components" };
 
-        public ComponentsForm(LicenseServerClient client) : base(false)
+        public ComponentsForm(LicenseServerClient client) : base(true)
         {
             mClient = client;
             Text = "Komponenten";

@@ -13,7 +13,7 @@ namespace zaltalin.ServerAccess.admin
         private readonly TextBox mUrl = new TextBox { Location = new Point(80, 10), Width = 260, Name = "Url" };
         private readonly TextBox mPassword = new TextBox { Location = new Point(80, 38), Width = 260, Name = "Password", PasswordChar = '*' };
 
-        public LicenseServerSettings() : base(false)
+        public LicenseServerSettings() : base(true)
         {
             Text = "Lizenzserver";
             ClientSize = new Size(350, 100);

@@ -24,7 +24,7 @@ namespace zaltalin.ServerAccess.admin
         private readonly TextBox mResult = new TextBox { Dock = DockStyle.Bottom, Height = 90, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Name = "Result" };
         private PropertyGridValueContainer mValues;
 
-        public LicenseServerTestForm(LicenseServerClient client, Dictionary<string, object> presets) : base(false)
+        public LicenseServerTestForm(LicenseServerClient client, Dictionary<string, object> presets) : base(true)
         {
             mClient = client;
             mPresets = presets;

@@ -96,6 +96,14 @@ namespace ralnoVan.Tests
         }
 
         [Fact]
+        public void CommandWithoutListenerIsIgnored()
+        {
+            var form = new LForm("No listener");
+            form.addCommand(new Command("OK", Command.OK, 1));
+            CommandButton(form, "OK").PerformClick();
+        }
+
+        [Fact]
         public void ListSelectsByKeysAndMouseAndSendsItsSelectCommand()
         {
             var list = new javax.microedition.lcdui.List("List", javax.microedition.lcdui.List.IMPLICIT);

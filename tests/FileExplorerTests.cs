@@ -1,19 +1,15 @@
 using System;
-using System.Collections;
-using System.Drawing;
-using System.Reflection;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using dradevex;
 using dradevex.Directories;
-using dradevex.util;
 using Xunit;
 
 namespace ralnoVan.Tests
 {
-    public class FileExplorerTests : IDisposable
+    public partial class FileExplorerTests : IDisposable
     {
         private readonly string mRoot = Path.Combine(Path.GetTempPath(), "fileexplorer-" + Guid.NewGuid().ToString("N"));
 
@@ -22,10 +18,6 @@ namespace ralnoVan.Tests
             Directory.CreateDirectory(mRoot);
             Properties.createInstance(Path.Combine(mRoot, "profile"));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "phones.xml"), Path.Combine(mRoot, "profile", "phones.xml"));
-            // ImageManager reads images beside the executable (here the test runner): hand it the ones the build copied
-            var images = (Hashtable)typeof(ImageManager).GetField("mImageTable", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ImageManager.me());
-            foreach (string name in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images")))
-                images[Path.GetFileName(name)] = Image.FromFile(name);
         }
 
         public void Dispose()
@@ -43,6 +35,17 @@ namespace ralnoVan.Tests
                 System.Threading.Thread.Sleep(20);
             }
             Assert.True(condition());
+        }
+
+        /// <summary>Lets the UI finish a transfer (the busy overlay is hidden through the message loop) before the form closes.</summary>
+        private static void settle()
+        {
+            var sw = Stopwatch.StartNew();
+            while (sw.ElapsedMilliseconds < 500)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
         }
 
         [Fact]
@@ -92,6 +95,7 @@ namespace ralnoVan.Tests
                 waitFor(() => picker.getAllPossibleDrives().OfType<ApemapDeviceNetwork>().Any());
                 Assert.Equal(2, picker.getAllPossibleDrives().Count);
                 Assert.Equal(Path.Combine(phone, "navbr"), picker.getSelectedDrive().getRootDir());
+                settle();
                 form.Close();
             }
         }

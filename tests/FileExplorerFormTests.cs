@@ -143,13 +143,21 @@ namespace ralnoVan.Tests
             }
         }
 
+        private static int pointCount(string file)
+        {
+            var track = new Track();
+            track.load(file);
+            return Enumerable.Range(0, track.getTrackPointCount()).Count(i => !track.getTrackPoint(i).isNewSegment());
+        }
+
         [Fact]
-        public void TrackTransferFormCopiesAPhoneTrackToThePcAsGpx()
+        public void TrackTransferFormConvertsTracksBothWays()
         {
             string navbr = makePhone();
             string pc = Path.Combine(mRoot, "pc");
             Directory.CreateDirectory(pc);
-            File.WriteAllText(Path.Combine(pc, "walk.gpx"), "<?xml version=\"1.0\"?><gpx version=\"1.1\" creator=\"t\"></gpx>");
+            File.WriteAllText(Path.Combine(pc, "walk.gpx"), "<?xml version=\"1.0\"?><gpx version=\"1.1\" creator=\"t\"><trk><trkseg>"
+                + "<trkpt lat=\"47.1\" lon=\"11.2\"><ele>600</ele></trkpt><trkpt lat=\"47.2\" lon=\"11.3\"><ele>700</ele></trkpt></trkseg></trk></gpx>");
             File.WriteAllText(Path.Combine(navbr, "tracks", "tour.kml"), "<?xml version=\"1.0\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document><Placemark><LineString>"
                 + "<coordinates>11.25,47.5,600 11.3,47.6,610</coordinates></LineString></Placemark></Document></kml>");
             using (FileExplorerForm form = FileExplorerForm.CreateTrackTransferForm(Path.Combine(pc, "walk.gpx")))
@@ -158,13 +166,14 @@ namespace ralnoVan.Tests
                 TreeView local = field<TreeView>(field<FileExplorerTree>(form, "LocalFileExplorerTree"), "treeView1");
                 waitFor(() => local.SelectedNode != null);
                 Assert.Equal("walk.gpx", local.SelectedNode.Text);
+                click(form, "btn_right");
+                waitFor(() => File.Exists(Path.Combine(navbr, "tracks", "walk.trk")));
+                Assert.Equal(2, pointCount(Path.Combine(navbr, "tracks", "walk.trk")));
                 var remote = field<FileExplorerTree>(form, "RemoteFileExplorerTree");
                 field<TreeView>(remote, "treeView1").SelectedNode = waitForNode(remote, "tour.kml");
                 click(form, "btn_left");
                 waitFor(() => File.Exists(Path.Combine(pc, "tour.gpx")));
-                var track = new Track();
-                track.load(Path.Combine(pc, "tour.gpx"));
-                Assert.Equal(2, Enumerable.Range(0, track.getTrackPointCount()).Count(i => !track.getTrackPoint(i).isNewSegment()));
+                Assert.Equal(2, pointCount(Path.Combine(pc, "tour.gpx")));
                 settle();
                 form.Close();
             }

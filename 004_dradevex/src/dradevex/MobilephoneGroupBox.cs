@@ -271,7 +271,7 @@ namespace dradevex
             string url = this.mDevice.getDescription("deviceinfo");
             try
             {
-                System.Diagnostics.Process.Start(url);
+                ProcessHelper.open(url);
             }
             catch (Exception)
             {

@@ -32,7 +32,7 @@ namespace ralnoVan.Tests
         private static TreeNode waitForNode(FileExplorerTree tree, string text)
         {
             TreeView view = field<TreeView>(tree, "treeView1");
-            waitFor(() => find(view.Nodes, text) != null);
+            MapTreeTests.waitFor(() => find(view.Nodes, text) != null);
             return find(view.Nodes, text);
         }
 
@@ -65,10 +65,10 @@ namespace ralnoVan.Tests
                 var remote = field<FileExplorerTree>(form, "RemoteFileExplorerTree");
                 field<TreeView>(local, "treeView1").SelectedNode = waitForNode(local, "a.txt");
                 click(form, "btn_right");
-                waitFor(() => File.Exists(Path.Combine(navbr, "a.txt")));
+                MapTreeTests.waitFor(() => File.Exists(Path.Combine(navbr, "a.txt")));
                 field<TreeView>(remote, "treeView1").SelectedNode = waitForNode(remote, "b.txt");
                 click(form, "btn_left");
-                waitFor(() => File.Exists(Path.Combine(pc, "b.txt")));
+                MapTreeTests.waitFor(() => File.Exists(Path.Combine(pc, "b.txt")));
                 Assert.Equal("phone", File.ReadAllText(Path.Combine(pc, "b.txt")));
                 settle();
                 form.Close();
@@ -110,7 +110,7 @@ namespace ralnoVan.Tests
                 ButtonCombo order = field<ButtonCombo>(tree, "orderButton");
                 Type menuItem = typeof(ButtonCombo).GetNestedType("MyToolStripMenuItem", BindingFlags.NonPublic);
                 ((ToolStripMenuItem)Activator.CreateInstance(menuItem, order, FileExplorerTree.SortNameDescending, false)).PerformClick();
-                waitFor(() => find(view.Nodes, "c.txt") != null);
+                MapTreeTests.waitFor(() => find(view.Nodes, "c.txt") != null);
                 string[] files = view.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).Where(n => n.EndsWith(".txt")).ToArray();
                 Assert.Equal(new[] { "c.txt", "b.txt" }, files);
                 settle();
@@ -137,7 +137,7 @@ namespace ralnoVan.Tests
                 itemType.GetProperty("Node").SetValue(item, a);
                 var drop = new DragEventArgs(new DataObject(item), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
                 typeof(FileExplorerTree).GetMethod("treeView1_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(remote, new object[] { null, drop });
-                waitFor(() => File.Exists(Path.Combine(navbr, "a.txt")));
+                MapTreeTests.waitFor(() => File.Exists(Path.Combine(navbr, "a.txt")));
                 settle();
                 form.Close();
             }
@@ -164,15 +164,15 @@ namespace ralnoVan.Tests
             {
                 form.Show();
                 TreeView local = field<TreeView>(field<FileExplorerTree>(form, "LocalFileExplorerTree"), "treeView1");
-                waitFor(() => local.SelectedNode != null);
+                MapTreeTests.waitFor(() => local.SelectedNode != null);
                 Assert.Equal("walk.gpx", local.SelectedNode.Text);
                 click(form, "btn_right");
-                waitFor(() => File.Exists(Path.Combine(navbr, "tracks", "walk.trk")));
+                MapTreeTests.waitFor(() => File.Exists(Path.Combine(navbr, "tracks", "walk.trk")));
                 Assert.Equal(2, pointCount(Path.Combine(navbr, "tracks", "walk.trk")));
                 var remote = field<FileExplorerTree>(form, "RemoteFileExplorerTree");
                 field<TreeView>(remote, "treeView1").SelectedNode = waitForNode(remote, "tour.kml");
                 click(form, "btn_left");
-                waitFor(() => File.Exists(Path.Combine(pc, "tour.gpx")));
+                MapTreeTests.waitFor(() => File.Exists(Path.Combine(pc, "tour.gpx")));
                 Assert.Equal(2, pointCount(Path.Combine(pc, "tour.gpx")));
                 settle();
                 form.Close();

@@ -26,17 +26,6 @@ namespace ralnoVan.Tests
             Directory.Delete(mRoot, true);
         }
 
-        private static void waitFor(Func<bool> condition)
-        {
-            var sw = Stopwatch.StartNew();
-            while (!condition() && sw.ElapsedMilliseconds < 15000)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            Assert.True(condition());
-        }
-
         /// <summary>Lets the UI finish a transfer (the busy overlay is hidden through the message loop) before the form closes.</summary>
         private static void settle()
         {
@@ -85,14 +74,14 @@ namespace ralnoVan.Tests
                 picker.CurrentDeviceChanged = d => current = d;
                 form.Controls.Add(picker);
                 form.Show();
-                waitFor(() => current != null);
+                MapTreeTests.waitFor(() => current != null);
                 Assert.Equal(Path.Combine(phone, "navbr"), current.getRootDir());
 
                 picker.EnabledConnectionModes = ApemapDriveComboEx.ConnectionModeTypes.Wired | ApemapDriveComboEx.ConnectionModeTypes.Network;
                 TextBox address = picker.Controls.OfType<TextBox>().Single();
                 address.Text = "ftp://127.0.0.1/";
                 picker.Controls.OfType<Button>().Single().PerformClick();
-                waitFor(() => picker.getAllPossibleDrives().OfType<ApemapDeviceNetwork>().Any());
+                MapTreeTests.waitFor(() => picker.getAllPossibleDrives().OfType<ApemapDeviceNetwork>().Any());
                 Assert.Equal(2, picker.getAllPossibleDrives().Count);
                 Assert.Equal(Path.Combine(phone, "navbr"), picker.getSelectedDrive().getRootDir());
                 settle();

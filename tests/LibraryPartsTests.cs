@@ -336,14 +336,12 @@ namespace ralnoVan.Tests
         {
             var splash = dradevex.gui.SplashScreen.me();
             var formField = typeof(dradevex.gui.SplashScreen).GetField("mForm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            var restore = AppDir(AppDomain.CurrentDomain.BaseDirectory);
             splash.show();
             Form f = null;
             var sw = Stopwatch.StartNew();
             while (f == null && sw.ElapsedMilliseconds < 3000) { Thread.Sleep(20); f = (Form)formField.GetValue(splash); }
             Assert.NotNull(f);
             while (!f.IsHandleCreated && sw.ElapsedMilliseconds < 3000) Thread.Sleep(20);
-            restore.Dispose();
             var opacities = new List<double>();
             while (!f.IsDisposed && sw.ElapsedMilliseconds < 8000)
             {

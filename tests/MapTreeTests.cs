@@ -29,10 +29,6 @@ namespace ralnoVan.Tests
             Directory.CreateDirectory(mDir2);
             Properties.createInstance(Path.Combine(mRoot, "profile"));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "phones.xml"), Path.Combine(mRoot, "profile", "phones.xml"));
-            // ImageManager reads images beside the executable (here the test runner): hand it the ones the build copied
-            var images = (Hashtable)typeof(ImageManager).GetField("mImageTable", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ImageManager.me());
-            foreach (string name in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images")))
-                images[Path.GetFileName(name)] = Image.FromFile(name);
             File.WriteAllText(Path.Combine(mDir1, "karwendel50.gvg"), "Name=Karwendel\nVendor=Kompass\nScale=50000\nTopLeft=47.60,11.20\nBottomRight=47.30,11.80\nGroup=true\n");
             File.WriteAllText(Path.Combine(mDir1, "karwendel25.gvg"), "Name=Karwendel Nord\nVendor=Kompass\nScale=25000\nTopLeft=47.55,11.30\nBottomRight=47.40,11.60\nGroup=true\n");
             File.WriteAllText(Path.Combine(mDir2, "wetterstein.gvg"), "Name=Wetterstein\nVendor=Alpenverein\nScale=25000\nTopLeft=47.45,10.95\nBottomRight=47.35,11.20\n");
@@ -44,7 +40,8 @@ namespace ralnoVan.Tests
             Directory.Delete(mRoot, true);
         }
 
-        private static void waitFor(Func<bool> condition)
+        /// <summary>Runs the message loop until the condition holds (15 s at most).</summary>
+        internal static void waitFor(Func<bool> condition)
         {
             var sw = Stopwatch.StartNew();
             while (!condition() && sw.ElapsedMilliseconds < 15000)
@@ -104,16 +101,7 @@ namespace ralnoVan.Tests
 
         private static MapTree open(MapTree.MapVendor_t vendors = MapTree.MapVendor_t.eMapVendorKompass | MapTree.MapVendor_t.eMapVendorAlpenverein)
         {
-            // AmFormBase loads its icon from the application folder, under the test runner that of xunit.console.exe:
-            // while the form is built, ImageManager's design-time folder (the test's) stands for it
-            FieldInfo state = typeof(ImageManager).GetField("mDesignState", BindingFlags.NonPublic | BindingFlags.Static);
-            object runTime = state.GetValue(null);
-            string dir = ImageManager.mApplicationDir;
-            state.SetValue(null, Enum.Parse(state.FieldType, "eDesignTime"));
-            ImageManager.mApplicationDir = AppDomain.CurrentDomain.BaseDirectory;
-            MapTree tree;
-            try { tree = new MapTree(vendors); }
-            finally { state.SetValue(null, runTime); ImageManager.mApplicationDir = dir; }
+            MapTree tree = new MapTree(vendors);
             tree.Show();
             return tree;
         }

@@ -191,18 +191,6 @@ namespace ralnoVan.Tests
         [Fact]
         public void ImageManagerImagesIconsAndGrey()
         {
-            // Under the test runner the executable is xunit.console.exe: take the designer's fixed folder instead.
-            System.Reflection.FieldInfo state = typeof(ImageManager).GetField("mDesignState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-            object runTime = state.GetValue(null);
-            string dir = ImageManager.mApplicationDir;
-            state.SetValue(null, Enum.Parse(state.FieldType, "eDesignTime"));
-            ImageManager.mApplicationDir = AppDomain.CurrentDomain.BaseDirectory;
-            try { imagesIconsAndGrey(); }
-            finally { state.SetValue(null, runTime); ImageManager.mApplicationDir = dir; }
-        }
-
-        private static void imagesIconsAndGrey()
-        {
             Assert.True(File.Exists(ImageManager.getImageFolder("logo.png")), ImageManager.getImageFolder("logo.png"));
             ImageManager im = ImageManager.me();
             Image logo = im.GetImage("logo.png");

@@ -27,9 +27,6 @@ namespace ralnoVan.Tests
             Directory.CreateDirectory(mRoot);
             Properties.createInstance(Path.Combine(mRoot, "profile"));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "phones.xml"), Path.Combine(mRoot, "profile", "phones.xml"));
-            var images = (Hashtable)typeof(ImageManager).GetField("mImageTable", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ImageManager.me());
-            foreach (string name in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images")))
-                images[Path.GetFileName(name)] = Image.FromFile(name);
             Log.MessageBoxHandler = (info, title, buttons, icon) => { mMessages.Add(info); return DialogResult.OK; };
         }
 

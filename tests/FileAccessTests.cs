@@ -26,10 +26,7 @@ namespace ralnoVan.Tests
 
         public FtpServer(string dir)
         {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            Port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            Port = J2meIoTests.freePort();
             string python = File.Exists("/usr/bin/python3") ? "/usr/bin/python3" : "python3";
             mProcess = Process.Start(new ProcessStartInfo("timeout", "300 " + python + " -m pyftpdlib -i 127.0.0.1 -p " + Port + " -w -d \"" + dir + "\"")
             { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });

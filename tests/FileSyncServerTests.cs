@@ -29,10 +29,7 @@ namespace ralnoVan.Tests
             SetAppSetting("FileSyncInvitationAddress", "127.0.0.1");
             dradevex.Properties.createInstance(mRoot);
             mNavbr = Path.Combine(mRoot, "Devices", "dev42", "navbr");
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            mPort = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            mPort = J2meIoTests.freePort();
             mServer = new FileSyncServer(mPort, dradevex.Directories.NavbrDeviceManager.me());
             mServer.start();
         }

@@ -30,10 +30,7 @@ namespace ralnoVan.Tests
             mServerDir = Path.Combine(mRoot, "server", "anna", "overlays");
             Directory.CreateDirectory(Path.Combine(mWork, "overlays"));
             Directory.CreateDirectory(mServerDir);
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = J2meIoTests.freePort();
             mServer = new stub::SyncServer.SyncServer(port, Path.Combine(mRoot, "server"), new[] { "anna:geheim" });
             mUrl = "http://127.0.0.1:" + port + "/apemap";
         }

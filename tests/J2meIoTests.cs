@@ -26,7 +26,8 @@ namespace ralnoVan.Tests
             return Encoding.UTF8.GetString(ms.ToArray());
         }
 
-        private static int freePort()
+        /// <summary>A free TCP port on 127.0.0.1 for a server a test starts.</summary>
+        internal static int freePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

@@ -23,10 +23,7 @@ namespace ralnoVan.Tests
 
         public LicenceTests()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = J2meIoTests.freePort();
             mServer = new licstub::LicenseServer.LicenseServer(port);
             mUrl = "http://127.0.0.1:" + port + "/license";
             System.Configuration.ConfigurationManager.AppSettings.Get("LicenseServerUrl"); // loads the configuration

@@ -158,10 +158,7 @@ namespace ralnoVan.Tests
             Directory.CreateDirectory(data);
             File.WriteAllText(Path.Combine(data, "AT.txt"), "2775220\tInnsbruck\tInnsbruck\t\t47.26\t11.39\tP\tPPLA\tAT\t\t07\n2766824\tSalzburg\tSalzburg\t\t47.8\t13.04\tP\tPPLA\tAT\t\t05\n");
             File.WriteAllText(Path.Combine(data, "countryInfo.txt"), "#ISO\tISO3\tISO-Numeric\tfips\tCountry\nAT\tAUT\t040\tAU\tAustria\n");
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = J2meIoTests.freePort();
             using (GeoServer.GeoServer server = new GeoServer.GeoServer(port, data))
             {
                 string url = "http://127.0.0.1:" + port, config = Write("test.config", "<configuration><appSettings>"

@@ -218,10 +218,7 @@ namespace ralnoVan.Tests
             Directory.CreateDirectory(data);
             File.WriteAllText(Path.Combine(data, "AT.txt"), "1\tScharnitz\tScharnitz\t\t47.389\t11.265\tP\tPPL\tAT\t\t07\n");
             File.WriteAllText(Path.Combine(data, "countryInfo.txt"), "AT\tAUT\t040\tAU\tAustria\n");
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = J2meIoTests.freePort();
             using (new GeoServer.GeoServer(port, data))
             using (MapTree tree = open())
             {

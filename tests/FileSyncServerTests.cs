@@ -110,7 +110,7 @@ namespace ralnoVan.Tests
         {
             putDeviceFile("maps/a.map", "12345");
             string header;
-            pelvabex.io.FileList list = pelvabex.io.FileList.fromBytes(post("op=getfilelist&folder=maps&maxdepth=2", null, out header));
+            pelvabex.io.FileList list = pelvabex.io.FileList.fromBytes(post("op=getfilelist&folder=/maps&maxdepth=2", null, out header));
             Assert.Equal(new[] { "a.map:5" }, list.mEntries.Select(e => e.mName + ":" + e.mSize).ToArray());
         }
 
@@ -119,6 +119,7 @@ namespace ralnoVan.Tests
         {
             putDeviceFile("tracks/Tür.gpx", "<gpx/>");
             Assert.Equal("<gpx/>", postText("op=getfile&file=tracks/T%FCr.gpx"));
+            Assert.Equal("<gpx/>", postText("op=getfile&file=/tracks/T%FCr.gpx"));
         }
 
         [Fact]
@@ -151,9 +152,11 @@ namespace ralnoVan.Tests
         }
 
         [Fact]
-        public void PathOutsideTheDeviceFolderIsAnError()
+        public void PathsStayInsideTheDeviceFolder()
         {
-            Assert.StartsWith("ERROR;Path outside base folder", postText("op=getfile&file=" + Uri.EscapeDataString(mRoot + "/x")));
+            File.WriteAllText(Path.Combine(mRoot, "secret.txt"), "secret");
+            Assert.StartsWith("ERROR;File not found", postText("op=getfile&file=../../../secret.txt"));
+            Assert.StartsWith("ERROR;File not found", postText("op=getfile&file=" + Uri.EscapeDataString(mRoot + "/secret.txt")));
         }
 
         [Fact]

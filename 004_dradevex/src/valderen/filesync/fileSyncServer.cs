@@ -41,7 +41,7 @@ namespace valderen.filesync
     {
       folderOrFile = folderOrFile.Replace('/', Path.DirectorySeparatorChar);
       folderOrFile = folderOrFile.Replace("..", "");
-      folderOrFile = folderOrFile.TrimStart('\\');
+      folderOrFile = folderOrFile.TrimStart('\\', '/');
       string baseFolder = BaseFolder;
       string basePath = Path.GetFullPath(string.IsNullOrEmpty(baseFolder) ? "." : baseFolder);
       string fullPath = Path.GetFullPath(Path.Combine(basePath, folderOrFile));

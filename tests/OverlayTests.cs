@@ -69,6 +69,39 @@ namespace ralnoVan.Tests
         }
 
         [Fact]
+        public void TrackSavedAsCsvKeepsDecimalHeightsAndMeasuresOnlyTrackPoints()
+        {
+            string gpx = Path.Combine(mDir, "t.gpx"), csv = Path.Combine(mDir, "t.csv");
+            File.WriteAllText(gpx, "<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\"><wpt lat=\"47.7\" lon=\"11.4\"><name>Gipfel</name></wpt>"
+                + "<trk><trkseg><trkpt lat=\"47.5\" lon=\"11.25\"><ele>600.5</ele></trkpt></trkseg><trkseg><trkpt lat=\"47.6\" lon=\"11.3\"/></trkseg></trk></gpx>");
+            Track track = new Track();
+            track.load(gpx);
+            track.save(csv, false);
+            string[] lines = File.ReadAllLines(csv);
+            int expected = (int)track.getTrackPoint(2).distance(track.getTrackPoint(4));
+            Assert.Equal(expected.ToString(), lines[4].Split(';')[3]);
+            Track back = new Track();
+            back.load(csv);
+            Assert.Equal(600.5, back.getTrackPoint(1).getAltitude(), 6);
+        }
+
+        [Fact]
+        public void TrackSavedAsKmlReadsBackItsPoints()
+        {
+            string gpx = Path.Combine(mDir, "t.gpx"), kml = Path.Combine(mDir, "t.kml");
+            File.WriteAllText(gpx, "<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\"><trk><trkseg>"
+                + "<trkpt lat=\"47.5\" lon=\"11.25\"><ele>600</ele></trkpt><trkpt lat=\"47.6\" lon=\"11.3\"/></trkseg></trk></gpx>");
+            Track track = new Track();
+            track.load(gpx);
+            track.save(kml, false);
+            Track back = new Track();
+            back.load(kml);
+            Assert.Equal(2, back.getTrackPointCount());
+            Assert.Equal("(47.5,11.25,600)", back.getTrackPoint(0).toString());
+            Assert.Equal(47.6, back.getTrackPoint(1).getLatitude(), 6);
+        }
+
+        [Fact]
         public void UnknownFormatHasNoReader()
         {
             Assert.Null(Reader("notes.txt", "just some text"));

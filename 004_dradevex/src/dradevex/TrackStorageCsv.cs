@@ -24,8 +24,11 @@ namespace dradevex {
                 sw.WriteLine();
                 for(int i=0; i<trk.getTrackPointCount(); ++i) {
                     TrackPoint p=trk.getTrackPoint(i);
-                    if(!p.isNewSegment() && prevPoint != null) totalDistance+=p.distance(prevPoint);
                     bool isWp = !String.IsNullOrEmpty(p.Name) && !p.isNewSegment();
+                    if(!isWp && !p.isNewSegment()) {
+                        if(prevPoint != null) totalDistance+=p.distance(prevPoint);
+                        prevPoint=p;
+                    }
                     StringBuilder line = new StringBuilder();
                     line.Append(p.Latitude).Append(SepChar);
                     line.Append(p.Longitude).Append(SepChar);
@@ -38,7 +41,6 @@ namespace dradevex {
                     } else {
                         sw.WriteLine(line);
                     }
-                    prevPoint=p;
                 }
                 sw.Write(wps);
             }
@@ -55,7 +57,7 @@ namespace dradevex {
                     if(parts.Length>=6) {
                         double lat=ConvertEx.ToDouble(parts[0]);
                         double lon=ConvertEx.ToDouble(parts[1]);
-                        int alt=ConvertEx.ToInt32(parts[2]);
+                        double alt=parts[2].Trim()=="" ? 0 : ConvertEx.ToDouble(parts[2]);
                         String nam=parts[5].Trim();
                         if(nam.StartsWith("\"")) nam=nam.Substring(1);
                         if(nam.EndsWith("\"")) nam=nam.Substring(0, nam.Length-1);

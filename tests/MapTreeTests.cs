@@ -134,12 +134,13 @@ namespace ralnoVan.Tests
         }
 
         [Fact]
-        public void DetailsAndStartHandMapsWithScaleStepsToPhoneSelection()
+        public void DetailsAndStartHandMapsOfTheSetWithScaleStepsToPhoneSelection()
         {
+            File.WriteAllText(Path.Combine(mDir2, "tirol.gvg"), "Name=Tirol\nVendor=Kompass\nScale=100000\nTopLeft=47.70,10.00\nBottomRight=46.80,12.90\n");
             Properties.inst().setString("MapSearch", "Directories", mDir1 + "|" + mDir2);
             using (MapTree tree = open())
             {
-                waitFor(() => maps(tree).Length == 3);
+                waitFor(() => maps(tree).Length == 4);
                 TreeView view = find<TreeView>(tree, "treeView1");
                 view.SelectedNode = maps(tree).Single(n => n.Text.StartsWith("Karwendel Nord"));
                 Assert.Contains("Maßstab: 1:25000", find<Label>(tree, "info").Text);
@@ -156,6 +157,7 @@ namespace ralnoVan.Tests
                 Assert.Equal("Nokia N95", sel.mPhone);
                 Assert.StartsWith("Karwendel Nord@" + Path.Combine(mDir1, "karwendel25.gvg") + "@11.3@47.55@", (string)sel.mExport["map0"]);
                 Assert.StartsWith("Karwendel@", (string)sel.mExport["map1"]);
+                Assert.Null(sel.mExport["map2"]);
                 Assert.Equal("2", sel.mExport["scalefactor1"]);
                 Assert.Equal("11.3@47.55@11.6@47.4", sel.mExport["area"]);
                 close(tree);

@@ -605,7 +605,11 @@ namespace dradevex {
       MapEntry me = getMapEntry(node);
       if( me != null ) {
         if( me.mGroup ) {
-          List<MapEntry> entries = getMapEntries(node.Parent);
+          List<MapEntry> entries = new List<MapEntry>();
+          foreach( TreeNode n in node.Parent.Nodes ) {
+            MapEntry e = getMapEntry(n);
+            if( e != null && e.mGroup ) entries.Add(e);
+          }
           return filterEntries(me, entries);
         } else {
           ret.Add(me);

@@ -67,6 +67,11 @@ namespace ralnoVan.Tests
                 click(form, "btn_right");
                 MapTreeTests.waitFor(() => File.Exists(Path.Combine(navbr, "a.txt")));
                 field<TreeView>(remote, "treeView1").SelectedNode = waitForNode(remote, "b.txt");
+                var picker = field<ApemapDriveComboEx>(form, "apemapDriveComboEx1");
+                Assert.Equal("", field<Label>(picker, "mState").Text);
+                Assert.True(field<ComboBox>(picker, "mCombo").Right <= picker.ClientSize.Width);
+                Assert.Equal("Hersteller", field<Label>(field<MobilephoneGroupBox>(form, "mobilephoneGroupBox1"), "label_vendor").Text);
+                Assert.Equal(255, ((System.Drawing.Bitmap)field<Button>(form, "btn_left").Image).GetPixel(0, 0).A);
                 click(form, "btn_left");
                 MapTreeTests.waitFor(() => File.Exists(Path.Combine(pc, "b.txt")));
                 Assert.Equal("phone", File.ReadAllText(Path.Combine(pc, "b.txt")));

@@ -85,11 +85,11 @@ namespace dradevex
 		}
 
 		/// <summary>
-		/// A text for the user from the section "strings"; the key itself where there is none.
+		/// A text for the user from the section "strings"; else the program's own text, or the key itself.
 		/// </summary>
 		public string getLocalString(string key)
 		{
-			return getString("strings", key) ?? key;
+			return getString("strings", key) ?? Gui.Wizard.RtfDocuments.getLocalString(key);
 		}
 
 		public void setString(string section, string key, string value)

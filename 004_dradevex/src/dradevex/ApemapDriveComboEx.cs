@@ -58,6 +58,7 @@ namespace dradevex
 
         public ApemapDriveComboEx()
         {
+            Size = new System.Drawing.Size(306, 80);
             mCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Left = 3, Top = 3, Width = 300, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
             mAddress = new TextBox { Left = 3, Top = 30, Width = 220, Visible = false };
             mConnect = new Button { Text = "Verbinden", Left = 228, Top = 29, Width = 75, Visible = false };
@@ -105,11 +106,11 @@ namespace dradevex
             {
                 mNetwork.start();
             }
+            mState.Text = "Suche Telefone...";
             if (IsHandleCreated)
             {
                 fill(DevicChangedState.Ready);
             }
-            mState.Text = "Suche Telefone...";
         }
 
         private void stop()

@@ -51,7 +51,8 @@ namespace ralnoVan.Tests
 
         public void Dispose()
         {
-            try { mProcess.Kill(); } catch (Exception) { }
+            // SIGTERM: timeout hands it on to the server, where Kill would end timeout alone
+            try { Process.Start("kill", mProcess.Id.ToString()).WaitForExit(); } catch (Exception) { }
             mProcess.WaitForExit(5000);
         }
     }

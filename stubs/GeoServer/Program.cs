@@ -21,9 +21,8 @@ using System.Threading;
 
 namespace GeoServer
 {
-    public class GeoServer : IDisposable
+    public class GeoServer : StandIn.HttpStandIn
     {
-        private readonly HttpListener mListener = new HttpListener();
         private readonly string mDataDir;
 
         /// <summary>Requests served so far (path and query).</summary>
@@ -32,9 +31,7 @@ namespace GeoServer
         public GeoServer(int port, string dataDir)
         {
             mDataDir = Path.GetFullPath(dataDir);
-            mListener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            mListener.Start();
-            new Thread(serve) { IsBackground = true }.Start();
+            listen("http://127.0.0.1:" + port + "/");
         }
 
         public static void Main(string[] args)
@@ -49,29 +46,7 @@ namespace GeoServer
             Thread.Sleep(Timeout.Infinite);
         }
 
-        public void Dispose()
-        {
-            mListener.Close();
-        }
-
-        private void serve()
-        {
-            while (mListener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try
-                {
-                    ctx = mListener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                ThreadPool.QueueUserWorkItem(_ => handle(ctx));
-            }
-        }
-
-        private void handle(HttpListenerContext ctx)
+        protected override void handle(HttpListenerContext ctx)
         {
             HttpListenerResponse resp = ctx.Response;
             try

@@ -17,18 +17,15 @@ using dradevex;
 
 namespace LicenseServer
 {
-    public class LicenseServer : IDisposable
+    public class LicenseServer : StandIn.HttpStandIn
     {
-        private readonly HttpListener mListener = new HttpListener();
 
         /// <summary>The requests received, as "command field=value ...", in order.</summary>
         public readonly List<string> Requests = new List<string>();
 
         public LicenseServer(int port)
         {
-            mListener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            mListener.Start();
-            new Thread(serve) { IsBackground = true }.Start();
+            listen("http://127.0.0.1:" + port + "/");
         }
 
         public static void Main(string[] args)
@@ -43,29 +40,7 @@ namespace LicenseServer
             Thread.Sleep(Timeout.Infinite);
         }
 
-        public void Dispose()
-        {
-            mListener.Close();
-        }
-
-        private void serve()
-        {
-            while (mListener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try
-                {
-                    ctx = mListener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                ThreadPool.QueueUserWorkItem(_ => handle(ctx));
-            }
-        }
-
-        private void handle(HttpListenerContext ctx)
+        protected override void handle(HttpListenerContext ctx)
         {
             try
             {

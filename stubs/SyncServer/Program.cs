@@ -19,10 +19,9 @@ using pelvabex.io;
 
 namespace SyncServer
 {
-    public class SyncServer : IDisposable
+    public class SyncServer : StandIn.HttpStandIn
     {
         private static readonly Encoding iso88591 = Encoding.GetEncoding("iso-8859-1");
-        private readonly HttpListener mListener = new HttpListener();
         private readonly string mDataDir;
         private readonly Dictionary<string, string> mAccounts = new Dictionary<string, string>();
 
@@ -34,9 +33,7 @@ namespace SyncServer
                 int i = a.IndexOf(':');
                 mAccounts[a.Substring(0, i)] = a.Substring(i + 1);
             }
-            mListener.Prefixes.Add("http://127.0.0.1:" + port + "/apemap/");
-            mListener.Start();
-            new Thread(serve) { IsBackground = true }.Start();
+            listen("http://127.0.0.1:" + port + "/apemap/");
         }
 
         public static void Main(string[] args)
@@ -51,29 +48,7 @@ namespace SyncServer
             Thread.Sleep(Timeout.Infinite);
         }
 
-        public void Dispose()
-        {
-            mListener.Close();
-        }
-
-        private void serve()
-        {
-            while (mListener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try
-                {
-                    ctx = mListener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                ThreadPool.QueueUserWorkItem(_ => handle(ctx));
-            }
-        }
-
-        private void handle(HttpListenerContext ctx)
+        protected override void handle(HttpListenerContext ctx)
         {
             HttpListenerResponse resp = ctx.Response;
             try

@@ -49,17 +49,25 @@ namespace ralnoVan.Tests
             }
         }
 
+        /// <summary>Loads a GPX of that content, saves it under the name and reads that file back.</summary>
+        Track convert(string gpxContent, string name, out Track back)
+        {
+            string gpx = Path.Combine(mDir, "t.gpx"), file = Path.Combine(mDir, name);
+            File.WriteAllText(gpx, "<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\">" + gpxContent + "</gpx>");
+            Track track = new Track();
+            track.load(gpx);
+            track.save(file, false);
+            back = new Track();
+            back.load(file);
+            return track;
+        }
+
         [Fact]
         public void TrackConvertedToTrkKeepsPointsSegmentsAndNames()
         {
-            string gpx = Path.Combine(mDir, "t.gpx"), trk = Path.Combine(mDir, "t.trk");
-            File.WriteAllText(gpx, "<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\"><wpt lat=\"47.7\" lon=\"11.4\"><name>Gipfel</name></wpt>"
-                + "<trk><trkseg><trkpt lat=\"47.5\" lon=\"11.25\"><ele>600</ele></trkpt></trkseg><trkseg><trkpt lat=\"47.6\" lon=\"11.3\"/></trkseg></trk></gpx>");
-            Track track = new Track();
-            track.load(gpx);
-            track.save(trk, false);
-            Track back = new Track();
-            back.load(trk);
+            Track back;
+            Track track = convert("<wpt lat=\"47.7\" lon=\"11.4\"><name>Gipfel</name></wpt>"
+                + "<trk><trkseg><trkpt lat=\"47.5\" lon=\"11.25\"><ele>600</ele></trkpt></trkseg><trkseg><trkpt lat=\"47.6\" lon=\"11.3\"/></trkseg></trk>", "t.trk", out back);
             Assert.Equal(track.getTrackPointCount(), back.getTrackPointCount());
             for (int i = 0; i < track.getTrackPointCount(); i++)
             {
@@ -71,31 +79,20 @@ namespace ralnoVan.Tests
         [Fact]
         public void TrackSavedAsCsvKeepsDecimalHeightsAndMeasuresOnlyTrackPoints()
         {
-            string gpx = Path.Combine(mDir, "t.gpx"), csv = Path.Combine(mDir, "t.csv");
-            File.WriteAllText(gpx, "<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\"><wpt lat=\"47.7\" lon=\"11.4\"><name>Gipfel</name></wpt>"
-                + "<trk><trkseg><trkpt lat=\"47.5\" lon=\"11.25\"><ele>600.5</ele></trkpt></trkseg><trkseg><trkpt lat=\"47.6\" lon=\"11.3\"/></trkseg></trk></gpx>");
-            Track track = new Track();
-            track.load(gpx);
-            track.save(csv, false);
-            string[] lines = File.ReadAllLines(csv);
+            Track back;
+            Track track = convert("<wpt lat=\"47.7\" lon=\"11.4\"><name>Gipfel</name></wpt>"
+                + "<trk><trkseg><trkpt lat=\"47.5\" lon=\"11.25\"><ele>600.5</ele></trkpt></trkseg><trkseg><trkpt lat=\"47.6\" lon=\"11.3\"/></trkseg></trk>", "t.csv", out back);
+            string[] lines = File.ReadAllLines(Path.Combine(mDir, "t.csv"));
             int expected = (int)track.getTrackPoint(2).distance(track.getTrackPoint(4));
             Assert.Equal(expected.ToString(), lines[4].Split(';')[3]);
-            Track back = new Track();
-            back.load(csv);
             Assert.Equal(600.5, back.getTrackPoint(1).getAltitude(), 6);
         }
 
         [Fact]
         public void TrackSavedAsKmlReadsBackItsPoints()
         {
-            string gpx = Path.Combine(mDir, "t.gpx"), kml = Path.Combine(mDir, "t.kml");
-            File.WriteAllText(gpx, "<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\"><trk><trkseg>"
-                + "<trkpt lat=\"47.5\" lon=\"11.25\"><ele>600</ele></trkpt><trkpt lat=\"47.6\" lon=\"11.3\"/></trkseg></trk></gpx>");
-            Track track = new Track();
-            track.load(gpx);
-            track.save(kml, false);
-            Track back = new Track();
-            back.load(kml);
+            Track back;
+            convert("<trk><trkseg><trkpt lat=\"47.5\" lon=\"11.25\"><ele>600</ele></trkpt><trkpt lat=\"47.6\" lon=\"11.3\"/></trkseg></trk>", "t.kml", out back);
             Assert.Equal(2, back.getTrackPointCount());
             Assert.Equal("(47.5,11.25,600)", back.getTrackPoint(0).toString());
             Assert.Equal(47.6, back.getTrackPoint(1).getLatitude(), 6);

@@ -25,7 +25,7 @@ namespace dradevex {
                 for(int i=0; i<trk.getTrackPointCount(); ++i) {
                     TrackPoint p=trk.getTrackPoint(i);
                     bool isWp = !String.IsNullOrEmpty(p.Name) && !p.isNewSegment();
-                    if(!isWp && !p.isNewSegment()) {
+                    if(!p.isPoi()) {
                         if(prevPoint != null) totalDistance+=p.distance(prevPoint);
                         prevPoint=p;
                     }

@@ -116,6 +116,23 @@ namespace ralnoVan.Tests
             Assert.Equal("47.26;11.39", Encoding.ASCII.GetString(leaf[0].Value));
             Assert.Equal("name=Alpen", File.ReadAllText(Path.Combine(mDir, "X.bin")).Trim());
         }
+
+        [Fact]
+        public void BptreeLeafCountsOnlyTheRecordsThePreProcessHookKeeps()
+        {
+            BptreeDatabase db = new BptreeDatabase(mDir);
+            db.PraeprocessRecord = (key, data) => key != "salzburg";
+            db.store(new NamedLocationProvider_BptreeDatabaseRecordEnumeration_Adapter(Sample(), true));
+            var leaf = ReadNode(Path.Combine(mDir, "1", "1.bin"), true);
+            Assert.Equal(new[] { "innsbruck", "zugspitze munchner haus" }, leaf.ConvertAll(e => e.Key).ToArray());
+        }
+
+        [Fact]
+        public void CoordinateTextWestOfGreenwichKeepsItsSign()
+        {
+            Assert.Equal(-0.5, Coordinate.convert("-0:30"));
+            Assert.Equal(-11.395, Coordinate.convert("-11:23:42"), 9);
+        }
     
         [Fact]
         public void ExportsSqlImportAndKeyBase64Files()

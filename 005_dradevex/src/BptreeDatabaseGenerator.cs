@@ -134,7 +134,10 @@ namespace dradevex {
 						lastkey=StringEx.encodeString(data.getKey());
 						lastwrittenkey=lastkey;
 						byte[] data_bytes=data.getBytes();
-						writeRecord(lastkey, data_bytes, bout3);
+						if (!writeRecord(lastkey, data_bytes, bout3)) {
+							// rejected by the pre-process hook: not in this leaf's count
+							k--;
+						}
 					}
 					using (Stream dout2 = openFile (curr_leaf_node_ptr)) {
 						DataStreamHelper.writeInt(dout2,previous_leaf_node_ptr);
@@ -180,10 +183,10 @@ namespace dradevex {
 			writeProperties();
 		}
 
-		private void writeRecord(string key, byte[] bytes, Stream dout) {
+		private bool writeRecord(string key, byte[] bytes, Stream dout) {
 			try {
 				if (PraeprocessRecord!=null && !PraeprocessRecord(key, bytes)) {
-					return;
+					return false;
 				}
 				mRecordCount++;
 				DataStreamHelper.writeUTF(dout,key);
@@ -195,6 +198,7 @@ namespace dradevex {
 			} catch (IOException e){
 				Log.logErrorNoUi(""+e);
 			}
+			return true;
 		}
 
 		private Stream openFile(int pointer) {

@@ -87,7 +87,7 @@ namespace dradevex {
 
 
 			double deg = str2double(coords[0]);
-			if (deg < 0) {
+			if (deg < 0 || coords[0].Trim().StartsWith("-")) {
 				vorzeichen = -1.0;
 				deg = -1.0 * deg;
 			}

@@ -117,6 +117,16 @@ namespace ralnoVan.Tests
         }
 
         [Fact]
+        public void TypeTesterSkipsThePagesOfItsTypes()
+        {
+            InfoPageRtf welcome = rtfPage("Welcome.rtf"), connect = rtfPage("ConnectInfo.rtf");
+            open(welcome, new DocuWebPage { Mode = "install" }, connect);
+            mWizard.PageTester = new WizardPageTesterTypeBased(new[] { typeof(DocuWebPage) });
+            mWizard.NextButton.PerformClick();
+            Assert.Same(connect, mWizard.CurrentPage.GetContainer());
+        }
+
+        [Fact]
         public void PhoneChoiceSetsTheConnectionModes()
         {
             var selection = new PhoneSelectionPage();
@@ -148,6 +158,8 @@ namespace ralnoVan.Tests
             Assert.Equal(navbr, connect.RootDirectory);
             mWizard.NextButton.PerformClick();
             Assert.NotSame(connect, mWizard.CurrentPage.GetContainer());
+            mForm.Dispose();
+            Assert.True(connect.IsDisposed);
         }
 
         [Fact]
@@ -161,6 +173,8 @@ namespace ralnoVan.Tests
             Assert.Equal(navbr, connect.RalrivelDrive.getRootDir());
             mWizard.NextButton.PerformClick();
             Assert.Equal(DialogResult.OK, mForm.DialogResult);
+            mForm.Dispose();
+            Assert.True(connect.IsDisposed);
         }
 
         [Fact]

@@ -134,6 +134,7 @@ namespace Gui.Wizard
             {
                 components.Dispose();
             }
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

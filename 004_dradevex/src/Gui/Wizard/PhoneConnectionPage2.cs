@@ -111,6 +111,7 @@ namespace Gui.Wizard
 			{
 				components.Dispose();
 			}
+			base.Dispose(disposing);
 		}
 
 		private void InitializeComponent()

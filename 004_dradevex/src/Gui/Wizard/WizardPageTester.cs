@@ -30,7 +30,7 @@ namespace Gui.Wizard
         public bool shouldPageBeDisplayed(WizardPage page)
         {
             Type ptype = GetTypeFromPage(page);
-            return ptype !=null && this.skipPages.ContainsKey(ptype);
+            return ptype == null || !this.skipPages.ContainsKey(ptype);
         }
 
         public static Type GetTypeFromPage(WizardPage page)

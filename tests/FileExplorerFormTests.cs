@@ -112,10 +112,12 @@ namespace ralnoVan.Tests
                 Assert.True(Directory.Exists(Path.Combine(pc, "neu")));
 
                 File.WriteAllText(Path.Combine(pc, "c.txt"), "c");
+                tree.IconSource = (fa, fe, state) => 0;
                 ButtonCombo order = field<ButtonCombo>(tree, "orderButton");
                 Type menuItem = typeof(ButtonCombo).GetNestedType("MyToolStripMenuItem", BindingFlags.NonPublic);
                 ((ToolStripMenuItem)Activator.CreateInstance(menuItem, order, FileExplorerTree.SortNameDescending, false)).PerformClick();
                 MapTreeTests.waitFor(() => find(view.Nodes, "c.txt") != null);
+                Assert.Equal(0, find(view.Nodes, "c.txt").ImageIndex);
                 string[] files = view.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).Where(n => n.EndsWith(".txt")).ToArray();
                 Assert.Equal(new[] { "c.txt", "b.txt" }, files);
                 settle();

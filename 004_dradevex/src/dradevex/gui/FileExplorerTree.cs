@@ -238,7 +238,7 @@ namespace dradevex.gui
                     return 1;
                 }
             }
-            return 1;
+            return sel;
         }
 
         public class FileEntryWithData

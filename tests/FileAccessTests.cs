@@ -105,6 +105,7 @@ namespace ralnoVan.Tests
 
             string back = Path.Combine(mRoot, "back");
             Directory.CreateDirectory(back);
+            File.WriteAllText(Path.Combine(back, "a.gpx"), "old");
             fa.download(sub + "/a.gpx", back, null);
             Assert.Equal(File.ReadAllBytes(Path.Combine(mLocal, "a.gpx")), File.ReadAllBytes(Path.Combine(back, "a.gpx")));
 

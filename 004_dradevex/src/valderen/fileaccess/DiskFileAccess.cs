@@ -148,7 +148,7 @@ namespace valderen.fileaccess
 		{
 			if (Directory.Exists(localFolder))
 			{
-				File.Copy(remoteFile, Path.Combine(localFolder, Path.GetFileName(remoteFile)));
+				File.Copy(remoteFile, Path.Combine(localFolder, Path.GetFileName(remoteFile)), true);
 			}
 			else
 			{

@@ -187,10 +187,16 @@ namespace ralnoVan.Tests
             using (UdpClient receiver = new UdpClient(new IPEndPoint(IPAddress.Loopback, FileSyncInviterUdp.InvitationUdpPort)))
             {
                 receiver.Client.ReceiveTimeout = 5000;
-                new FileSyncInviterUdp(mPort, TimeSpan.FromSeconds(5)).sendInvitationOnce();
+                var inviter = new FileSyncInviterUdp(mPort, TimeSpan.FromSeconds(5));
+                inviter.sendInvitationOnce();
                 IPEndPoint from = null;
                 FileSyncServerInvitation inv = FileSyncServerInvitation.fromBytes(receiver.Receive(ref from));
                 Assert.Equal(mPort, inv.mServerPort);
+                // each invitation closes its socket again
+                int open = Directory.GetFiles("/proc/self/fd").Length;
+                for (int i = 0; i < 20; i++)
+                    inviter.sendInvitationOnce();
+                Assert.True(Directory.GetFiles("/proc/self/fd").Length < open + 10);
             }
         }
     }

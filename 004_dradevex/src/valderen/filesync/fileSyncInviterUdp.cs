@@ -57,6 +57,7 @@ namespace valderen.filesync
       };
       byte[] data = invit.toBytes();
       sender.Send(data, data.Length, new IPEndPoint(IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["FileSyncInvitationAddress"] ?? "255.255.255.255"), InvitationUdpPort));
+      sender.Close();
       Console.WriteLine("Sent Invitation: " + invit);
     }
 

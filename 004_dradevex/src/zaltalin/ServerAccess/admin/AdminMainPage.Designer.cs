@@ -17,6 +17,10 @@ namespace zaltalin.ServerAccess.admin
 			{
 				components.Dispose();
 			}
+			if (disposing && session != null)
+			{
+				Connect_Click(null, null); // ends the open session
+			}
 			base.Dispose(disposing);
 		}
 

@@ -185,13 +185,15 @@ namespace dradevex {
                     if(File.Exists(logFile))
                         File.Delete(logFile);
                     // make a copy of the log file, so everything gets sent (an existing file might be locked):
-                    File.Copy(logDir, logFile);
+                    if(File.Exists(logDir))
+                        File.Copy(logDir, logFile);
 
                     string logFile2=Path.Combine(phoneInfoDir, Path.GetFileName(logDir2));
                     if(File.Exists(logFile2))
                         File.Delete(logFile2);
                     // make a copy of the log file, so everything gets sent (an existing file might be locked):
-                    File.Copy(logDir2, logFile2);
+                    if(File.Exists(logDir2))
+                        File.Copy(logDir2, logFile2);
                 }
 
                 dradevex.net.XZip.zipDirectory(phoneInfoDir, zipFile);

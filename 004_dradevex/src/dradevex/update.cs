@@ -44,7 +44,7 @@ namespace dradevex
                         // desktop update request confirmed...
 
 
-                        System.Diagnostics.Process.Start("http://www.vendor.example/downloads/Setup.exe");
+                        System.Diagnostics.Process.Start("https://www.vendor.example/downloads/Setup.exe");
 
                         System.Threading.Thread.Sleep(3000);
 

@@ -15,7 +15,7 @@ namespace dradevex.map {
         public static TreeEntryType Kuemmerly = new TreeEntryType("kuemmerly24.png", 9, "map_kuemmerly.html", true);
         public static TreeEntryType Online = new TreeEntryType("apemap24.png", 10, "index.html", true);
         
-        private static TreeEntryType[] AllTypes = { Root, Directory, Map, Kompass, Alpenverein, Swissmap, Apemap, Overview, FreeMaps, Kuemmerly };
+        private static TreeEntryType[] AllTypes = { Root, Directory, Map, Kompass, Alpenverein, Swissmap, Apemap, Overview, FreeMaps, Kuemmerly, Online };
         
         public string ImageName { get; set; }
         public string HtmlInfoPageName { get; set; }

@@ -19,6 +19,8 @@ namespace dradevex {
                                                         "Fehlerdaten werden gesammelt, bitte um etwas Geduld, das kann etwas dauern...", delegate() {
                     // collect the phone directories:
                     string zipFile=collectHandyInfo();
+                    if(zipFile==null)
+                        return;
                     // show directory of created zip-file:
                     WinApi.ShellExecute(IntPtr.Zero, "open", Path.GetDirectoryName(zipFile), null, null, /*SW_SHOWNORMAL*/1);
                     dradevex.gui.TopMostMessageBox.Show("Bitte sende die Datei \""+Path.GetFileName(zipFile)

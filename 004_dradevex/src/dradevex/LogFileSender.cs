@@ -19,6 +19,8 @@ namespace dradevex {
                                                         "Fehlerdaten werden gesammelt, bitte um etwas Geduld, das kann etwas dauern...", delegate() {
                     // collect the phone directories:
                     string zipFile=collectHandyInfo();
+                    if(zipFile==null)
+                        return;
                     // show directory of created zip-file:
                     WinApi.ShellExecute(IntPtr.Zero, "open", Path.GetDirectoryName(zipFile), null, null, /*SW_SHOWNORMAL*/1);
                     dradevex.gui.TopMostMessageBox.Show("Bitte sende die Datei \""+Path.GetFileName(zipFile)
@@ -185,13 +187,15 @@ namespace dradevex {
                     if(File.Exists(logFile))
                         File.Delete(logFile);
                     // make a copy of the log file, so everything gets sent (an existing file might be locked):
-                    File.Copy(logDir, logFile);
+                    if(File.Exists(logDir))
+                        File.Copy(logDir, logFile);
 
                     string logFile2=Path.Combine(phoneInfoDir, Path.GetFileName(logDir2));
                     if(File.Exists(logFile2))
                         File.Delete(logFile2);
                     // make a copy of the log file, so everything gets sent (an existing file might be locked):
-                    File.Copy(logDir2, logFile2);
+                    if(File.Exists(logDir2))
+                        File.Copy(logDir2, logFile2);
                 }
 
                 dradevex.net.XZip.zipDirectory(phoneInfoDir, zipFile);

@@ -19,7 +19,7 @@ namespace zaltalin.ServerAccess.admin
 			}
 			if (disposing && session != null)
 			{
-				Connect_Click(null, null); // ends the open session
+				session.Dispose();
 			}
 			base.Dispose(disposing);
 		}

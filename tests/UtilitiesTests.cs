@@ -48,6 +48,9 @@ namespace ralnoVan.Tests
             try { args.ShowOptionsHelp(); } finally { Console.SetOut(old); }
             Assert.Contains("-f, --folder", help.ToString());
             Assert.Contains("...required, working folder", help.ToString());
+            args.Add(new CommandLineArgument("--maxCount", "-m", CommandLineArgument.eType.TYPE_INTEGER, false, ""));
+            args.SetDefaultValue("5");
+            Assert.Equal(5, args.GetParamInt("--maxCount"));
         }
 
         private static void writeAndReadBack(IniFile ini)
@@ -131,6 +134,8 @@ namespace ralnoVan.Tests
             List<string> found = new List<string>();
             File.WriteAllText(Path.Combine(mDir, "a.gpx"), "a");
             DirectoryScanner.me().addEntry(new DirectoryScannerEntry(mDir, "*.gpx", f => { lock (found) found.Add(f.Name); return true; }, true));
+            // a missing folder is reported (to no one here) and dropped, the scan goes on
+            DirectoryScanner.me().addEntry(new DirectoryScannerEntry(Path.Combine(mDir, "fehlt"), "*.gpx", f => true, true));
             DirectoryScanner.me().start();
             try
             {

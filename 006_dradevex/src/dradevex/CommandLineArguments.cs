@@ -109,7 +109,7 @@ namespace dradevex
         
         CommandLineArgument getParam( String name )
         {
-            CommandLineArgument arg = (CommandLineArgument)mArgs[name];            
+            CommandLineArgument arg = (CommandLineArgument)mArgs[name.ToLower()];            
             if (arg == null) throw new Exception("Unkown parameter \"" + name + "\"");
             return arg;
         }

@@ -133,7 +133,7 @@ namespace dradevex.util
 
         public virtual void onError(DirectoryScanner scanner, DirectoryScannerEntry entry, Exception e)
         {
-            ErrorEvent(scanner, entry, e);
+            if (ErrorEvent != null) ErrorEvent(scanner, entry, e);
         }
 
         public void start()

@@ -33,6 +33,9 @@ namespace ralnoVan.Tests
             File.WriteAllText(Path.Combine(watched, "config.ini"), "[x]");
             File.WriteAllText(Path.Combine(watched, "notes.txt"), "just text");
             File.WriteAllText(Path.Combine(watched, "empty.gpx"), "<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\"/>");
+            // a copy that fails (folders of that name stand in the destination) is reported, the other files still go on
+            File.Copy(Path.Combine(watched, "tour.gpx"), Path.Combine(watched, "busy.gpx"));
+            Directory.CreateDirectory(Path.Combine(dest, "busy.gpx", "busy.gpx"));
 
             MonitorDirectoryManager m = new MonitorDirectoryManager();
             Listener listener = new Listener();
@@ -50,7 +53,8 @@ namespace ralnoVan.Tests
             Assert.Equal(2, detected.Count);
             Assert.Contains("Unbekanntes Overlay File! in Datei \"notes.txt\"!", listener.Errors);
             Assert.Contains("Kein overlay gefunden! in Datei \"empty.gpx\"!", listener.Errors);
-            Assert.Equal(2, listener.Errors.Count);
+            Assert.Contains(listener.Errors, e => e.StartsWith("Fehler aufgetreten") && e.EndsWith(" in Datei \"busy.gpx\"!"));
+            Assert.Equal(3, listener.Errors.Count);
         }
     }
 }

@@ -171,7 +171,16 @@ namespace ralnoVan.sync
                         {
                             if (isValidOverlayFile(mfc.NewFile, out errorInfo))
                             {
-                                File.Copy(mfc.NewFile.FullName, mfc.OldFile.FullName, true);
+                                try
+                                {
+                                    File.Copy(mfc.NewFile.FullName, mfc.OldFile.FullName, true);
+                                }
+                                catch (Exception e)
+                                {
+                                    // not copied: reported, and found again at the next check
+                                    OnError("Fehler aufgetreten \"" + e.Message + "\" in Datei \"" + Path.GetFileName(mfc.NewFile.FullName) + "\"!");
+                                    continue;
+                                }
                                 mfc.OldFile = new FileInfo(mfc.OldFile.FullName);
                                 validChangedFiles.Add(mfc);
                             }

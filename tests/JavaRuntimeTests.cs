@@ -22,6 +22,15 @@ namespace ralnoVan.Tests
             StringBuffer sb = new StringBuffer("x").append(42).append('-').append(true);
             sb.insert(0, "<").deleteCharAt(1);
             Assert.Equal("<42-true", sb.toString());
+            StringJava js = new StringJava("banana");
+            Assert.Equal("nan", js.substring(2, 5));
+            Assert.Equal("bxnana", js.replaceFirst("a", "x"));
+            Assert.Equal("banana!", js.concat("!"));
+            Assert.Equal("banana", js.toString());
+            Assert.Equal(new[] { "ba", "a", "a" }, js.split("n", 0));
+            Assert.Equal(new[] { "ba", "a", "a" }, js.split("n", -1));
+            Assert.Equal(35, CharacterJava.digit('Z', 36));
+            Assert.Equal(-1, CharacterJava.digit('g', 16));
             Assert.Equal(-17, Integer.parseInt("-17"));
             Assert.Equal("ff", Integer.toHexString(255));
             Assert.True(new Integer(3).compareTo(new Integer(5)) < 0);
@@ -224,6 +233,18 @@ namespace ralnoVan.Tests
             Assert.NotEqual(System.Threading.Thread.CurrentThread.ManagedThreadId, job.ThreadId);
             Assert.Equal("worker", t.getName());
             Assert.False(t.isAlive());
+        }
+
+        [Fact]
+        public void ClassNamesAndSystemHelpers()
+        {
+            Class c = new Integer(1).getClass();
+            Assert.Equal("java.lang.Integer", c.getName());
+            Assert.Same(c, Class.forName(c.getName()));
+            Assert.Throws<ClassNotFoundException>(() => Class.forName("java.lang.NoSuchClass"));
+
+            Assert.Empty(SystemJava.ArrayInit<int>(0, 3));
+            SystemJava.MeastureEnd(SystemJava.MeasureBegin("step"));
         }
     }
 }

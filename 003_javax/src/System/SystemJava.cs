@@ -46,7 +46,7 @@ namespace System {
 		
 		
 		public static ArrayType[][] ArrayInit<ArrayType>(int size1, int size2) {
-			if (size1 <= 0) {
+			if (size1 < 0) {
 				return null;
 			}
 			ArrayType[][] ret = new ArrayType[size1][];
@@ -121,7 +121,7 @@ namespace System {
 
 			var watch = new WatchEntry { Name = name };
 			watch.StartTimeStamp = DateTime.Now.Ticks;
-			SystemJava.CurrentWatch.Watches.Add(watch);
+			(SystemJava.CurrentWatch ?? RootWatch).Watches.Add(watch);
 			SystemJava.CurrentWatch = watch;
 
 			stopWatch.Start();

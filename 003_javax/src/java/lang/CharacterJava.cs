@@ -7,7 +7,8 @@ namespace java.lang
 
 		public static int digit(char ch, int radix)
 		{
-			return System.Convert.ToInt32(ch.ToString(), radix); 
+			int d = ch >= '0' && ch <= '9' ? ch - '0' : ch >= 'a' && ch <= 'z' ? ch - 'a' + 10 : ch >= 'A' && ch <= 'Z' ? ch - 'A' + 10 : -1;
+			return radix >= MIN_RADIX && radix <= MAX_RADIX && d < radix ? d : -1;
 		}
 
 		public static char toLowerCase(char ch)

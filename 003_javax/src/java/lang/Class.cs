@@ -36,7 +36,7 @@ namespace java.lang
             System.Type type = System.Reflection.Assembly.GetExecutingAssembly().GetType(className, false, true);
             if ((object)type == (object)null)
             {
-                type = System.Reflection.Assembly.GetEntryAssembly().GetType(className, false, true);
+                type = System.Reflection.Assembly.GetEntryAssembly()?.GetType(className, false, true);
             }
             if ((object)type != (object)null)
             {
@@ -44,7 +44,7 @@ namespace java.lang
             }
             else
             {
-                throw new System.Exception(className + " not found");
+                throw new ClassNotFoundException(className + " not found");
             }
         }
 
@@ -62,7 +62,7 @@ namespace java.lang
 
         public virtual string getName()
         { 
-            return type.Name;
+            return type.FullName;
         }
         public override string toString()
         {

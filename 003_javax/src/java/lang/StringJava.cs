@@ -147,8 +147,7 @@ namespace java.lang
 
 		public virtual string concat(string str)
 		{
-			internalString = internalString + str;
-			return internalString;
+			return internalString + str;
 		}
 
 		public virtual bool endsWith(string p0)
@@ -229,13 +228,14 @@ namespace java.lang
 
 		public virtual string replaceFirst(string p0, string p1)
 		{
-			return internalString.Replace(p0, p1);
+			int i = internalString.IndexOf(p0);
+			return i < 0 ? internalString : internalString.Substring(0, i) + p1 + internalString.Substring(i + p0.Length);
 		}
 
 		public virtual string[] split(string p0, int p1)
 		{
 			return internalString.Split(
-				new string[] {p0}, p1, StringSplitOptions.None);
+				new string[] {p0}, p1 > 0 ? p1 : int.MaxValue, StringSplitOptions.None);
 		}
 
 		public virtual string[] split(string p0)
@@ -262,7 +262,7 @@ namespace java.lang
 
 		public virtual string substring(int p0, int p1)
 		{
-			return internalString.Substring(p0, p1);
+			return internalString.Substring(p0, p1 - p0);
 		}
 		
 		public virtual char[] toCharArray()

@@ -235,6 +235,42 @@ namespace ralnoVan.Tests
             Assert.False(t.isAlive());
         }
 
+        class Sleeper : Runnable
+        {
+            public bool Woken;
+            public void run()
+            {
+                try { System.Threading.Thread.Sleep(300); } catch (ThreadInterruptedException) { Woken = true; }
+            }
+        }
+
+        [Fact]
+        public void WaitAndJoinWithZeroTimeoutAndInterrupt()
+        {
+            ObjectJava o = new ObjectJava();
+            bool notified = false;
+            System.Threading.Thread notifier = new System.Threading.Thread(() => { System.Threading.Thread.Sleep(200); lock (o) { notified = true; o.notify(); } });
+            lock (o)
+            {
+                notifier.Start();
+                o.wait(0);
+                Assert.True(notified);
+            }
+
+            Sleeper sleeper = new Sleeper();
+            java.lang.Thread t = new java.lang.Thread(sleeper);
+            t.start();
+            t.join(0);
+            Assert.False(t.isAlive());
+
+            t = new java.lang.Thread(sleeper);
+            t.start();
+            t.interrupt();
+            Assert.True(t.isInterrupted());
+            t.join();
+            Assert.True(sleeper.Woken);
+        }
+
         [Fact]
         public void ClassNamesAndSystemHelpers()
         {

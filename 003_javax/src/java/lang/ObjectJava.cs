@@ -40,13 +40,13 @@ namespace java.lang
 
         public virtual void wait(Int64 timeOut, int nanos)
         {
-            Monitor.Wait(this, (int)timeOut);
+            Monitor.Wait(this, timeOut == 0 && nanos == 0 ? Timeout.Infinite : (int)timeOut);
         }
 
 
 		public virtual void wait(Int64 timeOut)
 		{
-			Monitor.Wait(this, (int)timeOut);
+			Monitor.Wait(this, timeOut == 0 ? Timeout.Infinite : (int)timeOut);
 		}
 
 		public virtual bool equals(ObjectJava toCompare)

@@ -2,12 +2,14 @@ namespace java.lang
 {
 	using System;
 	using System.Threading;
+	using System.Runtime.CompilerServices;
 	using java.lang;
 
 	public class Thread : ObjectJava, Runnable
 	{
         protected System.Threading.Thread internalThread;
         protected Runnable runner;
+        private static readonly ConditionalWeakTable<System.Threading.Thread, System.Threading.Thread> interruptedThreads = new ConditionalWeakTable<System.Threading.Thread, System.Threading.Thread>();
 
         private void threadStartWithAutoReleasPool()
         {
@@ -85,7 +87,7 @@ namespace java.lang
 
 		public virtual bool isInterrupted()
 		{
-			return internalThread.ThreadState == ThreadState.Aborted;
+			return interruptedThreads.TryGetValue(internalThread, out _) || internalThread.ThreadState == ThreadState.Aborted;
 		}
 
 		public virtual void run()
@@ -163,11 +165,12 @@ namespace java.lang
 
         public virtual void interrupt()
 		{
+			interruptedThreads.GetValue(internalThread, t => t);
 			internalThread.Interrupt();
 		}
         public static bool interrupted()
 		{
-            return false;
+            return interruptedThreads.Remove(System.Threading.Thread.CurrentThread);
 		}
 
         public virtual bool isAlive()
@@ -180,7 +183,7 @@ namespace java.lang
 		}
         public virtual void join(long timeout, int p1)
 		{
-			internalThread.Join((int)timeout);
+			internalThread.Join(timeout == 0 && p1 == 0 ? Timeout.Infinite : (int)timeout);
 		}
 
         public virtual void join()
@@ -190,7 +193,7 @@ namespace java.lang
 
         public virtual void join(long timeout)
 		{
-			internalThread.Join((int)timeout);
+			internalThread.Join(timeout == 0 ? Timeout.Infinite : (int)timeout);
 		}
 
 		public virtual void setName(string name)

@@ -69,10 +69,15 @@ namespace ralnoVan.Tests
             st.push("y");
             Assert.Equal("y", st.pop());
             Assert.Equal("x", st.peek());
+            st.push(new Integer(7));
+            st.push(new Integer(8));
+            Assert.Equal(2, st.search(new Integer(7)));
+            Assert.Equal(-1, st.search(new Integer(9)));
 
             Hashtable h = new Hashtable();
             h.put(new Integer(7), "seven");
-            h.put("k", "v");
+            Assert.Null(h.put("k", "w"));
+            Assert.Equal("w", h.put("k", "v"));
             Assert.Equal("seven", h.get(new Integer(7)));
             Assert.Equal("v", h.remove("k"));
             Assert.Equal(1, h.size());
@@ -102,6 +107,12 @@ namespace ralnoVan.Tests
             c.set(java.util.Calendar.HOUR_OF_DAY, 12);
             DateTime feb29 = new DateTime(2020, 2, 29, 12, local.Minute, 0, DateTimeKind.Local);
             Assert.Equal(new DateTimeOffset(feb29).ToUnixTimeMilliseconds(), c.getTime().getTime());
+            c.set(java.util.Calendar.MONTH, 3);
+            c.set(java.util.Calendar.DAY_OF_MONTH, 31);
+            Assert.Equal(4, c.get(java.util.Calendar.MONTH));
+            Assert.Equal(1, c.get(java.util.Calendar.DAY_OF_MONTH));
+            Assert.False(c.equals(null));
+            Assert.False(new Date().equals(null));
 
             Assert.Equal((int)System.TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).TotalMilliseconds, TimeZoneJava.getDefault().getRawOffset());
         }
@@ -183,9 +194,10 @@ namespace ralnoVan.Tests
 
             InputStreamReader r = new InputStreamReader(new ByteArrayInputStream(bos.toByteArray()), "UTF-8");
             Assert.Equal('G', r.read());
+            Assert.Equal(2L, r.skip(2));
             char[] buf = new char[10];
             int n = r.read(buf, 0, buf.Length);
-            Assert.Equal("rüße\n", new string(buf, 0, n));
+            Assert.Equal("ße\n", new string(buf, 0, n));
             Assert.Equal(-1, r.read());
         }
 
@@ -197,9 +209,11 @@ namespace ralnoVan.Tests
             ps.print("a");
             ps.print(1);
             ps.println(true);
-            ps.write(new byte[] { (byte)'z' }, 0, 1);
+            ps.write(new byte[] { (byte)'y', (byte)'z' }, 1, 1);
+            ps.write('!');
+            ps.append('c').print(2L);
             ps.flush();
-            Assert.Equal("a1true" + Environment.NewLine + "z", Encoding.UTF8.GetString(bos.toByteArray()));
+            Assert.Equal("a1true" + Environment.NewLine + "z!c2", Encoding.UTF8.GetString(bos.toByteArray()));
 
             TextWriter old = System.Console.Out;
             StringWriter sw = new StringWriter();

@@ -1,7 +1,7 @@
 /*
  * Adapts a Java-style InputStream to a character Reader by decoding its .NET stream with a
- * StreamReader. The encoding is ISO-8859-1 unless a name is given. Reads decode through that
- * StreamReader, while mark, reset, skip and close go straight to the underlying InputStream.
+ * StreamReader. The encoding is ISO-8859-1 unless a name is given. Reads and skip decode through
+ * that StreamReader, while mark, reset and close go straight to the underlying InputStream.
  */
 using System.IO;
 using System.Text;
@@ -74,7 +74,8 @@ namespace java.io {
 
 		public override long skip(long n)
 		{
-			return stream.skip(n);
+			char[] skipped = new char[n];
+			return reader.Read(skipped, 0, (int)n);
 		}
 	}
 }

@@ -49,7 +49,7 @@ namespace java.util {
 
         public override bool equals(ObjectJava p0)
         {
-            return current.Equals(((Calendar)p0).current);
+            return p0 is Calendar && current.Equals(((Calendar)p0).current);
         }
 
         public override string toString()
@@ -101,9 +101,9 @@ namespace java.util {
                     try { 
                         current = new DateTime(current.Year, current.Month, p1, current.Hour, current.Minute, current.Second, current.Millisecond); 
                     } catch(System.Exception) { 
-                        // When the day does not exist in the current month, the month is reset to
-                        // January, so day 31 while in April becomes January 31.
-                        current = new DateTime(current.Year, 1, p1, current.Hour, current.Minute, current.Second, current.Millisecond); 
+                        // When the day does not exist in the current month, it runs on into the
+                        // next, so day 31 while in April becomes May 1.
+                        current = new DateTime(current.Year, current.Month, 1, current.Hour, current.Minute, current.Second, current.Millisecond).AddDays(p1 - 1); 
                     } break;
                 case HOUR_OF_DAY: current = new DateTime(current.Year, current.Month, current.Day, p1, current.Minute, current.Second, current.Millisecond); break;
                 case MINUTE: current = new DateTime(current.Year, current.Month, current.Day, current.Hour, p1, current.Second, current.Millisecond); break;

@@ -38,7 +38,7 @@ namespace java.util
 
         public override bool equals(java.lang.ObjectJava p0)
         {
-            return compareTo(p0) == 0;
+            return p0 is Date && compareTo(p0) == 0;
         }
 
         public override string toString()

@@ -26,12 +26,13 @@ namespace java.util {
 	
 		public virtual object put (KeyType key, ValueType val)
 		{
+			object old = internalTable [key];
 			if (internalTable.Contains (key))
 				internalTable.Remove (key);
 			
 			internalTable [key] = val;
 			
-			return val;
+			return old;
       	}
 	
     	public virtual void clear ()

@@ -441,11 +441,11 @@ namespace java.util
         public virtual int search(java.lang.ObjectJava p0)
         {
             var cnt = this.size();
-            for (var i = 0; i < cnt; ++i) {
-                // Compares with == on object, i.e. by reference, and counts from the bottom
-                // starting at 0; after push(a), push(b), search(a) gives 0.
-                if (this.elementAt(i) == p0) {
-                    return i;
+            for (var i = cnt - 1; i >= 0; --i) {
+                // Compares with Equals and counts from the top starting at 1; after push(a),
+                // push(b), search(a) gives 2.
+                if (object.Equals(this.elementAt(i), p0)) {
+                    return cnt - i;
                 }
             }
 

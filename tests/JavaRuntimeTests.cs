@@ -22,6 +22,15 @@ namespace ralnoVan.Tests
             StringBuffer sb = new StringBuffer("x").append(42).append('-').append(true);
             sb.insert(0, "<").deleteCharAt(1);
             Assert.Equal("<42-true", sb.toString());
+            StringJava js = new StringJava("banana");
+            Assert.Equal("nan", js.substring(2, 5));
+            Assert.Equal("bxnana", js.replaceFirst("a", "x"));
+            Assert.Equal("banana!", js.concat("!"));
+            Assert.Equal("banana", js.toString());
+            Assert.Equal(new[] { "ba", "a", "a" }, js.split("n", 0));
+            Assert.Equal(new[] { "ba", "a", "a" }, js.split("n", -1));
+            Assert.Equal(35, CharacterJava.digit('Z', 36));
+            Assert.Equal(-1, CharacterJava.digit('g', 16));
             Assert.Equal(-17, Integer.parseInt("-17"));
             Assert.Equal("ff", Integer.toHexString(255));
             Assert.True(new Integer(3).compareTo(new Integer(5)) < 0);
@@ -60,10 +69,15 @@ namespace ralnoVan.Tests
             st.push("y");
             Assert.Equal("y", st.pop());
             Assert.Equal("x", st.peek());
+            st.push(new Integer(7));
+            st.push(new Integer(8));
+            Assert.Equal(2, st.search(new Integer(7)));
+            Assert.Equal(-1, st.search(new Integer(9)));
 
             Hashtable h = new Hashtable();
             h.put(new Integer(7), "seven");
-            h.put("k", "v");
+            Assert.Null(h.put("k", "w"));
+            Assert.Equal("w", h.put("k", "v"));
             Assert.Equal("seven", h.get(new Integer(7)));
             Assert.Equal("v", h.remove("k"));
             Assert.Equal(1, h.size());
@@ -93,6 +107,12 @@ namespace ralnoVan.Tests
             c.set(java.util.Calendar.HOUR_OF_DAY, 12);
             DateTime feb29 = new DateTime(2020, 2, 29, 12, local.Minute, 0, DateTimeKind.Local);
             Assert.Equal(new DateTimeOffset(feb29).ToUnixTimeMilliseconds(), c.getTime().getTime());
+            c.set(java.util.Calendar.MONTH, 3);
+            c.set(java.util.Calendar.DAY_OF_MONTH, 31);
+            Assert.Equal(4, c.get(java.util.Calendar.MONTH));
+            Assert.Equal(1, c.get(java.util.Calendar.DAY_OF_MONTH));
+            Assert.False(c.equals(null));
+            Assert.False(new Date().equals(null));
 
             Assert.Equal((int)System.TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).TotalMilliseconds, TimeZoneJava.getDefault().getRawOffset());
         }
@@ -174,9 +194,10 @@ namespace ralnoVan.Tests
 
             InputStreamReader r = new InputStreamReader(new ByteArrayInputStream(bos.toByteArray()), "UTF-8");
             Assert.Equal('G', r.read());
+            Assert.Equal(2L, r.skip(2));
             char[] buf = new char[10];
             int n = r.read(buf, 0, buf.Length);
-            Assert.Equal("rüße\n", new string(buf, 0, n));
+            Assert.Equal("ße\n", new string(buf, 0, n));
             Assert.Equal(-1, r.read());
         }
 
@@ -188,9 +209,11 @@ namespace ralnoVan.Tests
             ps.print("a");
             ps.print(1);
             ps.println(true);
-            ps.write(new byte[] { (byte)'z' }, 0, 1);
+            ps.write(new byte[] { (byte)'y', (byte)'z' }, 1, 1);
+            ps.write('!');
+            ps.append('c').print(2L);
             ps.flush();
-            Assert.Equal("a1true" + Environment.NewLine + "z", Encoding.UTF8.GetString(bos.toByteArray()));
+            Assert.Equal("a1true" + Environment.NewLine + "z!c2", Encoding.UTF8.GetString(bos.toByteArray()));
 
             TextWriter old = System.Console.Out;
             StringWriter sw = new StringWriter();
@@ -224,6 +247,54 @@ namespace ralnoVan.Tests
             Assert.NotEqual(System.Threading.Thread.CurrentThread.ManagedThreadId, job.ThreadId);
             Assert.Equal("worker", t.getName());
             Assert.False(t.isAlive());
+        }
+
+        class Sleeper : Runnable
+        {
+            public bool Woken;
+            public void run()
+            {
+                try { System.Threading.Thread.Sleep(300); } catch (ThreadInterruptedException) { Woken = true; }
+            }
+        }
+
+        [Fact]
+        public void WaitAndJoinWithZeroTimeoutAndInterrupt()
+        {
+            ObjectJava o = new ObjectJava();
+            bool notified = false;
+            System.Threading.Thread notifier = new System.Threading.Thread(() => { System.Threading.Thread.Sleep(200); lock (o) { notified = true; o.notify(); } });
+            lock (o)
+            {
+                notifier.Start();
+                o.wait(0);
+                Assert.True(notified);
+            }
+
+            Sleeper sleeper = new Sleeper();
+            java.lang.Thread t = new java.lang.Thread(sleeper);
+            t.start();
+            t.join(0);
+            Assert.False(t.isAlive());
+
+            t = new java.lang.Thread(sleeper);
+            t.start();
+            t.interrupt();
+            Assert.True(t.isInterrupted());
+            t.join();
+            Assert.True(sleeper.Woken);
+        }
+
+        [Fact]
+        public void ClassNamesAndSystemHelpers()
+        {
+            Class c = new Integer(1).getClass();
+            Assert.Equal("java.lang.Integer", c.getName());
+            Assert.Same(c, Class.forName(c.getName()));
+            Assert.Throws<ClassNotFoundException>(() => Class.forName("java.lang.NoSuchClass"));
+
+            Assert.Empty(SystemJava.ArrayInit<int>(0, 3));
+            SystemJava.MeastureEnd(SystemJava.MeasureBegin("step"));
         }
     }
 }

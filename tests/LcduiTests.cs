@@ -9,6 +9,7 @@ using valderen.animation;
 using valderen.microedition.lcdui;
 using Xunit;
 using LForm = javax.microedition.lcdui.Form;
+using Sprite = javax.microedition.lcdui.game.Sprite;
 
 namespace ralnoVan.Tests
 {
@@ -69,8 +70,8 @@ namespace ralnoVan.Tests
             var form = new LForm("Form");
             var text = new TextField("Text", "a", 20, TextField.ANY);
             var exclusive = new ChoiceGroup("Excl", ChoiceGroup.EXCLUSIVE, new[] { "Option A" }, null);
-            form.append(new StringItem("Name", "Value"));
-            form.append(text);
+            Assert.Equal(0, form.append(new StringItem("Name", "Value")));
+            Assert.Equal(1, form.append(text));
             form.append(exclusive);
             form.append(new ChoiceGroup("Multi", ChoiceGroup.MULTIPLE, new[] { "Option M" }, null));
             form.append(new Gauge("Gauge", false, 10, 4));
@@ -96,6 +97,17 @@ namespace ralnoVan.Tests
         }
 
         [Fact]
+        public void PopupChoiceGroupAppendReturnsTheIndex()
+        {
+            var popup = new ChoiceGroup("Popup", ChoiceGroup.POPUP, new[] { "A" }, null);
+            var index = popup.append("B", null);
+            popup.setSelectedIndex(index, true);
+            Assert.Equal("B", popup.getString(index));
+            Assert.True(popup.isSelected(1));
+            Assert.Equal(0, new ChoiceGroup("Check", ChoiceGroup.MULTIPLE).append("C", null));
+        }
+
+        [Fact]
         public void CommandWithoutListenerIsIgnored()
         {
             var form = new LForm("No listener");
@@ -107,9 +119,9 @@ namespace ralnoVan.Tests
         public void ListSelectsByKeysAndMouseAndSendsItsSelectCommand()
         {
             var list = new javax.microedition.lcdui.List("List", javax.microedition.lcdui.List.IMPLICIT);
-            list.append("First", null);
-            list.append("Second", BlueImage());
-            list.append(new ListItem("Third", null, "with description"));
+            Assert.Equal(0, list.append("First", null));
+            Assert.Equal(1, list.append("Second", BlueImage()));
+            Assert.Equal(2, list.append(new ListItem("Third", null, "with description")));
             list.setSelectCommand(javax.microedition.lcdui.List.SELECT_COMMAND);
             list.setCommandListener(this);
             var display = Display.getDisplay(null);
@@ -127,6 +139,9 @@ namespace ralnoVan.Tests
                 Assert.Equal(new[] { "cmd Auswahl" }, heard);
             }
             finally { display.setCurrent(null); }
+            var empty = new javax.microedition.lcdui.List("Empty", javax.microedition.lcdui.List.IMPLICIT);
+            Assert.False(empty.Panel.CmdKeyPressed(Keys.Down));
+            Assert.False(empty.Panel.CmdKeyPressed(Keys.Up));
         }
 
         [Fact]
@@ -162,6 +177,41 @@ namespace ralnoVan.Tests
             Assert.Equal("Alert: Something happened", text);
             Assert.Equal(new[] { "cmd No" }, heard);
             Assert.Null(Display.getDisplay(null).getCurrent());
+
+            var next = new LForm("Next");
+            WhileModal(() => { Display.getDisplay(null).setCurrent(alert, next); return 0; },
+                f => All(f).OfType<Button>().Single(b => b.Visible && b.Text == "Yes").PerformClick());
+            try { Assert.Same(next, Display.getDisplay(null).getCurrent()); }
+            finally { Display.getDisplay(null).setCurrent(null); }
+        }
+
+        [Fact]
+        public void ShownWindowsLeaveTheCurrentScreenAlone()
+        {
+            var display = Display.getDisplay(null);
+            var current = new LForm("Current");
+            var shown = new LForm("Shown");
+            display.setCurrent(current);
+            display.show(shown);
+            var shownWindow = shown.Control.FindForm();
+            try
+            {
+                var height = shownWindow.ClientSize.Height;
+                current.Control.Height += 50;
+                current.Changed();
+                Assert.Equal(current.Control.Height, current.Control.FindForm().ClientSize.Height);
+                Assert.Equal(height, shownWindow.ClientSize.Height);
+
+                shownWindow.Close();
+                Assert.Same(current, display.getCurrent());
+                display.show(shown);
+                shownWindow = shown.Control.FindForm();
+                var currentWindow = current.Control.FindForm();
+                display.setCurrent(new LForm("Next"));
+                Assert.False(currentWindow.Visible, "the old current screen's window is closed");
+                Assert.True(shownWindow.Visible, "the shown window stays open");
+            }
+            finally { shownWindow.Close(); display.setCurrent(null); }
         }
 
         class Painted : CustomItem
@@ -174,6 +224,8 @@ namespace ralnoVan.Tests
                 g.fillRect(10, 10, 20, 20);
                 g.setColor(0x000000);
                 g.drawString("lcdui", 40, 10, Graphics.TOP | Graphics.LEFT);
+                g.drawString("lcdui", 120, 30, Graphics.BASELINE | Graphics.LEFT);
+                g.drawString("lcdui", 200, 30, Graphics.BOTTOM | Graphics.LEFT);
             }
             public override int getMinContentWidth() { return 100; }
             public override int getMinContentHeight() { return 40; }
@@ -195,6 +247,7 @@ namespace ralnoVan.Tests
                 var until = DateTime.Now.AddSeconds(5);
                 while (ActivityIndicatorView.me().Parent == null && DateTime.Now < until) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
                 Assert.Contains("Aktualisieren...", All(ActivityIndicatorView.me()).Select(c => c.Text));
+                Assert.True(ActivityIndicatorView.me().IsShown());
 
                 using (var bmp = new System.Drawing.Bitmap(item.Control.Width, item.Control.Height))
                 {
@@ -203,9 +256,13 @@ namespace ralnoVan.Tests
                     Assert.Equal(System.Drawing.Color.Blue.ToArgb(), bmp.GetPixel(20, 20).ToArgb());
                     var dark = Enumerable.Range(40, 40).SelectMany(x => Enumerable.Range(10, 20).Select(y => bmp.GetPixel(x, y))).Count(p => p.R < 100 && p.B < 100);
                     Assert.True(dark > 10, "the string is drawn");
+                    Func<int, int, int, int> darkIn = (x, top, bottom) => Enumerable.Range(x, 60).SelectMany(px => Enumerable.Range(top, bottom - top).Select(y => bmp.GetPixel(px, y))).Count(p => p.R < 100 && p.B < 100);
+                    Assert.True(darkIn(120, 0, 32) > 10 && darkIn(200, 0, 32) > 10, "strings anchored at their baseline or bottom are drawn above y=30");
+                    Assert.Equal(0, darkIn(120, 33, 40) + darkIn(200, 33, 40));
                 }
             }
             finally { form.setTicker(null); display.setCurrent(null); }
+            Assert.False(ActivityIndicatorView.me().IsShown());
         }
 
         class Pressed : SimpleButton
@@ -220,7 +277,8 @@ namespace ralnoVan.Tests
         {
             var form = new LForm("Widgets");
             var grouped = new StringItem("G1", "one");
-            new HorizontalGrouperBase(new[] { new GrouperItem(grouped), new GrouperItem(new ButtonItem("Grouped"), 2) }).appendToForm(form);
+            var button = new ButtonItem("Grouped");
+            new HorizontalGrouperBase(new[] { new GrouperItem(grouped), new GrouperItem(button, 2) }).appendToForm(form);
             var pressed = new Pressed();
             form.append(pressed);
             var choice = new pelvabex.statistic.gui.MultiLineChoice(new[] { "Line" }, new[] { true }, null);
@@ -239,6 +297,7 @@ namespace ralnoVan.Tests
                 Assert.Equal(new[] { true }, choice.isCheckBoxEnabled());
                 Assert.Equal("Line", ((CheckBox)choice.Control).Text);
                 Assert.Equal("G1: two", grouped.Control.Text);
+                Assert.Equal("Grouped", button.getText());
             }
             finally { display.setCurrent(null); }
 
@@ -254,6 +313,24 @@ namespace ralnoVan.Tests
             var items = new List<pelvabex.gui.widget.DynamicTable.TableItem> { low, high };
             items.Sort((a, b) => a.compareTo(b));
             Assert.Same(high, items[0]);
+        }
+
+        [Fact]
+        public void ContainerShowsOnlyTheLatestScreen()
+        {
+            var container = new J2meContainer();
+            var first = new LForm("First");
+            var second = new javax.microedition.lcdui.List("Second", javax.microedition.lcdui.List.IMPLICIT);
+            container.Displayable = first;
+            container.Displayable = second;
+            Assert.Equal(new Control[] { second.Control }, container.Controls.Cast<Control>());
+        }
+
+        [Fact]
+        public void SpriteTransformsHaveTheProfileValues()
+        {
+            Assert.Equal(new[] { 0, 5, 3, 6, 2, 7, 1, 4 }, new[] { Sprite.TRANS_NONE, Sprite.TRANS_ROT90, Sprite.TRANS_ROT180, Sprite.TRANS_ROT270,
+                Sprite.TRANS_MIRROR, Sprite.TRANS_MIRROR_ROT90, Sprite.TRANS_MIRROR_ROT180, Sprite.TRANS_MIRROR_ROT270 });
         }
 
         class Recorded : IViewTransition, IViewTransitionTarget

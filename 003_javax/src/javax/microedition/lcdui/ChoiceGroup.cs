@@ -78,20 +78,19 @@ namespace javax.microedition.lcdui
         public ChoiceGroup(string p0, int mode) : this(p0, mode, null, null) { }
 
         /// <summary>
-        /// In combo mode this returns the item count after adding, so the first append to an empty
-        /// list gives 1. Check-box mode overwrites the only caption and always returns 1.
+        /// Returns the new element's index, so the first append to an empty list gives 0.
+        /// Check-box mode overwrites the only caption and always returns 0.
         /// </summary>
         public virtual int append(string p0, Image p1)
         {
             if (mCombo != null)
             {
-                mCombo.Items.Add(p0);
-                return mCombo.Items.Count;
+                return mCombo.Items.Add(p0);
             }
             else
             {
                 mCheckbox.Text = p0;
-                return 1;
+                return 0;
             }
         }
 

@@ -1,6 +1,6 @@
 /*
- * Shows Displayables as desktop windows through one shared Display. setCurrent closes the previous
- * window and opens a new one owned by MainWindow. Alerts become a modal message box that leaves
+ * Shows Displayables as desktop windows through one shared Display. setCurrent closes the current
+ * screen's window and opens a new one owned by MainWindow. Alerts become a modal message box that leaves
  * the current window in place. show and showDialog open windows without closing the old one.
  * prepareForm builds each window and sizes it to the displayable's control, resizing again
  * whenever the displayable calls Changed.
@@ -43,7 +43,9 @@ namespace javax.microedition.lcdui
 		System.Windows.Forms.Form mForm;
 
         public virtual void setCurrent (Alert p0, Displayable p1) {
+            // The alert blocks until it is dismissed; then p1 becomes the current screen.
             setCurrent(p0 as Displayable);
+            setCurrent(p1);
         }
 
         public virtual void setCurrent (Displayable p0) {
@@ -60,12 +62,14 @@ namespace javax.microedition.lcdui
 				return;
 			}
 
-			if (mForm != null) {
+			// The current screen's window, not one that show or showDialog opened later.
+			var old = mCurrent != null ? mCurrent.Control.FindForm() : null;
+			if (old != null) {
 				try {
 					// Detaching the displayable's control first keeps it from being disposed with
 					// the closed window, so it can be shown again.
-					mForm.Controls.Clear();
-					mForm.Close ();
+					old.Controls.Clear();
+					old.Close ();
 				} catch (System.Exception) {
 				}
 			}
@@ -104,9 +108,9 @@ namespace javax.microedition.lcdui
 			System.Windows.Forms.Form formParent = mForm;
 			mForm.FormClosing += new FormClosingEventHandler (delegate(object sender, FormClosingEventArgs e) {
 				formParent.Controls.Clear ();
-				// Only the latest window may clear mCurrent; closing an older one leaves the
-				// current screen recorded.
-				if (mForm == formParent) {
+				// Only the window of the current screen may clear mCurrent; closing another one
+				// leaves the current screen recorded.
+				if (mCurrent == p0) {
 					mCurrent = null;
 				}
 			});
@@ -121,7 +125,7 @@ namespace javax.microedition.lcdui
 					// stretching with it. Full anchoring is then restored so later user resizes
 					// stretch it.
 					p0.Control.Anchor = AnchorStyles.Top | AnchorStyles.Left;
-					mForm.ClientSize = new Size (mForm.ClientSize.Width, p0.Control.Height);
+					formParent.ClientSize = new Size (formParent.ClientSize.Width, p0.Control.Height);
 					p0.Control.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 				};
 			p0.Changed();

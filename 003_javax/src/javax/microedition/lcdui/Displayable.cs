@@ -109,8 +109,7 @@ namespace javax.microedition.lcdui
         /// Places ctrl 3 pixels below the last child of the frame's panel, or at y=2 for the first
         /// child, with 2-pixel side margins across the full width. For example, a last child at y=2
         /// and 20 pixels high puts the next one at y=25. The frame then grows to fit that control,
-        /// the command bar and 20 pixels of slack, and the method returns the new number of
-        /// children.
+        /// the command bar and 20 pixels of slack, and the method returns the new child's index.
         /// </summary>
         protected static int appendControl(J2meFrame parentFrame, Control ctrl)
         {
@@ -133,7 +132,7 @@ namespace javax.microedition.lcdui
 
             parentFrame.ClientSize = new System.Drawing.Size(con.ClientSize.Width, top + ctrl.Height + parentFrame.CommandBar.Height + 20);
 
-            return con.Controls.Count;
+            return con.Controls.Count - 1;
         }
     }
 }

@@ -106,22 +106,24 @@ namespace javax.microedition.lcdui
             System.Drawing.FontStyle style = System.Drawing.FontStyle.Regular;
             int cellAscent = fontFamily.GetCellAscent(style);
             int cellDescent = fontFamily.GetCellDescent(style);
-            int ascent = (int)(font.mNativeFont.Size * cellAscent / fontFamily.GetEmHeight(style));
-            int descent = (int)(font.mNativeFont.Size * cellDescent / fontFamily.GetEmHeight(style));
-            int lineHeight = ascent;
+            // The font's size in pixels of this surface, as the text is drawn in them.
+            float size = font.mNativeFont.SizeInPoints * mFormsGraphics.DpiY / 72;
+            int ascent = (int)(size * cellAscent / fontFamily.GetEmHeight(style));
+            int descent = (int)(size * cellDescent / fontFamily.GetEmHeight(style));
+            int lineHeight = ascent + descent;
             int offsetY = 0;
             int offsetX = 0;
             if ((anchor & BOTTOM) != 0 || (anchor & BASELINE) != 0)
             {
-                offsetY = descent;
+                offsetY = -ascent;
             }
             if ((anchor & BOTTOM) != 0)
             {
-                offsetY = lineHeight;
+                offsetY = -lineHeight;
             }
             if ((anchor & VCENTER) != 0)
             {
-                offsetY = (lineHeight - ascent) / 2;
+                offsetY = -lineHeight / 2;
             }
             if ((anchor & HCENTER) != 0 || (anchor & RIGHT) != 0)
             {

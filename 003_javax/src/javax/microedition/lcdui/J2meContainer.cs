@@ -21,6 +21,12 @@ namespace javax.microedition.lcdui
 
             set
             {
+                // The previous screen's control leaves, so the new one is not hidden behind it.
+                if (displayable != null && displayable != value)
+                {
+                    this.Controls.Remove(displayable.Control);
+                }
+
                 if (value != null)
                 {
                     value.Control.Dock = DockStyle.Fill;

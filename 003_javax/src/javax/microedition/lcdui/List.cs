@@ -33,7 +33,7 @@ namespace javax.microedition.lcdui
                     mCommandListener.commandAction( mSelectCommand, this );
                     return true;
                 }
-                else if ( keyData == Keys.Down )
+                else if ( keyData == Keys.Down && size() > 0 )
                 {
                     selectedIndex++;
                     if ( selectedIndex >= size() )
@@ -41,7 +41,7 @@ namespace javax.microedition.lcdui
                     setSelectedIndex( selectedIndex, true );
                     return true;
                 }
-                else if ( keyData == Keys.Up )
+                else if ( keyData == Keys.Up && size() > 0 )
                 {
                     selectedIndex--;
                     if ( selectedIndex < 0 )

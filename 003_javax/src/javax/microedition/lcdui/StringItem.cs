@@ -38,6 +38,7 @@ namespace javax.microedition.lcdui
         {
             mButtonControl = new Button();
             mButtonControl.Text = p1;
+            mText = p1;
             mButtonControl.Click += delegate(object sender, EventArgs e)
             {
                 if (mItemCommandListener != null && mCommands.Count > 0)

@@ -5,7 +5,7 @@ namespace javax.microedition.lcdui.game
         /// <summary>
         /// Mirrored transform.
         /// </summary>
-        public const int TRANS_MIRROR = 1;
+        public const int TRANS_MIRROR = 2;
 
         /// <summary>
         /// Mirrored 180-degrees-rotated transform.
@@ -15,22 +15,22 @@ namespace javax.microedition.lcdui.game
         /// <summary>
         /// Mirrored 270-degrees-rotated transform.
         /// </summary>
-        public const int TRANS_MIRROR_ROT270 = 2;
+        public const int TRANS_MIRROR_ROT270 = 4;
 
         /// <summary>
         /// Mirrored 90-degrees-rotated transform.
         /// </summary>
-        public const int TRANS_MIRROR_ROT90 = 3;
+        public const int TRANS_MIRROR_ROT90 = 7;
 
         /// <summary>
         /// Identical transform.
         /// </summary>
-        public const int TRANS_NONE = 4;
+        public const int TRANS_NONE = 0;
 
         /// <summary>
         /// 180-degrees-rotated transform.
         /// </summary>
-        public const int TRANS_ROT180 = 5;
+        public const int TRANS_ROT180 = 3;
 
         /// <summary>
         /// 270-degrees-rotated transform.
@@ -40,6 +40,6 @@ namespace javax.microedition.lcdui.game
         /// <summary>
         /// 90-degrees-rotated transform.
         /// </summary>
-        public const int TRANS_ROT90 = 7;
+        public const int TRANS_ROT90 = 5;
     }
 }

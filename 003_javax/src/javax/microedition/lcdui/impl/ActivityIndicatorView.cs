@@ -161,7 +161,7 @@ namespace javax.microedition.lcdui.impl
         /// </summary>
         public bool IsShown()
         {
-            return this.Parent == null;
+            return this.Parent != null;
         }
 
         /// <summary>

@@ -94,6 +94,10 @@ namespace ralnoVan.Tests
             SAXParserFactory.newInstance().newSAXParser().parse(new java.io.ByteArrayInputStream(xml), handler);
             Assert.Equal(new[] { "<root id=1", "<item id=a", "Grüße", "</item", "<data id=", "x<y", "</data", "<empty id=", "</empty", "</root", "end" }, handler.Events);
             Assert.Throws<SAXException>(() => SAXParserFactory.newInstance().newSAXParser().parse(new java.io.ByteArrayInputStream(Encoding.UTF8.GetBytes("<a><b></a>")), handler));
+            handler = new Recorder();
+            xml = Encoding.GetEncoding("ISO-8859-1").GetBytes("<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?><item>Grüße</item>");
+            SAXParserFactory.newInstance().newSAXParser().parse(new java.io.ByteArrayInputStream(xml), handler);
+            Assert.Equal(new[] { "<item id=", "Grüße", "</item", "end" }, handler.Events);
         }
     }
 }

@@ -1,7 +1,7 @@
 /*
- * Reads a UTF-8 XML stream node by node and replays it as SAX callbacks on a DefaultHandler. The
- * order is startDocument, then startElement, characters and endElement in document order, then
- * endDocument. XML errors arrive as SAXException.
+ * Reads an XML stream (UTF-8 unless it declares another encoding) node by node and replays it as
+ * SAX callbacks on a DefaultHandler. The order is startDocument, then startElement, characters and
+ * endElement in document order, then endDocument. XML errors arrive as SAXException.
  */
 using System;
 using java.io;
@@ -26,8 +26,9 @@ namespace javax.xml.parsers
 	class SAXParserImpl : SAXParser {
 		public override void parse(InputStream stream, DefaultHandler def) {
 			try {
-				var reader = new System.IO.StreamReader (stream.getNetStream (), System.Text.Encoding.UTF8);
-				var customReader = new XmlTextReader (reader);
+				// Reading the bytes lets the reader follow the document's encoding declaration;
+				// without one it reads UTF-8.
+				var customReader = new XmlTextReader (stream.getNetStream ());
 				// With no resolver, external DTDs and entities are not fetched.
 				customReader.XmlResolver = null;
 				def.startDocument ();

@@ -112,6 +112,9 @@ namespace ralnoVan.Tests
             FileAccessHelpers.transferFolderOrFile(disk, disk.getFiles(mLocal).Single(e => e.Name == "tour"), fa, root, null);
             Assert.Equal("ovl", File.ReadAllText(Path.Combine(mRemote, "tour", "day2", "c.ovl")));
             Assert.Equal(new[] { "b.kml (6)", "c.ovl (3)" }, names(fa.getFileListRecursive(remoteRoot.TrimEnd('/') + "/tour", null, -1, null)));
+            fa.downloadFolder(remoteRoot.TrimEnd('/') + "/tour", Path.Combine(mRoot, "down"), null);
+            Assert.Equal("<kml/>", File.ReadAllText(Path.Combine(mRoot, "down", "b.kml")));
+            Assert.Equal("ovl", File.ReadAllText(Path.Combine(mRoot, "down", "day2", "c.ovl")));
 
             FileEntry maps = fa.getFiles(remoteRoot).Single(e => e.Name == "maps");
             fa.delete(maps, null);
@@ -138,6 +141,11 @@ namespace ralnoVan.Tests
             {
                 Assert.Equal("/", fa.getRoots().Single().Name);
                 listUploadDownloadCreateDelete(fa, "/");
+                // a folder used before and the root are entered again, wherever the client stands
+                fa.upload(Path.Combine(mLocal, "a.gpx"), "/tour", 0, null);
+                fa.upload(Path.Combine(mLocal, "tour", "b.kml"), "/", 0, null);
+                Assert.True(File.Exists(Path.Combine(mRemote, "tour", "a.gpx")));
+                Assert.True(File.Exists(Path.Combine(mRemote, "b.kml")));
             }
         }
 

@@ -86,11 +86,13 @@ namespace valderen.fileaccess
 		{
 			if (folder.Trim() == "/" || folder.Trim() == "\\" || folder.Trim() == "")
 			{
+				ensureFolder("/");
 				return;
 			}
 			// already did before
 			if (this.folderExists.ContainsKey(folder))
 			{
+				ensureFolder(folder);
 				return;
 			}
 

@@ -312,6 +312,7 @@ namespace valderen.fileaccess
         {
             long lastProgress = 0;
             List<FileEntry> files = This.getFiles(remoteFolder);
+            System.IO.Directory.CreateDirectory(localFolder);
             foreach (var fe in files)
             {
                 long tmp = totalBytesRead;
@@ -323,7 +324,7 @@ namespace valderen.fileaccess
                 else
                 {
                     This.download(System.IO.Path.Combine(remoteFolder, fe.Name),
-                        localFolder, (filename, dataread, totalsize) =>
+                        System.IO.Path.Combine(localFolder, fe.Name), (filename, dataread, totalsize) =>
                         {
                             long cur_progress = tmp + dataread;
                             if (cur_progress - lastProgress > 100000)

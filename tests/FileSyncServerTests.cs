@@ -149,6 +149,7 @@ namespace ralnoVan.Tests
         public void MissingNavbrInfoIsAnError()
         {
             Assert.Equal("ERROR;navbr_info is missing!;Exception", postText("op=getversion", false));
+            Assert.Equal("1.0", postText("op=getversion&navbr_info=deviceid=dev42@microedition.platform=test", false));
         }
 
         [Fact]

@@ -121,7 +121,7 @@ namespace valderen.webserver
             {
                 string key = null;
                 string val = null;
-                string[] subp = p.Split('=');
+                string[] subp = p.Split(new char[] { '=' }, 2);
                 if (subp.Length == 2)
                 {
                     key = subp[0].ToLower();

@@ -148,6 +148,35 @@ namespace ralnoVan.Tests
             }
         }
 
+        [Fact]
+        public void UnreadableFolderIsReported()
+        {
+            makePhone();
+            string error = null;
+            Log.MessageBoxHandler = (info, title, buttons, icon) => { error = info; return DialogResult.OK; };
+            using (FileExplorerForm form = FileExplorerForm.CreateTrackTransferForm(Path.Combine(mRoot, "gone", "walk.gpx")))
+            {
+                form.Show();
+                MapTreeTests.waitFor(() => error != null);
+                Assert.Contains("gone", error);
+                settle();
+                form.Close();
+            }
+            Log.MessageBoxHandler = null;
+        }
+
+        [Fact]
+        public void OptionsComboReportsTheChosenOption()
+        {
+            object chosen = null;
+            using (var tree = new FileExplorerTree())
+            {
+                tree.enableOptionsCombo(true, o => chosen = o, "als GPX speichern", "als TRK speichern");
+                field<ComboBox>(tree, "optionsCombo").SelectedIndex = 1;
+            }
+            Assert.Equal("als TRK speichern", chosen);
+        }
+
         private static int pointCount(string file)
         {
             var track = new Track();

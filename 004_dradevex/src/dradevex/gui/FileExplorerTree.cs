@@ -330,7 +330,7 @@ namespace dradevex.gui
             }
             catch (Exception e)
             {
-                Console.WriteLine("Error2 " + e);
+                Log.logErrorUi("Verzeichnis lesen fehlgeschlagen!\n" + e.Message);
             }
             
             if(parentNode.Tag != null)
@@ -859,6 +859,14 @@ namespace dradevex.gui
                 {
                     this.optionsCombo.SelectedIndex = 0;
                 }
+
+                this.optionsCombo.SelectedIndexChanged += (a, b) =>
+                {
+                    if (itemSelected != null)
+                    {
+                        itemSelected(((ComboBox)a).SelectedItem);
+                    }
+                };
                                 
                 addTopBarItem(optionsCombo);
             }

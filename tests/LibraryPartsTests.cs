@@ -167,6 +167,23 @@ namespace ralnoVan.Tests
             found.Clear();
             dradevex.io.FileUtil.getFiles(dir, true, new[] { ".gpx" }, 2, found);
             Assert.Equal(new[] { "a.gpx", "b.GPX" }, found.Select(Path.GetFileName).OrderBy(s => s));
+            // a folder the user may not read is passed over (root reads all, so the search runs as nobody)
+            Directory.CreateDirectory(Path.Combine(dir, "locked"));
+            Process.Start("chmod", "000 " + Path.Combine(dir, "locked")).WaitForExit();
+            string app = typeof(PluginManagerNet).Assembly.Location;
+            Compile(@"class Run { static void Main(string[] a) { var l = new System.Collections.Generic.List<string>();
+                dradevex.io.FileUtil.getFiles(a[0], true, new[] { "".gpx"" }, -1, l); System.Console.Write(l.Count); } }", Path.Combine(dir, "run.exe"), app);
+            string args = "\"" + Path.Combine(dir, "run.exe") + "\" \"" + dir + "\"";
+            var psi = Environment.UserName == "root" ? new ProcessStartInfo("setpriv", "--reuid=65534 --regid=65534 --clear-groups mono " + args) : new ProcessStartInfo("mono", args);
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.EnvironmentVariables["MONO_PATH"] = Path.GetDirectoryName(app);
+            using (Process p = Process.Start(psi))
+            {
+                Assert.Equal("3", p.StandardOutput.ReadToEnd());
+                Assert.True(p.WaitForExit(20000));
+            }
+            Process.Start("chmod", "700 " + Path.Combine(dir, "locked")).WaitForExit();
             Directory.Delete(dir, true);
         }
 
@@ -305,11 +322,12 @@ namespace ralnoVan.Tests
                 bool shown = false;
                 dradevex.gui.GuiTools.ExecuteBackgroundTaskWait(form, "Bitte warten", () => Thread.Sleep(800), p =>
                 {
-                    shown |= indicator.Parent == form && indicator.Visible;
+                    shown |= indicator.Parent == form && indicator.Visible && indicator.IsShown();
                     return true;
                 });
                 Assert.True(shown);
                 Assert.Null(indicator.Parent);
+                Assert.False(indicator.IsShown());
                 var ex = Assert.Throws<IOException>(() => dradevex.gui.GuiTools.ExecuteBackgroundTaskWait(form, "Fehler", () => throw new IOException("weg")));
                 Assert.Equal("weg", ex.Message);
             }
@@ -374,12 +392,14 @@ namespace ralnoVan.Tests
                 for (int r = 0; r < 2; r++) {
                     var pm = (dradevex.PluginManagerNet)System.Activator.CreateInstance(typeof(dradevex.PluginManagerNet), true);
                     foreach (var d in pm.getNamedLocationProviders()) System.Console.WriteLine(d.getDescription());
-                    System.Console.WriteLine(""chosen "" + pm.getNamedLocationProvider(a[1]).getDescription() + "", gpx "" + pm.getNamedLocationProviders(new[] { ""gpx"" }).Length);
+                    System.Console.WriteLine(""chosen "" + pm.getNamedLocationProvider(a[1]).getDescription() + "", "" + pm.getNamedLocationProvider(a[2]).getDescription() + "", gpx "" + pm.getNamedLocationProviders(new[] { ""gpx"" }).Length);
                     System.Console.WriteLine(System.IO.File.Exists(System.IO.Path.Combine(a[0], ""apemap_net_plugins.txt"")));
                 } } }", Path.Combine(dir, "run.exe"), app, "System.Windows.Forms.dll");
             string file = Path.Combine(dir, "orte.tpx");
             File.WriteAllText(file, "B;Innsbruck");
-            var psi = new ProcessStartInfo("mono", "run.exe \"" + Path.Combine(dir, "profile") + "\" \"" + file + "\"") { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = dir };
+            // a file without extension is tried with every provider
+            File.WriteAllText(Path.Combine(dir, "orte"), "B;Hall");
+            var psi = new ProcessStartInfo("mono", "run.exe \"" + Path.Combine(dir, "profile") + "\" \"" + file + "\" \"" + Path.Combine(dir, "orte") + "\"") { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = dir };
             psi.EnvironmentVariables["MONO_PATH"] = Path.GetDirectoryName(app);
             string output;
             using (Process p = Process.Start(psi))
@@ -388,7 +408,7 @@ namespace ralnoVan.Tests
                 Assert.True(p.WaitForExit(20000));
             }
             // The first manager investigates the assemblies and lists them; the second reads the list.
-            string once = "Format B\nFormat A\nchosen Format B, gpx 0\nTrue\n";
+            string once = "Format B\nFormat A\nchosen Format B, Format B, gpx 0\nTrue\n";
             Assert.Equal(once + once, output.Replace("\r", ""));
             Directory.Delete(dir, true);
         }

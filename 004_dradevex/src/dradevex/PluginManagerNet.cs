@@ -313,7 +313,7 @@ namespace dradevex
 
         public TypeDescription_INamedLocationProvider getNamedLocationProvider(string file_name)
         {
-            string file_ext = System.IO.Path.GetExtension(file_name).Substring(1).ToLower();
+            string file_ext = System.IO.Path.GetExtension(file_name).TrimStart('.').ToLower();
 
             TypeDescription_INamedLocationProvider[] it_ar = getNamedLocationProviders(new string[] { file_ext });
             if (it_ar == null || it_ar.Length == 0)

@@ -77,7 +77,13 @@ namespace dradevex.io
 				String[] dirlist2 = Directory.GetDirectories(dir);
 				foreach (String file in dirlist2)
 				{
-					getFiles(file, recursive, file_extentions, maxDepth - 1, breakFolderAfterFirstFoundFile, result);
+					try
+					{
+						getFiles(file, recursive, file_extentions, maxDepth - 1, breakFolderAfterFirstFoundFile, result);
+					}
+					catch (UnauthorizedAccessException)
+					{
+					}
 				}
 
 			}

@@ -194,7 +194,7 @@ namespace dradevex.gui.progress
 
         public bool IsShown()
         {
-            return Parent == null;
+            return Parent != null;
         }
 
 

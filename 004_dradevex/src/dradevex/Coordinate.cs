@@ -48,7 +48,8 @@ namespace dradevex
             if (parts.Length >= 3) 
                 c = str2double(parts[2]);
 
-            return a + b/(60) + c/(60*60);
+            double ret = Math.Abs(a) + b/(60) + c/(60*60);
+            return parts[0].Trim().StartsWith("-") ? -ret : ret;
         }
 
         public static double str2double(string str)

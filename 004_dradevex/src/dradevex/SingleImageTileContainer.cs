@@ -26,8 +26,10 @@ namespace dradevex
 
         public void addTiled(MemoryStream dataStream, int x, int y)
         {
-            System.Drawing.Image image = System.Drawing.Image.FromStream(dataStream);
-            mDestGraphics.DrawImage(image, new System.Drawing.Point(x * 256, y * 256));
+            using (System.Drawing.Image image = System.Drawing.Image.FromStream(dataStream))
+            {
+                mDestGraphics.DrawImage(image, new System.Drawing.Point(x * 256, y * 256));
+            }
         }
 
         public string getFileName()

@@ -170,7 +170,8 @@ namespace ralnoVan.Tests
             // a folder the user may not read is passed over (root reads all, so the search runs as nobody)
             Directory.CreateDirectory(Path.Combine(dir, "locked"));
             Process.Start("chmod", "000 " + Path.Combine(dir, "locked")).WaitForExit();
-            string app = typeof(PluginManagerNet).Assembly.Location;
+            string app = Path.Combine(dir, "ralnoVan.exe"); // a copy nobody may read wherever the checkout lies
+            File.Copy(typeof(PluginManagerNet).Assembly.Location, app);
             Compile(@"class Run { static void Main(string[] a) { var l = new System.Collections.Generic.List<string>();
                 dradevex.io.FileUtil.getFiles(a[0], true, new[] { "".gpx"" }, -1, l); System.Console.Write(l.Count); } }", Path.Combine(dir, "run.exe"), app);
             string args = "\"" + Path.Combine(dir, "run.exe") + "\" \"" + dir + "\"";

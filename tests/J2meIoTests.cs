@@ -69,6 +69,9 @@ namespace ralnoVan.Tests
                     get.setRequestProperty("User-Agent", "J2ME-Test");
                     Assert.Equal(HttpConnectionImpl.HTTP_OK, get.getResponseCode());
                     Assert.Equal("GET", get.getHeaderField("X-Method"));
+                    int k = 0;
+                    while (get.getHeaderFieldKey(k) != "X-Method") k++;
+                    Assert.Equal("GET", get.getHeaderField(k));
                     get.close();
                 }
 
@@ -101,25 +104,49 @@ namespace ralnoVan.Tests
             try
             {
                 Assert.Equal("127.0.0.1", server.getLocalAddress());
-                Task serverSide = Task.Run(() =>
+                Task<string> serverSide = Task.Run(() =>
                 {
-                    StreamConnection con = server.acceptAndOpen();
+                    SocketConnection con = (SocketConnection)server.acceptAndOpen();
                     java.io.DataInputStream input = con.openDataInputStream();
                     java.io.DataOutputStream output = con.openDataOutputStream();
                     output.writeUTF(input.readUTF() + "-pong");
                     output.flush();
+                    string peer = con.getAddress() + ":" + con.getPort();
                     con.close();
+                    return peer;
                 });
                 SocketConnection client = (SocketConnection)Connector.open("socket://127.0.0.1:" + server.getLocalPort());
                 client.openDataOutputStream().writeUTF("ping");
                 Assert.Equal("ping-pong", client.openDataInputStream().readUTF());
+                string local = client.getLocalAddress() + ":" + client.getLocalPort();
                 client.close();
                 Assert.True(serverSide.Wait(5000));
+                Assert.Equal(local, serverSide.Result);
+                Assert.Throws<java.io.IOException>(() => Connector.open("socket://:" + server.getLocalPort()));
             }
             finally
             {
                 server.close();
             }
+        }
+
+        [Fact]
+        public void StreamBufferReadsAheadAfterAServedRead()
+        {
+            StreamBufferAsync stream = new StreamBufferAsync(new MemoryStream(Encoding.ASCII.GetBytes("abcdefgh")), 4);
+            for (int i = 0; i < 50 && stream.Available < 4; i++)
+            {
+                Thread.Sleep(100);
+            }
+            byte[] buf = new byte[4];
+            Assert.Equal(4, stream.Read(buf, 0, 4));
+            for (int i = 0; i < 50 && stream.Available < 4; i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Equal(4, stream.Available);
+            Assert.Equal(4, stream.Read(buf, 0, 4));
+            Assert.Equal("efgh", Encoding.ASCII.GetString(buf));
         }
 
         [Fact]
@@ -147,6 +174,7 @@ namespace ralnoVan.Tests
         [Fact]
         public void FileConnectionOnLinuxPaths()
         {
+            string oldRoot = FileSystemRegistry.DefaultRoot;
             string dir = Path.Combine(Path.GetTempPath(), "j2mefile" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
@@ -164,9 +192,16 @@ namespace ralnoVan.Tests
 
                 FileConnection folder = (FileConnection)Connector.open("file://" + dir + "/");
                 Assert.True(folder.isDirectory());
+                Directory.CreateDirectory(Path.Combine(dir, "sub"));
                 java.util.Enumeration names = folder.list();
+                Assert.Equal("sub/", names.nextElement());
                 Assert.Equal("b.txt", names.nextElement());
                 Assert.False(names.hasMoreElements());
+                names = folder.list("*.txt", false);
+                Assert.Equal("b.txt", names.nextElement());
+                Assert.False(names.hasMoreElements());
+                ((FileConnection)Connector.open("file://" + dir + "/sub/")).rename("folder");
+                Assert.True(Directory.Exists(Path.Combine(dir, "folder")));
 
                 FileConnection b = (FileConnection)Connector.open("file://" + dir + "/b.txt");
                 Assert.Equal(7, b.fileSize());
@@ -175,9 +210,14 @@ namespace ralnoVan.Tests
 
                 string root = (string)FileSystemRegistry.listRoots().nextElement();
                 Assert.True(((FileConnection)Connector.open(root)).isDirectory());
+
+                FileSystemRegistry.DefaultRoot = "file://" + dir;
+                Assert.Equal("file://" + dir + "/navbr/maps/a.map", FileConnectionImpl.correctPath("file:///home/u/Documents/navbr/maps/a.map"));
+                Assert.Equal(dir + "/navbr/a.map", FileConnectionImpl.correctPath("/home/u/Documents/navbr/a.map"));
             }
             finally
             {
+                FileSystemRegistry.DefaultRoot = oldRoot;
                 Directory.Delete(dir, true);
             }
         }

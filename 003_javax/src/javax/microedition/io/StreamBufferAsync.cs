@@ -267,7 +267,7 @@ namespace javax.microedition.io
             {
                 lock (buffers)
                 {
-                    if (!NoAsyncReadPendingBool)
+                    if (NoAsyncReadPendingBool)
                     {
                         fillBufferAsync();
                     }

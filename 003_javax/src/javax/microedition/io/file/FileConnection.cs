@@ -32,7 +32,7 @@ namespace javax.microedition.io.file {
 				i = path.IndexOf("/navbr/");
 				string newPath = path.Substring(i + 1);
 				
-				newPath = Path.Combine(FileSystemRegistry.GetRoot(),newPath);
+				newPath = Path.Combine(toPath(FileSystemRegistry.GetRoot()),newPath);
 				
 				if (wasUrl) {
 					newPath = toUrl(newPath);
@@ -91,7 +91,16 @@ namespace javax.microedition.io.file {
 		}
 
 		public Enumeration list(string p0, bool p1) {
-			return list();
+			// '*' in the filter stands for any characters; hidden files are not told apart.
+			string filter = "^" + System.Text.RegularExpressions.Regex.Escape(p0).Replace("\\*", ".*") + "/?$";
+			System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+			for (Enumeration e = list(); e.hasMoreElements(); ) {
+				string n = (string)e.nextElement();
+				if (System.Text.RegularExpressions.Regex.IsMatch(n, filter)) {
+					names.Add(n);
+				}
+			}
+			return new PathEnumerator(names.ToArray());
 		}
 
 		public Enumeration list() {
@@ -102,7 +111,7 @@ namespace javax.microedition.io.file {
 			Array.Copy(files,0,names,dirs.Length,files.Length);
 			for (int i=0; i<names.Length; ++i) {
 				string n = Path.GetFileName(names[i]);
-				names[i]=n;
+				names[i]= i < dirs.Length ? n + "/" : n;
 			}
 			return new PathEnumerator(names);
 		}

@@ -2,8 +2,8 @@
  * Listens for incoming TCP connections on a chosen port and hands each accepted client to
  * SocketConnectionImplementation. The listening address comes from GetCurrentIPAddress. That
  * method scores network interfaces, logs what it found and caches its pick, falling back to DNS
- * lookups and finally to loopback. The constructor must succeed in starting the listener before
- * the port, address, accept and close members can be used.
+ * lookups and finally to loopback. The constructor throws IOException when the listener cannot be
+ * started.
  */
 using System;
 using System.impl;
@@ -30,9 +30,9 @@ namespace javax.microedition.io.socket
             }
             catch (Exception e)
             {
-                // Any failure to pick an address or start listening is discarded here. That leaves
-                // listener null, so later calls that use it throw NullReferenceException.
-                e.ToString();
+                // Any failure to pick an address or start listening is passed on as an IOException,
+                // as Connector.open gives it.
+                throw new java.io.IOException(e.Message);
             }
         }
 

@@ -39,6 +39,8 @@ namespace javax.microedition.io.socket
         {
             this.client = client;
             socket = this.client.Client;
+            ip = ((System.Net.IPEndPoint)socket.RemoteEndPoint).Address.ToString();
+            port = ((System.Net.IPEndPoint)socket.RemoteEndPoint).Port;
         }
 
 		public string getAddress()
@@ -63,12 +65,12 @@ namespace javax.microedition.io.socket
 
 		public string getLocalAddress()
 		{
-			return getAddress();
+			return ((System.Net.IPEndPoint)socket.LocalEndPoint).Address.ToString();
 		}
 
 		public int getLocalPort()
 		{
-			return getPort();
+			return ((System.Net.IPEndPoint)socket.LocalEndPoint).Port;
 		}
 
 		public int getSocketOption(byte option)

@@ -56,6 +56,15 @@ namespace ralnoVan.Tests
                 Assert.Equal(2, en.numRecords());
                 Assert.Equal(a, en.nextRecordId());
                 Assert.Equal("gamma", Encoding.ASCII.GetString(en.nextRecord()));
+                Assert.Equal(c, en.previousRecordId());
+                Assert.Equal("omega", Encoding.ASCII.GetString(en.previousRecord()));
+                Assert.False(en.hasPreviousElement());
+                en.keepUpdated(true);
+                int e = rs.addRecord(Encoding.ASCII.GetBytes("beta"), 0, 4);
+                while (en.hasNextElement()) en.nextRecord();
+                rs.deleteRecord(e);
+                Assert.False(en.hasNextElement());
+                Assert.Equal("gamma", Encoding.ASCII.GetString(en.previousRecord()));
                 rs.closeRecordStore();
 
                 rs = RecordStore.openRecordStore("notes", false);
@@ -65,6 +74,7 @@ namespace ralnoVan.Tests
                 Assert.Throws<InvalidRecordIDException>(() => rs.getRecord(d));
                 rs.closeRecordStore();
 
+                File.WriteAllText(Path.Combine(dir, "actfiles", "readme.txt"), "not a store");
                 Assert.Equal(new[] { "notes" }, RecordStore.listRecordStores());
                 RecordStore.deleteRecordStore(RecordStore.listRecordStores()[0]);
                 Assert.Null(RecordStore.listRecordStores());

@@ -95,6 +95,7 @@ namespace javax.microedition.rms
 
             if (recordStoreNames != null)
             {
+                recordStoreNames = System.Array.FindAll(recordStoreNames, name => name.StartsWith(getSuiteName() + ".") && name.EndsWith(RECORD_STORE_SUFFIX));
                 if (recordStoreNames.Length == 0)
                 {
                     recordStoreNames = null;
@@ -175,7 +176,7 @@ namespace javax.microedition.rms
             {
                 DataOutputStream outStream = new DataOutputStream(
                     activity.openFileOutput(recordStoreFileName,
-                    1));
+                    Context.MODE_PRIVATE));
 
                 recordStore.write(outStream);
 

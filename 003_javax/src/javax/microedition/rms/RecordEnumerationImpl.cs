@@ -123,12 +123,12 @@ namespace javax.microedition.rms
                 throw new RecordStoreNotOpenException();
             }
 
-            if (currentRecord < 0)
+            if (currentRecord <= 0)
             {
                 throw new InvalidRecordIDException();
             }
 
-            byte[] ret = ((EnumerationRecord)enumerationRecords.elementAt(currentRecord)).value;
+            byte[] ret = ((EnumerationRecord)enumerationRecords.elementAt(currentRecord - 1)).value;
             currentRecord--;
 
             return ret;
@@ -139,12 +139,12 @@ namespace javax.microedition.rms
         /// </summary>
         public virtual int previousRecordId()
         {
-            if (currentRecord < 0)
+            if (currentRecord <= 0)
             {
                 throw new InvalidRecordIDException();
             }
 
-            int ret = ((EnumerationRecord)enumerationRecords.elementAt(currentRecord)).recordId;
+            int ret = ((EnumerationRecord)enumerationRecords.elementAt(currentRecord - 1)).recordId;
             currentRecord--;
 
             return ret;
@@ -211,6 +211,9 @@ namespace javax.microedition.rms
                 // sort records
                 enumerationRecords.sort(new Comparator__2(comparator));
             }
+
+            // deleted records may leave the position past the new end
+            currentRecord = System.Math.Min(currentRecord, enumerationRecords.size());
         }
 
         /// <summary>

@@ -5,6 +5,6 @@ namespace android.content
 {
 	public class Context
 	{
-		public const int MODE_PRIVATE = 1;
+		public const int MODE_PRIVATE = 0;
 	}
 }

@@ -145,13 +145,13 @@ namespace ralnoVan.Tests
             Assert.Equal("\"at4726000_01139000\";\"at\";\"Innsbruck\";\"Tirol\";\"\";\"\";\"47.26\";\"11.39\";\"0\";\"0\";\"\"", File.ReadAllLines(sql)[0]);
 
             string hex = Path.Combine(mDir, "locs.hex.txt");
-            using (BptreeStorageFileHex export = new BptreeStorageFileHex(hex))
+            using (BptreeStorageFileBase64 export = new BptreeStorageFileBase64(hex))
             {
                 export.setContentInfo("alpen", 7);
                 foreach (INamedLocation loc in All(Sample())) export.addRecord(loc.getKey(), loc.getBytes());
             }
             string[] lines = File.ReadAllLines(hex);
-            Assert.Equal(new[] { "mode=4", "contentid=alpen", "remotekeynr=7", BptreeStorageFileHex.PropertySeparator }, new[] { lines[0], lines[1], lines[2], lines[3] });
+            Assert.Equal(new[] { "mode=4", "contentid=alpen", "remotekeynr=7", BptreeStorageFileBase64.PropertySeparator }, new[] { lines[0], lines[1], lines[2], lines[3] });
             Assert.Equal("Innsbruck/" + Convert.ToBase64String(Encoding.ASCII.GetBytes("47.26;11.39")), lines[4]);
             Assert.Equal(7, lines.Length);
         }

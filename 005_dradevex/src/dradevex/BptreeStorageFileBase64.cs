@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 
 namespace dradevex
 {
-    public class BptreeStorageFileHex : IBptreeStorage
+    public class BptreeStorageFileBase64 : IBptreeStorage
     {
         public const string PropertySeparator = "----------";
 
@@ -17,7 +17,7 @@ namespace dradevex
             private set;
         }
 
-        public BptreeStorageFileHex(String file)
+        public BptreeStorageFileBase64(String file)
         {
             fileName = file;
             Properties = new Dictionary<string, string>();

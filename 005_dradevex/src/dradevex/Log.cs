@@ -74,7 +74,7 @@ namespace dradevex {
 						Console.WriteLine(DateTime.Now.ToString() +" "+memInfo +thrInfo +str);
 					} finally {
 						if (sw != null) {
-							((IDisposable)sw).Dispose();
+							sw.Dispose();
 						}
 					}
 				} catch (System.Exception e) {

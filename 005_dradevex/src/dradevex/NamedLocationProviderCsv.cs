@@ -33,18 +33,16 @@ namespace dradevex
         }
 
 
-        public static new string getPluginDescription()
+        public static string getPluginDescription()
         {
-            string desc = "Komma getrennt \"name,lat,lon\"";
-            return desc;
+            return "Komma getrennt \"name,lat,lon\"";
         }
 
         public static string[] getPluginFileExtentions()
         {
-            string[] arr = new string[1] {
+            return new string[1] {
                 "csv"
             };
-            return arr;
         }
     }
 }

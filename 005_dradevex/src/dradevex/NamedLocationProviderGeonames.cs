@@ -22,9 +22,9 @@ namespace dradevex {
 
 			if (cols.Length > 10) {
 				code = cols[8]+"."+cols[10];
-				string name2 = GeonamesCoderesolver.me().resolve(code);
-				if (name2!=null && name2!="") {
-					nameL = name + " ("+name2+")";
+				string regionName = GeonamesCoderesolver.me().resolve(code);
+				if (regionName!=null && regionName!="") {
+					nameL = name + " ("+regionName+")";
 				}
 			}
 			NamedLocation target = new NamedLocation(loc, normalize(name) , normalize(nameL), str2loctype(cols[6]));

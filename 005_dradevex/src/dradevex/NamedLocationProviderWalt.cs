@@ -11,10 +11,9 @@ namespace dradevex
 
         protected override INamedLocation string2namedlocation(string str)
         {
-            string[] arr = null;
             try
             {
-                arr = str.Split(',');
+                string[] arr = str.Split(',');
                 if (arr.Length < 4)
                     return null;
                 LocationType type = (LocationType)Convert.ToInt32(arr[0]);
@@ -30,18 +29,16 @@ namespace dradevex
             }
         }
 
-        public static new string getPluginDescription()
+        public static string getPluginDescription()
         {
-            string desc = "Otto Format, Komma getrennt \"type,name,lat,lon\"";
-            return desc;
+            return "Otto Format, Komma getrennt \"type,name,lat,lon\"";
         }
 
         public static string[] getPluginFileExtentions()
         {
-            string[] arr = new string[1] {
+            return new string[1] {
                 "walt"
             };
-            return arr;
         }
     }
 }

@@ -11,10 +11,10 @@ namespace dradevex
      */
     public class YahooSearch : BaseSearch
     {
-        private static string YAHOO_URL =  "http://maps.googleapis.com/maps/api/geocode/xml?sensor=false&address=";
+        private static string GEOCODE_URL =  "http://maps.googleapis.com/maps/api/geocode/xml?sensor=false&address=";
 
         public override INamedLocation[] search(string name_to_search) {
-            string url = (System.Configuration.ConfigurationManager.AppSettings["GeocodeUrl"] ?? YAHOO_URL) + encodeString(name_to_search);
+            string url = (System.Configuration.ConfigurationManager.AppSettings["GeocodeUrl"] ?? GEOCODE_URL) + encodeString(name_to_search);
             Stream str = mWebClient.OpenRead(url);
             return parseResult(str);
         }

@@ -213,8 +213,8 @@ namespace ralnoVan.sync
             {
                 FileInfo fi = new FileInfo(file);
 
-                string c = Path.Combine(mDestinationDirectoryGetter().FullName, Path.GetFileName(file));
-                FileInfo fc = new FileInfo(c);
+                string copyPath = Path.Combine(mDestinationDirectoryGetter().FullName, Path.GetFileName(file));
+                FileInfo fc = new FileInfo(copyPath);
 
                 if (!fc.Exists || fc.LastWriteTimeUtc < fi.LastWriteTimeUtc)
                 {

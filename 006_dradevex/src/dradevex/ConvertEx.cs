@@ -21,8 +21,8 @@ namespace dradevex
         {
             if (mDecimalSeparator == ' ')
             {
-                string num = Convert.ToString(0.5);
-                mDecimalSeparator = num[1];                
+                string half = Convert.ToString(0.5);
+                mDecimalSeparator = half[1];                
             }
 
             return mDecimalSeparator;

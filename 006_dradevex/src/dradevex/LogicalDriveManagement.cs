@@ -77,15 +77,15 @@ namespace dradevex
 			// bit 25 = Z
 			
 			// ignore A,B
-			for(int retL=2;retL < 26;retL++)
+			for(int bitL=2;bitL < 26;bitL++)
 			{
 				// Bit n of the mask stands for letter 'A'+n; a mask with bits 2 and 3 set gives
 				// "CD".
-				uint mask = 1u << retL;
+				uint mask = 1u << bitL;
 				
 				if ((drives & mask) != 0)
 				{
-					char letter = (char)('A' + retL);
+					char letter = (char)('A' + bitL);
 					letters += letter;
 				}
 			}
@@ -145,14 +145,14 @@ namespace dradevex
 			return letters;
 		}
 
-		public static string getDriveLetters(DriveType expected_drive_type, bool flag)
+		public static string getDriveLetters(DriveType expected_drive_type, bool write_able)
 		{
-			return getDriveLetters(new DriveType[] {expected_drive_type}, flag);
+			return getDriveLetters(new DriveType[] {expected_drive_type}, write_able);
 		}
 
-		public static string getDriveLetters(DriveType type1, DriveType type2, bool flag)
+		public static string getDriveLetters(DriveType type1, DriveType type2, bool write_able)
 		{
-			return getDriveLetters(new DriveType[] {type1, type2}, flag);
+			return getDriveLetters(new DriveType[] {type1, type2}, write_able);
 		}
 
 	}

@@ -159,7 +159,7 @@ namespace dradevex
 		{
 			if (mValueSource != null)
 			{
-				return mValueSource.getString(Section, Key);;
+				return mValueSource.getString(Section, Key);
 			}
 			
 			StringBuilder temp = new StringBuilder(255);

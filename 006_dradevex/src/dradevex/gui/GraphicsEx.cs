@@ -18,7 +18,7 @@ namespace dradevex.gui
 			// The inset keeps a wide pen's stroke inside rectE. Math.Round rounds halves to even,
 			// so width 1 gives 0+1=1 and width 3 gives 2+1=3, turning (0,0,100,50) into
 			// (3,3,94,44).
-			int   offsetL = (int)Math.Round((double)(pen_widthE/2)) + 1;
+			int   offsetL = (int)Math.Round(pen_widthE/2) + 1;
 
 			int diameterL = radiusE*2;
 

@@ -146,7 +146,7 @@ namespace dradevex.gui
 					finally
 					{
 						if(graphics != null)
-							((IDisposable)graphics).Dispose();
+							graphics.Dispose();
 					}
 
 					// cleanview

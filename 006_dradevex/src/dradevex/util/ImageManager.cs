@@ -81,9 +81,7 @@ namespace dradevex.util
 			
 			if (imageL != null) return imageL;
 			
-			Bitmap bm = GetTransparentBitmap(name);
-			
-			return bm;
+			return GetTransparentBitmap(name);
 		}
 		
 		public Icon  GetIcon(string name)
@@ -103,8 +101,6 @@ namespace dradevex.util
 			}
 			else
 			{
-				string dirL = Path.GetDirectoryName(Application.ExecutablePath);
-				
 				return Path.GetDirectoryName(Application.ExecutablePath);
 			}
 			

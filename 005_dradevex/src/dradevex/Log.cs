@@ -37,7 +37,6 @@ namespace dradevex {
 		public static void logErrorUi(string str, Exception e) {
 			string estr = null;
 			if (e != null) {
-				int startIdx = e.Message.IndexOf('[');
 				  // errors from sqlite are enclosed in brackets.
 				  // skip this part, as it litters the visible part
 				  // with pretty worthless information.
@@ -150,7 +149,6 @@ namespace dradevex {
 
 		private static string replaceStringWithinBrackets(string str) {
 			StringBuilder sb = new StringBuilder();
-			int len = str.Length;
 			 int bracketCount=0;
 			 for (int i=0;i<str.Length;i++) {
 				 char c=str[i];

@@ -165,7 +165,7 @@ namespace dradevex
 			StringBuilder temp = new StringBuilder(255);
 			// A missing key yields the empty default, and values longer than the 255-character
 			// buffer come back cut short.
-			int i = GetPrivateProfileString(Section,Key,"",temp, 255, this.path);
+			GetPrivateProfileString(Section,Key,"",temp, 255, this.path);
 			
 			
 			return temp.ToString();
@@ -194,7 +194,7 @@ namespace dradevex
 			
 			StringBuilder temp = new StringBuilder(255);
 			// The API copies default_value into the buffer when the key is absent.
-			int i = GetPrivateProfileString(Section,Key, default_value, temp, 255, this.path);
+			GetPrivateProfileString(Section,Key, default_value, temp, 255, this.path);
 			
 			
 			return temp.ToString();

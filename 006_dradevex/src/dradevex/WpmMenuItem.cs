@@ -222,7 +222,7 @@ namespace dradevex
 					if(Checked && iChecked != null)
 						e.Graphics.DrawIconUnstretched(iChecked, new Rectangle(e.Bounds.X + 1, e.Bounds.Y + 2, 16, 16));
 
-					e.Graphics.DrawString( Text, fnt, sbTextColor,  (float)  (e.Bounds.X + 22),(float)  (e.Bounds.Y + 2));
+					e.Graphics.DrawString( Text, fnt, sbTextColor, e.Bounds.X + 22, e.Bounds.Y + 2);
 
 					// The border is inset by 1 px so its right and bottom edges stay inside the
 					// bounds.

@@ -59,7 +59,7 @@ namespace dradevex.gui
 				rad = rect.Height / 2;
 
 			GraphicsEx.fillRoundedRectangle(gr, Brushes.Black, rect, rad);
-			gr.DrawString(s, mCaptionFont, Brushes.White, (PointF)new Point(10, 4)); 	
+			gr.DrawString(s, mCaptionFont, Brushes.White, new Point(10, 4)); 	
 
 		}
 

@@ -35,17 +35,17 @@ namespace javax.microedition.lcdui
 
         private AlertType AlertType;
 
-        public Alert(String title, String message, Image p2, AlertType p3)
+        public Alert(String title, String message, Image image, AlertType alertType)
         {
             this.MessageText = message;
             this.Title = title;
-            this.AlertType = p3;
+            this.AlertType = alertType;
         }
 
         /// <summary>
         /// The title defaults to Information, with no image or alert type.
         /// </summary>
-        public Alert(String p0) : this("Information", p0, null, null) { }
+        public Alert(String message) : this("Information", message, null, null) { }
 
         public virtual AlertType getType()
         {
@@ -55,7 +55,7 @@ namespace javax.microedition.lcdui
         /// <summary>
         /// Timeouts are not stored, and getTimeout always returns 0.
         /// </summary>
-        public virtual void setTimeout(int p0)
+        public virtual void setTimeout(int time)
         {
 
         }
@@ -70,12 +70,12 @@ namespace javax.microedition.lcdui
             return 0;
         }
 
-        public virtual void setType(AlertType p0)
+        public virtual void setType(AlertType type)
         {
-            this.AlertType = p0;
+            this.AlertType = type;
         }
 
-        public virtual void setImage(Image p0)
+        public virtual void setImage(Image image)
         {
 
         }
@@ -85,9 +85,9 @@ namespace javax.microedition.lcdui
             return null;
         }
 
-        public virtual void setString(String p0)
+        public virtual void setString(String text)
         {
-            this.MessageText = p0;
+            this.MessageText = text;
         }
 
         public virtual String getString()

@@ -84,17 +84,17 @@ namespace javax.microedition.lcdui
             throw new NotImplementedException();
         }
 
-        public virtual int getKeyCode(int p0)
+        public virtual int getKeyCode(int gameAction)
         {
             throw new NotImplementedException();
         }
 
-        public virtual string getKeyName(int p0)
+        public virtual string getKeyName(int keyCode)
         {
             throw new NotImplementedException();
         }
 
-        public virtual int getGameAction(int p0)
+        public virtual int getGameAction(int keyCode)
         {
             throw new NotImplementedException();
         }
@@ -102,7 +102,7 @@ namespace javax.microedition.lcdui
         /// <summary>
         /// Repaint requests throw, so screens that ask for a redraw fail at that call.
         /// </summary>
-        public virtual void repaint(int p0, int p1, int p2, int p3)
+        public virtual void repaint(int x, int y, int width, int height)
         {
             throw new NotImplementedException();
         }
@@ -117,12 +117,12 @@ namespace javax.microedition.lcdui
             throw new NotImplementedException();
         }
 
-        public virtual void setFullScreenMode(bool p0)
+        public virtual void setFullScreenMode(bool mode)
         {
             throw new NotImplementedException();
         }
 
-        public abstract void paint(Graphics p0);
+        public abstract void paint(Graphics g);
 
         public virtual void showNotify()
         {
@@ -138,22 +138,22 @@ namespace javax.microedition.lcdui
         /// Key and pointer handlers throw unless overridden, including the four-argument pointer
         /// overloads.
         /// </summary>
-        public virtual void keyPressed(int p0)
+        public virtual void keyPressed(int keyCode)
         {
             throw new NotImplementedException();
         }
 
-        public virtual void keyReleased(int p0)
+        public virtual void keyReleased(int keyCode)
         {
             throw new NotImplementedException();
         }
 
-        public virtual void keyRepeated(int p0)
+        public virtual void keyRepeated(int keyCode)
         {
             throw new NotImplementedException();
         }
 
-        public virtual void pointerPressed(int p0, int p1)
+        public virtual void pointerPressed(int x, int y)
         {
             throw new NotImplementedException();
         }
@@ -163,7 +163,7 @@ namespace javax.microedition.lcdui
             throw new NotImplementedException();
         }
 
-        public virtual void pointerReleased(int p0, int p1)
+        public virtual void pointerReleased(int x, int y)
         {
             throw new NotImplementedException();
         }
@@ -173,7 +173,7 @@ namespace javax.microedition.lcdui
             throw new NotImplementedException();
         }
 
-        public virtual void pointerDragged(int p0, int p1)
+        public virtual void pointerDragged(int x, int y)
         {
             throw new NotImplementedException();
         }

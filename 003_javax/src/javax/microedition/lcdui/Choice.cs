@@ -1,21 +1,21 @@
 namespace javax.microedition.lcdui {
     public interface Choice {
-        int append(string p0, Image p1);
+        int append(string text, Image image);
         int size();
-        void set(int p0, string p1, Image p2);
-        void delete(int p0);
-        void insert(int p0, string p1, Image p2);
-        Image getImage(int p0);
-        string getString(int p0);
+        void set(int index, string text, Image image);
+        void delete(int index);
+        void insert(int index, string text, Image image);
+        Image getImage(int index);
+        string getString(int index);
         void deleteAll();
-        bool isSelected(int p0);
+        bool isSelected(int index);
         int getSelectedIndex();
-        int getSelectedFlags(bool[] p0);
-        void setSelectedIndex(int p0, bool p1);
-        void setSelectedFlags(bool[] p0);
-        void setFitPolicy(int p0);
+        int getSelectedFlags(bool[] selectedFlags);
+        void setSelectedIndex(int index, bool selected);
+        void setSelectedFlags(bool[] selectedFlags);
+        void setFitPolicy(int fitPolicy);
         int getFitPolicy();
-        void setFont(int p0, Font p1);
-        Font getFont(int p0);
+        void setFont(int index, Font font);
+        Font getFont(int index);
     }
 }

@@ -38,15 +38,15 @@ namespace javax.microedition.lcdui
         private J2meItem mItem = new J2meItem();
 
         /// <summary>
-        /// p0 is the label, p2 the initial strings and p3 the images. The label is shown only in
+        /// stringElements are the initial strings, imageElements the images. The label is shown only in
         /// POPUP mode.
         /// </summary>
-        public ChoiceGroup(string p0, int mode, string[] p2, Image[] p3)
+        public ChoiceGroup(string label, int mode, string[] stringElements, Image[] imageElements)
         {
             if (mode == POPUP)
             {
                 mCombo = new ComboBox();
-                if (p2 != null) mCombo.Items.AddRange(p2);
+                if (stringElements != null) mCombo.Items.AddRange(stringElements);
                 // DropDownList lets the user pick only existing items and not type new text.
                 mCombo.DropDownStyle = ComboBoxStyle.DropDownList;
                 // Forwards every selection change to the Changed callback inherited from
@@ -56,7 +56,7 @@ namespace javax.microedition.lcdui
                 };
                 mItem.setChild(mCombo);
                 this.Control = mItem;
-                mItem.Label.Text = p0;
+                mItem.Label.Text = label;
             }
             else
             {
@@ -66,30 +66,30 @@ namespace javax.microedition.lcdui
                 };
                 this.Control = mCheckbox;
             }
-            if (p2 != null && mCombo == null)
+            if (stringElements != null && mCombo == null)
             {
-                foreach (string e in p2)
+                foreach (string e in stringElements)
                 {
                     this.append(e, null);
                 }
             }
         }
 
-        public ChoiceGroup(string p0, int mode) : this(p0, mode, null, null) { }
+        public ChoiceGroup(string label, int mode) : this(label, mode, null, null) { }
 
         /// <summary>
         /// Returns the new element's index, so the first append to an empty list gives 0.
         /// Check-box mode overwrites the only caption and always returns 0.
         /// </summary>
-        public virtual int append(string p0, Image p1)
+        public virtual int append(string text, Image image)
         {
             if (mCombo != null)
             {
-                return mCombo.Items.Add(p0);
+                return mCombo.Items.Add(text);
             }
             else
             {
-                mCheckbox.Text = p0;
+                mCheckbox.Text = text;
                 return 0;
             }
         }
@@ -102,52 +102,52 @@ namespace javax.microedition.lcdui
                 return 1;
         }
 
-        public virtual void set(int p0, string p1, Image p2)
+        public virtual void set(int index, string text, Image image)
         {
             if (mCombo != null)
             {
-                mCombo.Items[p0] = p1;
+                mCombo.Items[index] = text;
             }
             else
             {
-                if (p0 > 0) throw new IndexOutOfRangeException("Only one CheckBox Item supported!, actual: " + p0);
-                mCheckbox.Text = p1;
+                if (index > 0) throw new IndexOutOfRangeException("Only one CheckBox Item supported!, actual: " + index);
+                mCheckbox.Text = text;
             }
         }
 
         /// <summary>
         /// Has no effect in check-box mode, since its single entry cannot be removed.
         /// </summary>
-        public virtual void delete(int p0)
+        public virtual void delete(int index)
         {
             if (mCombo != null)
             {
-                mCombo.Items.RemoveAt(p0);
+                mCombo.Items.RemoveAt(index);
             }
         }
 
-        public virtual void insert(int p0, string p1, Image p2)
+        public virtual void insert(int index, string text, Image image)
         {
             if (mCombo != null)
             {
-                mCombo.Items.Insert(p0, p1);
+                mCombo.Items.Insert(index, text);
             }
         }
 
-        public virtual Image getImage(int p0)
+        public virtual Image getImage(int index)
         {
             return null;
         }
 
-        public virtual string getString(int p0)
+        public virtual string getString(int index)
         {
             if (mCombo != null)
             {
-                return (string)mCombo.Items[p0];
+                return (string)mCombo.Items[index];
             }
             else
             {
-                if (p0 > 0) throw new IndexOutOfRangeException("Only one CheckBox Item supported!, actual: " + p0);
+                if (index > 0) throw new IndexOutOfRangeException("Only one CheckBox Item supported!, actual: " + index);
                 return mCheckbox.Text;
             }
 
@@ -165,15 +165,15 @@ namespace javax.microedition.lcdui
         /// In combo mode only the one selected index counts as selected. A SelectedIndex of -1,
         /// meaning nothing is chosen, matches no valid index.
         /// </summary>
-        public virtual bool isSelected(int p0)
+        public virtual bool isSelected(int index)
         {
             if (mCombo != null)
             {
-                return mCombo.SelectedIndex == p0;
+                return mCombo.SelectedIndex == index;
             }
             else
             {
-                if (p0 > 0) throw new IndexOutOfRangeException("Only one CheckBox Item supported!, actual: " + p0);
+                if (index > 0) throw new IndexOutOfRangeException("Only one CheckBox Item supported!, actual: " + index);
                 return mCheckbox.Checked;
             }
         }
@@ -189,43 +189,43 @@ namespace javax.microedition.lcdui
                 return 0;
         }
 
-        public virtual int getSelectedFlags(bool[] p0)
+        public virtual int getSelectedFlags(bool[] selectedFlags)
         {
             int count = 0;
             for (int i = 0; i < size(); i++)
             {
-                p0[i] = isSelected(i);
-                if (p0[i]) count++;
+                selectedFlags[i] = isSelected(i);
+                if (selectedFlags[i]) count++;
             }
             return count;
         }
 
         /// <summary>
-        /// In combo mode, a p1 of false leaves the selection as it is. In check-box mode, p1
+        /// In combo mode, selected false leaves the selection as it is. In check-box mode, selected
         /// becomes the checked state of entry 0.
         /// </summary>
-        public virtual void setSelectedIndex(int p0, bool p1)
+        public virtual void setSelectedIndex(int index, bool selected)
         {
-            if (p1 && mCombo != null)
+            if (selected && mCombo != null)
             {
-                mCombo.SelectedIndex = p0;
+                mCombo.SelectedIndex = index;
             }
             if (mCheckbox != null)
             {
-                if (p0 > 0) throw new IndexOutOfRangeException("Only one CheckBox Item supported!, actual: " + p0);
-                mCheckbox.Checked = p1;
+                if (index > 0) throw new IndexOutOfRangeException("Only one CheckBox Item supported!, actual: " + index);
+                mCheckbox.Checked = selected;
             }
         }
 
-        public virtual void setSelectedFlags(bool[] p0)
+        public virtual void setSelectedFlags(bool[] selectedFlags)
         {
             if (mCombo != null)
-                mCombo.SelectedIndex = Array.IndexOf(p0, true);
+                mCombo.SelectedIndex = Array.IndexOf(selectedFlags, true);
             else
-                mCheckbox.Checked = p0[0];
+                mCheckbox.Checked = selectedFlags[0];
         }
 
-        public virtual void setFitPolicy(int p0)
+        public virtual void setFitPolicy(int fitPolicy)
         {
         }
 
@@ -234,11 +234,11 @@ namespace javax.microedition.lcdui
             return 0;
         }
 
-        public virtual void setFont(int p0, Font p1)
+        public virtual void setFont(int index, Font font)
         {
         }
 
-        public virtual Font getFont(int p0)
+        public virtual Font getFont(int index)
         {
             return null;
         }

@@ -7,19 +7,19 @@ namespace javax.microedition.lcdui
         public int CommandType { get; private set; }
         public int Priority { get; private set; }
 
-        public Command(string p0, string p1, int p2, int p3)
+        public Command(string label, string longLabel, int commandType, int priority)
         {
-            Label = p0;
-            LongLabel = p1;
-            CommandType = p2;
-            Priority = p3;
+            Label = label;
+            LongLabel = longLabel;
+            CommandType = commandType;
+            Priority = priority;
         }
 
-        public Command(string p0, int p1, int p2)
+        public Command(string label, int commandType, int priority)
         {
-            Label = p0;
-            CommandType = p1;
-            Priority = p2;
+            Label = label;
+            CommandType = commandType;
+            Priority = priority;
         }
 
         public virtual int getPriority()

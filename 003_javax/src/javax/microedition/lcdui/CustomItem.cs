@@ -21,9 +21,9 @@ namespace javax.microedition.lcdui
 
 		public abstract int getMinContentHeight();
 
-		public abstract int getPrefContentWidth(int p0);
+		public abstract int getPrefContentWidth(int height);
 
-		public abstract int getPrefContentHeight(int p0);
+		public abstract int getPrefContentHeight(int width);
 
 	}
 }

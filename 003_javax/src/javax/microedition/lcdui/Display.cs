@@ -42,20 +42,20 @@ namespace javax.microedition.lcdui
 		Displayable mCurrent;
 		System.Windows.Forms.Form mForm;
 
-        public virtual void setCurrent (Alert p0, Displayable p1) {
-            // The alert blocks until it is dismissed; then p1 becomes the current screen.
-            setCurrent(p0 as Displayable);
-            setCurrent(p1);
+        public virtual void setCurrent (Alert alert, Displayable nextDisplayable) {
+            // The alert blocks until it is dismissed; then nextDisplayable becomes the current screen.
+            setCurrent(alert);
+            setCurrent(nextDisplayable);
         }
 
-        public virtual void setCurrent (Displayable p0) {
+        public virtual void setCurrent (Displayable displayable) {
             // A displayable that renders itself leaves the current window and mCurrent untouched.
-            if (p0 != null && p0.displayItSelf())
+            if (displayable != null && displayable.displayItSelf())
             {
                 return;
             }
 
-			var alert = p0 as Alert;
+			var alert = displayable as Alert;
 			if (alert != null) {
 				// Blocks until the user presses OK; mCurrent is not changed.
 				MessageBox.Show (null, alert.MessageText, "Information", MessageBoxButtons.OK);
@@ -74,29 +74,29 @@ namespace javax.microedition.lcdui
 				}
 			}
 
-			if (p0 == null) {
+			if (displayable == null) {
 				mCurrent = null;
 				return;
 			}
 
-			prepareForm(p0);
+			prepareForm(displayable);
 			mForm.Show(MainWindow);
 			// Set after Show, so the old window's FormClosing handler, which ran during Close
 			// above, cannot clear it.
-			mCurrent = p0;
+			mCurrent = displayable;
 		}
 
-        public virtual void show(Displayable p0) {
-            prepareForm(p0);
+        public virtual void show(Displayable displayable) {
+            prepareForm(displayable);
             mForm.Show();
         }
 
-        public virtual DialogResult showDialog(Displayable p0) {
-            prepareForm(p0);
+        public virtual DialogResult showDialog(Displayable displayable) {
+            prepareForm(displayable);
             return mForm.ShowDialog();
         }
 
-		void prepareForm(Displayable p0) {
+		void prepareForm(Displayable displayable) {
             mForm = new MyForm();
 			mForm.Width = 450;
 			// Adds 60 pixels to the default form height, e.g. 300 becomes 360, before Changed
@@ -110,34 +110,34 @@ namespace javax.microedition.lcdui
 				formParent.Controls.Clear ();
 				// Only the window of the current screen may clear mCurrent; closing another one
 				// leaves the current screen recorded.
-				if (mCurrent == p0) {
+				if (mCurrent == displayable) {
 					mCurrent = null;
 				}
 			});
 
             mForm.StartPosition = FormStartPosition.CenterScreen;
             mForm.Controls.Clear();
-			mForm.Controls.Add(p0.Control);
+			mForm.Controls.Add(displayable.Control);
 			
-			p0.Control.Width = mForm.ClientSize.Width;
-			p0.Changed = delegate() {
+			displayable.Control.Width = mForm.ClientSize.Width;
+			displayable.Changed = delegate() {
 					// Anchoring only top-left while the window resizes stops the control
 					// stretching with it. Full anchoring is then restored so later user resizes
 					// stretch it.
-					p0.Control.Anchor = AnchorStyles.Top | AnchorStyles.Left;
-					formParent.ClientSize = new Size (formParent.ClientSize.Width, p0.Control.Height);
-					p0.Control.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+					displayable.Control.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+					formParent.ClientSize = new Size (formParent.ClientSize.Width, displayable.Control.Height);
+					displayable.Control.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 				};
-			p0.Changed();
+			displayable.Changed();
 
-			mForm.Text = p0.Title;
+			mForm.Text = displayable.Title;
 		}
 
 		void mForm_KeyDown (object sender, KeyEventArgs e)
 		{
 		}
 
-		public static Display getDisplay(MIDlet p0) {
+		public static Display getDisplay(MIDlet midlet) {
 			return mDisplay;
 		}
 
@@ -153,33 +153,33 @@ namespace javax.microedition.lcdui
 			return mCurrent;
 		}
 
-		public virtual void callSerially(java.lang.Runnable p0) {
+		public virtual void callSerially(java.lang.Runnable runnable) {
 			// Invoke is synchronous: the caller waits until run completes on the UI thread, and
 			// MainWindow must already have a handle.
 			MainWindow.Invoke (new Action(delegate() {
-				p0.run();
+				runnable.run();
 			}));
 		}
 
-		public virtual bool flashBacklight(int p0) {
+		public virtual bool flashBacklight(int duration) {
 			return true;
 		}
 
-		public virtual bool vibrate(int p0) {
+		public virtual bool vibrate(int duration) {
 			return false;
 		}
 
-		public virtual int getColor(int p0) {
-			return p0;
+		public virtual int getColor(int colorSpecifier) {
+			return colorSpecifier;
 		}
 
-		public virtual int getBorderStyle(bool p0) {
+		public virtual int getBorderStyle(bool highlighted) {
 			return 1;
 		}
 
-		public virtual void setCurrentItem(Item p0)
+		public virtual void setCurrentItem(Item item)
 		{
-			p0.Control.Focus();
+			item.Control.Focus();
 		}
     }
 }

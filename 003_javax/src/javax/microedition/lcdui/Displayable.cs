@@ -25,24 +25,24 @@ namespace javax.microedition.lcdui
         public Action Changed { get; set; }
         protected System.Collections.Generic.List<Command> Commands = new System.Collections.Generic.List<Command>();
 
-        public virtual void addCommand(Command p0)
+        public virtual void addCommand(Command command)
         {
-            this.Commands.Add(p0);
+            this.Commands.Add(command);
         }
 
-        public virtual void removeCommand(Command p0)
+        public virtual void removeCommand(Command command)
         {
-            this.Commands.Remove(p0);
+            this.Commands.Remove(command);
         }
 
-        public virtual void setCommandListener(CommandListener p0)
+        public virtual void setCommandListener(CommandListener listener)
         {
-            this.mCommandListener = p0;
+            this.mCommandListener = listener;
         }
 
-        public virtual void setTitle(String p0)
+        public virtual void setTitle(String title)
         {
-            this.Title = p0;
+            this.Title = title;
         }
 
         public virtual bool isShown()
@@ -59,17 +59,17 @@ namespace javax.microedition.lcdui
         /// For a J2meFrame, the indicator is attached to its content panel rather than to the whole
         /// frame with its command bar.
         /// </summary>
-        public virtual void setTicker(Ticker p0)
+        public virtual void setTicker(Ticker ticker)
         {
-            this.currentTicker = p0;
-            if (p0 != null)
+            this.currentTicker = ticker;
+            if (ticker != null)
             {
                 var f = this.Control;
                 if (f is J2meFrame)
                 {
                     f = ((J2meFrame)f).Container;
                 }
-                ActivityIndicatorView.me().Show(f, p0.getString());
+                ActivityIndicatorView.me().Show(f, ticker.getString());
             }
             else
             {
@@ -92,7 +92,7 @@ namespace javax.microedition.lcdui
             throw new NotImplementedException();
         }
 
-        public virtual void sizeChanged(int p0, int p1)
+        public virtual void sizeChanged(int w, int h)
         {
             throw new NotImplementedException();
         }

@@ -34,12 +34,12 @@ namespace javax.microedition.lcdui
             return (int)mNativeFont.GetHeight();
         }
 
-        public static Font getFont(int p0, int p1, int p2)
+        public static Font getFont(int face, int style, int size)
         {
             return DefaultFont;
         }
 
-        public static Font getFont(int p0)
+        public static Font getFont(int fontSpecifier)
         {
             return DefaultFont;
         }

@@ -33,14 +33,14 @@ namespace javax.microedition.lcdui
         /// <summary>
         /// Construct a new, empty Form, with the specified title.
         /// </summary>
-        public Form(string p0, Item[] p1)
+        public Form(string title, Item[] items)
         {
             Panel.Width = 200;
-            Title = p0;
+            Title = title;
 
-            if (p1 != null)
+            if (items != null)
             {
-                foreach (Item item in p1)
+                foreach (Item item in items)
                 {
                     append(item);
                 }
@@ -59,16 +59,16 @@ namespace javax.microedition.lcdui
         /// <summary>
         /// Construct a new, empty Form, with the specified title.
         /// </summary>
-        public Form(string p0)
-            : this(p0, null)
+        public Form(string title)
+            : this(title, null)
         {
             
         }
 
-        public virtual int append(string p0)
+        public virtual int append(string str)
         {
             // Wraps plain text in a StringItem with a null label.
-            return this.append(new StringItem(null, p0));
+            return this.append(new StringItem(null, str));
         }
 
         public event Action<Item> AfterItemChanged
@@ -98,21 +98,21 @@ namespace javax.microedition.lcdui
             }
         }
 
-        public virtual int append(Item p0)
+        public virtual int append(Item item)
         {
-            int index = appendControl(Panel, p0.Control);
+            int index = appendControl(Panel, item.Control);
 
             // Assigning instead of adding replaces any earlier Changed handler, so an item
             // appended to two forms reports only to the last one.
-            p0.Changed = () => { onItemChanged(p0); };
+            item.Changed = () => { onItemChanged(item); };
 
             if (Changed != null) { Changed(); }
             return index;
         }
 
-        public override void addCommand(Command p0)
+        public override void addCommand(Command command)
         {
-            base.addCommand(p0);
+            base.addCommand(command);
 
             // Reapplies the full Commands list each time; a click passes the command and this form
             // to the listener held in mCommandListener.
@@ -129,9 +129,9 @@ namespace javax.microedition.lcdui
             Panel.Container.Controls.Clear();
         }
 
-        public virtual void setItemStateListener(ItemStateListener p0)
+        public virtual void setItemStateListener(ItemStateListener listener)
         {
-            mItemStateListener = p0;
+            mItemStateListener = listener;
         }
 
         public override Control Control

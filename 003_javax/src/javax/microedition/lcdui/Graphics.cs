@@ -38,11 +38,11 @@ namespace javax.microedition.lcdui
         {
         }
 
-        public virtual void setClip(int p0, int p1, int p2, int p3)
+        public virtual void setClip(int x, int y, int width, int height)
         {
         }
 
-        public virtual void setFont(Font p0)
+        public virtual void setFont(Font font)
         {
         }
 

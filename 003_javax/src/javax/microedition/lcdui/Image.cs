@@ -25,29 +25,29 @@ namespace javax.microedition.lcdui
 			return mBitmap.Height;
 		}
 
-		public static Image createImage(java.io.InputStream	p0)
+		public static Image createImage(java.io.InputStream	stream)
 		{
-            return new Image(System.Drawing.Image.FromStream(p0.getNetStream()));
+            return new Image(System.Drawing.Image.FromStream(stream.getNetStream()));
 		}
 
-		public static Image	createImage(java.io.InputStream p0, bool mutable)
+		public static Image	createImage(java.io.InputStream stream, bool mutable)
 		{
-            return new Image(System.Drawing.Image.FromStream(p0.getNetStream()));
+            return new Image(System.Drawing.Image.FromStream(stream.getNetStream()));
 		}
 
-		public static Image	createImage(int p0, int	p1)
+		public static Image	createImage(int width, int	height)
 		{
-            return new Image(new Bitmap(p0, p1, PixelFormat.Format24bppRgb));
+            return new Image(new Bitmap(width, height, PixelFormat.Format24bppRgb));
 		}
 
-		public static Image	createImage(Image p0)
+		public static Image	createImage(Image source)
 		{
-            return new Image(new Bitmap(p0.mBitmap, p0.getWidth(), p0.getHeight()));
+            return new Image(new Bitmap(source.mBitmap, source.getWidth(), source.getHeight()));
 		}
 
-		public static Image	createImage(string p0)
+		public static Image	createImage(string path)
 		{
-            return new Image(new Bitmap(p0));
+            return new Image(new Bitmap(path));
 		}
 
         #region IDisposable Members

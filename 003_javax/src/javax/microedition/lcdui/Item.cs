@@ -41,14 +41,14 @@ namespace javax.microedition.lcdui
         {
         }
 
-        public virtual void addCommand(Command p0)
+        public virtual void addCommand(Command command)
         {
-            mCommands.Add(p0);
+            mCommands.Add(command);
         }
 
-        public virtual void removeCommand(Command p0)
+        public virtual void removeCommand(Command command)
         {
-            mCommands.Remove(p0);
+            mCommands.Remove(command);
         }
 
         public virtual int getLayout()
@@ -65,25 +65,25 @@ namespace javax.microedition.lcdui
         {
         }
 
-        public virtual void setLayout(int p0)
+        public virtual void setLayout(int layout)
         {
             // not supported
         }
 
-        public virtual void setLabel(string p0)
+        public virtual void setLabel(string label)
         {
         }
 
-        public virtual void setItemCommandListener(ItemCommandListener p0)
+        public virtual void setItemCommandListener(ItemCommandListener listener)
         {
-            this.mItemCommandListener = p0;
+            this.mItemCommandListener = listener;
         }
 
-        public virtual void setItemStateListener(ItemStateListener p0)
+        public virtual void setItemStateListener(ItemStateListener listener)
         {
         }
 
-        public virtual void setDefaultCommand(Command p0)
+        public virtual void setDefaultCommand(Command command)
         {
         }
 

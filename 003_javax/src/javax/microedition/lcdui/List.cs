@@ -22,10 +22,10 @@ namespace javax.microedition.lcdui
         public J2meFrame Panel = new J2meFrame();
         private Command mSelectCommand;
         private int mType;
-        public List( String p0, int p1 )
+        public List( String title, int type )
         {
-            Title = p0;
-            mType = p1;
+            Title = title;
+            mType = type;
             Panel.CmdKeyPressed = keyData => { 
                 var selectedIndex = getSelectedIndex();
                 if ( keyData == Keys.Return && mSelectCommand != null && mCommandListener != null )
@@ -75,42 +75,42 @@ namespace javax.microedition.lcdui
                 return( this.Panel );
             }
         }
-        public virtual int append( String p0, Image p1 )
+        public virtual int append( String text, Image image )
         {
-            return( append( new valderen.microedition.lcdui.ListItem( p0, p1 ) ) );
+            return( append( new valderen.microedition.lcdui.ListItem( text, image ) ) );
         }
         public virtual int size()
         {
             return( Panel.Container.Controls.Count );
         }
-        public virtual void set( int p0, String p1, Image p2 )
+        public virtual void set( int index, String text, Image image )
         {
-            var item = (IJ2meListItem)Panel.Container.Controls[p0];
-            item.ListText.Text = p1;
+            var item = (IJ2meListItem)Panel.Container.Controls[index];
+            item.ListText.Text = text;
         }
-        public virtual void delete( int p0 )
+        public virtual void delete( int index )
         {
-            Panel.Container.Controls.RemoveAt( p0 );
+            Panel.Container.Controls.RemoveAt( index );
         }
-        public virtual String getString( int p0 )
+        public virtual String getString( int index )
         {
-            return ( ( IJ2meListItem )Panel.Container.Controls[p0] ).ListText.Text;
+            return ( ( IJ2meListItem )Panel.Container.Controls[index] ).ListText.Text;
         }
-        public override void addCommand( Command p0 )
+        public override void addCommand( Command command )
         {
-            base.addCommand( p0 );
+            base.addCommand( command );
             Panel.CommandBar.apply( this, Commands, cmd => { if ( mCommandListener != null ) mCommandListener.commandAction( cmd, this ); } );
         }
-        public override void removeCommand( Command p0 )
+        public override void removeCommand( Command command )
         {
         }
         public virtual void deleteAll()
         {
             Panel.Container.Controls.Clear();
         }
-        public virtual bool isSelected( int p0 )
+        public virtual bool isSelected( int index )
         {
-            var control = (IJ2meListItem)Panel.Container.Controls[p0];
+            var control = (IJ2meListItem)Panel.Container.Controls[index];
             return control.Selected;
         }
         public virtual int getSelectedIndex()
@@ -124,32 +124,32 @@ namespace javax.microedition.lcdui
             }
             return 0;
         }
-        public virtual int getSelectedFlags( bool[] p0 )
+        public virtual int getSelectedFlags( bool[] selectedFlags )
         {
             var items = Panel.Container.Controls.OfType<IJ2meListItem>().ToList();
             int count = 0;
             for ( int i = 0; i < items.Count; i++ )
             {
-                p0[i] = items[i].Selected;
-                if ( p0[i] ) count++;
+                selectedFlags[i] = items[i].Selected;
+                if ( selectedFlags[i] ) count++;
             }
             return ( count );
         }
-        public virtual void setSelectedFlags( bool[] p0 )
+        public virtual void setSelectedFlags( bool[] selectedFlags )
         {
             if ( mType != MULTIPLE )
             {
-                if ( Array.IndexOf( p0, true ) >= 0 ) setSelectedIndex( Array.IndexOf( p0, true ), true );
+                if ( Array.IndexOf( selectedFlags, true ) >= 0 ) setSelectedIndex( Array.IndexOf( selectedFlags, true ), true );
                 return;
             }
             for ( int i = 0; i < size(); i++ )
-                ( (IJ2meListItem)Panel.Container.Controls[i] ).Selected = p0[i];
+                ( (IJ2meListItem)Panel.Container.Controls[i] ).Selected = selectedFlags[i];
         }
-        public virtual void insert( int p0, String p1, Image p2 )
+        public virtual void insert( int index, String text, Image image )
         {
-            append( p1, p2 );
+            append( text, image );
             var con = Panel.Container;
-            con.Controls.SetChildIndex( con.Controls[con.Controls.Count - 1], p0 );
+            con.Controls.SetChildIndex( con.Controls[con.Controls.Count - 1], index );
             int top = 2;
             foreach ( Control c in con.Controls )
             {
@@ -157,22 +157,22 @@ namespace javax.microedition.lcdui
                 top += c.Height + 3;
             }
         }
-        public virtual Image getImage( int p0 )
+        public virtual Image getImage( int index )
         {
-            var img = ( (IJ2meListItem)Panel.Container.Controls[p0] ).Image.Image;
+            var img = ( (IJ2meListItem)Panel.Container.Controls[index] ).Image.Image;
             return img == null ? null : new Image( img );
         }
-        public virtual void setFitPolicy( int p0 )
+        public virtual void setFitPolicy( int fitPolicy )
         {
         }
         public virtual int getFitPolicy()
         {
             return 0;
         }
-        public virtual void setFont( int p0, Font p1 )
+        public virtual void setFont( int index, Font font )
         {
         }
-        public virtual Font getFont( int p0 )
+        public virtual Font getFont( int index )
         {
             return null;
         }
@@ -186,22 +186,22 @@ namespace javax.microedition.lcdui
         {
             return false;
         }
-        public virtual void setSelectedIndex( int p0, bool p1 )
+        public virtual void setSelectedIndex( int index, bool selected )
         {
-            var curItem = (IJ2meListItem)Panel.Container.Controls[p0];
+            var curItem = (IJ2meListItem)Panel.Container.Controls[index];
             if ( mType == MULTIPLE )
             {
-                curItem.Selected = p1;
+                curItem.Selected = selected;
                 return;
             }
             curItem.Selected = true;
             var forUnselection = Panel.Container.Controls.OfType<IJ2meListItem>().Where( ch => ch != curItem ).ToList();
             forUnselection.ForEach( ch => ch.Selected = false );
         }
-        public virtual void setSelectCommand( Command p0 )
+        public virtual void setSelectCommand( Command command )
         {
-            addCommand( p0 );
-            mSelectCommand = p0;
+            addCommand( command );
+            mSelectCommand = command;
         }
         public int append( ListItem item )
         {

@@ -11,7 +11,7 @@ namespace javax.microedition.lcdui
     {
         private Label mSpace;
 
-        public Spacer(int p0, int p1)
+        public Spacer(int minWidth, int minHeight)
         {
             mSpace = new Label();
             mSpace.AutoSize = false;
@@ -20,16 +20,16 @@ namespace javax.microedition.lcdui
             Control = mSpace;
         }
 
-        public override void setLabel(string p0)
+        public override void setLabel(string label)
         {
             // Not allowed on spacers
         }
 
-        public virtual void setMinimumSize(int p0, int p1)
+        public virtual void setMinimumSize(int minWidth, int minHeight)
         {
         }
 
-        public override void setDefaultCommand(Command p0)
+        public override void setDefaultCommand(Command command)
         {
         }
     }

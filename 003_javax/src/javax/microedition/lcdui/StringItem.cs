@@ -15,30 +15,30 @@ namespace javax.microedition.lcdui
         String mLabel;
 
         /// <summary>
-        /// Creates a button when style is 8, otherwise a read-only text item.
+        /// Creates a button when style is BUTTON, otherwise a read-only text item.
         /// </summary>
-        /// <param name="p0">label</param>
-        /// <param name="p1">text</param>
+        /// <param name="label">label</param>
+        /// <param name="text">text</param>
         /// <param name="style">appearance</param>
-        public StringItem(String p0, String p1, int style) {
-			if (style == 8) {
-				createButtonControl(p0, p1, style);
+        public StringItem(String label, String text, int style) {
+			if (style == BUTTON) {
+				createButtonControl(label, text, style);
 			} else {
-				createStringControl(p0, p1, style);
+				createStringControl(label, text, style);
 			}
 		}
 
         /// <summary>
         /// Creates button (precisely: a button labeled string item) ...
         /// </summary>
-        /// <param name="p0">label</param>
-        /// <param name="p1">text</param>
-        /// <param name="p2">style</param>
-        void createButtonControl(String p0, String p1, int p2)
+        /// <param name="label">label</param>
+        /// <param name="text">text</param>
+        /// <param name="style">style</param>
+        void createButtonControl(String label, String text, int style)
         {
             mButtonControl = new Button();
-            mButtonControl.Text = p1;
-            mText = p1;
+            mButtonControl.Text = text;
+            mText = text;
             mButtonControl.Click += delegate(object sender, EventArgs e)
             {
                 if (mItemCommandListener != null && mCommands.Count > 0)
@@ -50,13 +50,13 @@ namespace javax.microedition.lcdui
             Control = mButtonControl;
         }
 
-        public override void setLabel(String p0)
+        public override void setLabel(String label)
         {
-            mLabel = p0;
-            if (mLabelControl != null) mLabelControl.Text = p0 + (String.IsNullOrEmpty(p0) ? "" : ": ") + mText;
+            mLabel = label;
+            if (mLabelControl != null) mLabelControl.Text = label + (String.IsNullOrEmpty(label) ? "" : ": ") + mText;
         }
 
-        void createStringControl(String p0, String p1, int p2)
+        void createStringControl(String label, String text, int style)
         {
             mLabelControl = new TextBox();
             mLabelControl.Multiline = true;
@@ -66,13 +66,13 @@ namespace javax.microedition.lcdui
             mLabelControl.Enabled = false;
             mLabelControl.ForeColor = System.Drawing.Color.Black;
             
-            String full = p0 +(String.IsNullOrEmpty(p0) ? "" : ": ")+ p1;
+            String full = label +(String.IsNullOrEmpty(label) ? "" : ": ")+ text;
             
             mLabelControl.Text = full;
 
-            mText = p1;
+            mText = text;
 
-            mLabel = p0;
+            mLabel = label;
 
             //count lines	
             int counter = full.Split('\n').Length;
@@ -86,7 +86,7 @@ namespace javax.microedition.lcdui
             }
             Control = mLabelControl;
         }
-        public StringItem(String p0, String p1):this(p0, p1,0) {
+        public StringItem(String label, String text):this(label, text,0) {
         }
         /**
 	     * Gets the current <code>String</code> value of
@@ -98,7 +98,7 @@ namespace javax.microedition.lcdui
 	     */
 		public virtual String getText() { return mText; }
 
-		public virtual void setFont(Font p0) {}
+		public virtual void setFont(Font font) {}
 
 		public virtual Font getFont() { return null; }
 
@@ -108,10 +108,10 @@ namespace javax.microedition.lcdui
 		 * @param text the new <code>String</code> value
 		 * of the <code>StringItem</code>
 		 */
-		public virtual void setText(String p0) {
-			mText = p0;
-			if (mButtonControl != null) mButtonControl.Text = p0;
-			else mLabelControl.Text = mLabel + (String.IsNullOrEmpty(mLabel) ? "" : ": ") + p0;
+		public virtual void setText(String text) {
+			mText = text;
+			if (mButtonControl != null) mButtonControl.Text = text;
+			else mLabelControl.Text = mLabel + (String.IsNullOrEmpty(mLabel) ? "" : ": ") + text;
 		}
 	    
 	    /**

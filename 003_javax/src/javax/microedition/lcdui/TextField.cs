@@ -22,15 +22,15 @@ namespace javax.microedition.lcdui
         {
         }
 
-        public TextField(String p0, String p1, int p2, int p3)
+        public TextField(String label, String text, int maxSize, int constraints)
         {
             mTextBox = new System.Windows.Forms.TextBox();
             styleTextBox(mTextBox);
             mTextBox.Height = 30;
-            mTextBox.Text = p1;
+            mTextBox.Text = text;
             mTextBox.Dock = System.Windows.Forms.DockStyle.Fill;
 
-            mItem.Label.Text = p0;
+            mItem.Label.Text = label;
 
             mItem.setChild(mTextBox);
             Control = mItem;
@@ -44,22 +44,22 @@ namespace javax.microedition.lcdui
             };
         }
 
-        public virtual void delete(int p0, int p1)
+        public virtual void delete(int offset, int length)
         {
         }
 
 
-        public virtual void insert(char[] p0, int p1, int p2, int p3)
+        public virtual void insert(char[] data, int offset, int length, int position)
         {
         }
 
-        public virtual void insert(String p0, int p1)
+        public virtual void insert(String src, int position)
         {
         }
 
-        public virtual void setString(String p0)
+        public virtual void setString(String text)
         {
-            mTextBox.Text = p0;
+            mTextBox.Text = text;
         }
 
         public virtual String getString()
@@ -67,9 +67,9 @@ namespace javax.microedition.lcdui
             return mTextBox.Text;
         }
 
-        public override void setLabel(String p0)
+        public override void setLabel(String label)
         {
-            mItem.Label.Text = p0;
+            mItem.Label.Text = label;
         }
 
         public virtual String getLabel()
@@ -82,12 +82,12 @@ namespace javax.microedition.lcdui
             return 0;
         }
 
-        public virtual int setMaxSize(int p0)
+        public virtual int setMaxSize(int maxSize)
         {
             return 0;
         }
 
-        public virtual void setConstraints(int p0)
+        public virtual void setConstraints(int constraints)
         {
         }
 

@@ -10,14 +10,14 @@ namespace javax.microedition.lcdui
     {
         private String tickerText;
 
-        public Ticker(String p0)
+        public Ticker(String text)
         {
-            tickerText = p0;
+            tickerText = text;
         }
 
-        public virtual void setString(String p0)
+        public virtual void setString(String text)
         {
-            tickerText = p0;
+            tickerText = text;
         }
 
         public virtual String getString()

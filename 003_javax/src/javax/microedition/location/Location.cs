@@ -42,7 +42,7 @@ namespace javax.microedition.location
             throw new NotImplementedException();
         }
 
-        public virtual string getExtraInfo(string p0)
+        public virtual string getExtraInfo(string mimetype)
         {
             throw new NotImplementedException();
         }

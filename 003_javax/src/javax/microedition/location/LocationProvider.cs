@@ -8,9 +8,9 @@ namespace javax.microedition.location
 {
     public abstract class LocationProvider : java.lang.ObjectJava
     {
-        public abstract Location getLocation(int p0);
+        public abstract Location getLocation(int timeout);
 
-        public static LocationProvider getInstance(Criteria p0)
+        public static LocationProvider getInstance(Criteria criteria)
         {
             throw new NotImplementedException();
         }
@@ -27,6 +27,6 @@ namespace javax.microedition.location
 
         public abstract void reset();
 
-        public abstract void setLocationListener(LocationListener p0, int p1, int p2, int p3);
+        public abstract void setLocationListener(LocationListener listener, int interval, int timeout, int maxAge);
     }
 }

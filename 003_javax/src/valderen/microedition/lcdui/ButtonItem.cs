@@ -8,7 +8,7 @@ namespace valderen.microedition.lcdui
         }
 
         public ButtonItem(string labelBeforeButton, string buttonText)
-            : base(labelBeforeButton, buttonText, 8)
+            : base(labelBeforeButton, buttonText, BUTTON)
         {
             addCommand(javax.microedition.lcdui.List.SELECT_COMMAND);
             setItemCommandListener(this);

@@ -44,8 +44,8 @@ namespace javax.microedition.lcdui.impl
         /// <param name="ctrl">The control to add the callback to</param>
         protected void attachMouseDownRecursive(Control ctrl)
         {
-            ctrl.MouseDown += this.xxx_MouseDown;
-            ctrl.MouseDoubleClick += this.xxx_DoubleClicked;
+            ctrl.MouseDown += this.control_MouseDown;
+            ctrl.MouseDoubleClick += this.control_MouseDoubleClick;
             foreach (Control child in ctrl.Controls)
             {
                 this.attachMouseDownRecursive(child);
@@ -57,7 +57,7 @@ namespace javax.microedition.lcdui.impl
         /// </summary>
         /// <param name="sender">The sender of the mouseDown event</param>
         /// <param name="e">The event</param>
-        private void xxx_MouseDown(object sender, MouseEventArgs e)
+        private void control_MouseDown(object sender, MouseEventArgs e)
         {
             if (this.ClickedRecursive != null)
             {
@@ -70,7 +70,7 @@ namespace javax.microedition.lcdui.impl
         /// </summary>
         /// <param name="sender">The sender of the double click event</param>
         /// <param name="e">The event</param>
-        private void xxx_DoubleClicked(object sender, MouseEventArgs e)
+        private void control_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             if (this.DoubleClickedRecursive != null)
             {

@@ -34,7 +34,7 @@ namespace valderen.microedition.lcdui {
 		public virtual bool isEqual(VisualisationMode other) {
 			if (other == null)
 				return false;
-			return (object)getRootVisualiationMode() == (object)other.getRootVisualiationMode();
+			return getRootVisualiationMode() == other.getRootVisualiationMode();
 		}
 		
 		public virtual bool hasFlag(int flag) {

@@ -357,9 +357,9 @@ namespace javax.microedition.lcdui.impl {
         public class DbgReturn {
           public DialogResult DialogResult { get; private set; } 
           public CustomButton CustomButton { get; private set; }
-          public DbgReturn(DialogResult ret1, CustomButton ret2) {
-            DialogResult = ret1;
-            CustomButton = ret2;
+          public DbgReturn(DialogResult dialogResult, CustomButton customButton) {
+            DialogResult = dialogResult;
+            CustomButton = customButton;
           }
         }
 

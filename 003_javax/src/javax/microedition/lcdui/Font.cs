@@ -19,7 +19,7 @@ namespace javax.microedition.lcdui
 
         public Font(int size)
         {
-            mNativeFont = new System.Drawing.Font("Arial", (float)size);
+            mNativeFont = new System.Drawing.Font("Arial", size);
 
             if (mDummyGraphics == null)
             {

@@ -39,7 +39,7 @@ namespace pelvabex.gui {
 
 		}
 
-		public void setEffect(int effetct, Graphics g) {
+		public void setEffect(int effect, Graphics g) {
 
 		}
 

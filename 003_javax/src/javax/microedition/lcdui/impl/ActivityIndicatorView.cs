@@ -175,9 +175,7 @@ namespace javax.microedition.lcdui.impl
             g.SmoothingMode = SmoothingMode.HighQuality;
 
             //draw round rect as image background
-            int b = 0;
-            int a = 0;
-            dradevex.gui.GraphicsHelper.FillRoundRect(g, Brushes.Black, b, a, this.Width - (2 * b), this.Height - (2 * a), 10);
+            dradevex.gui.GraphicsHelper.FillRoundRect(g, Brushes.Black, 0, 0, this.Width, this.Height, 10);
 
             base.OnPaint(e);
         }

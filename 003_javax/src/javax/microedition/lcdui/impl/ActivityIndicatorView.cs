@@ -63,7 +63,7 @@ namespace javax.microedition.lcdui.impl
 
             isShown = true;
 
-            progressBarEx1.Visible = false;
+            progressBar1.Visible = false;
 
                 this.timer = new System.Threading.Timer((Object a) =>
                 {
@@ -199,10 +199,10 @@ namespace javax.microedition.lcdui.impl
         {
             Action act = () =>
             {
-                if (!progressBarEx1.Visible)
-                    progressBarEx1.Visible = true;
+                if (!progressBar1.Visible)
+                    progressBar1.Visible = true;
 
-                progressBarEx1.Value = progr;
+                progressBar1.Value = progr;
             };
 
             if (this.InvokeRequired)
@@ -234,7 +234,7 @@ namespace javax.microedition.lcdui.impl
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ActivityIndicatorView));
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.progressBarEx1 = new System.Windows.Forms.ProgressBar();
+            this.progressBar1 = new System.Windows.Forms.ProgressBar();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.SuspendLayout();
             // 
@@ -260,23 +260,23 @@ namespace javax.microedition.lcdui.impl
             this.label1.Text = "label1";
             this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // progressBarEx1
+            // progressBar1
             // 
-            this.progressBarEx1.BackColor = System.Drawing.Color.Black;
-            this.progressBarEx1.ForeColor = System.Drawing.Color.White;
-            this.progressBarEx1.Location = new System.Drawing.Point(50, 62);
-            this.progressBarEx1.Name = "progressBarEx1";
-            this.progressBarEx1.Size = new System.Drawing.Size(220, 11);
-            this.progressBarEx1.Step = 1;
-            this.progressBarEx1.TabIndex = 2;
-            this.progressBarEx1.Visible = false;
+            this.progressBar1.BackColor = System.Drawing.Color.Black;
+            this.progressBar1.ForeColor = System.Drawing.Color.White;
+            this.progressBar1.Location = new System.Drawing.Point(50, 62);
+            this.progressBar1.Name = "progressBar1";
+            this.progressBar1.Size = new System.Drawing.Size(220, 11);
+            this.progressBar1.Step = 1;
+            this.progressBar1.TabIndex = 2;
+            this.progressBar1.Visible = false;
             // 
             // ActivityIndicatorView
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
-            this.Controls.Add(this.progressBarEx1);
+            this.Controls.Add(this.progressBar1);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.pictureBox1);
             this.Name = "ActivityIndicatorView";
@@ -289,7 +289,7 @@ namespace javax.microedition.lcdui.impl
         private System.ComponentModel.IContainer components;
         private PictureBox pictureBox1;
         private Label label1;
-        private ProgressBar progressBarEx1;
+        private ProgressBar progressBar1;
 
         #endregion
     }

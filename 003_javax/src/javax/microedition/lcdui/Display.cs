@@ -18,7 +18,7 @@ namespace javax.microedition.lcdui
 {
     public class Display :ObjectJava
     {
-        public class MyForm : System.Windows.Forms.Form {
+        public class DisplayForm : System.Windows.Forms.Form {
             /// <summary>
             /// Offers command keys to the first J2meFrame in the window; a true result consumes the
             /// key, otherwise default handling runs.
@@ -97,7 +97,7 @@ namespace javax.microedition.lcdui
         }
 
 		void prepareForm(Displayable displayable) {
-            mForm = new MyForm();
+            mForm = new DisplayForm();
 			mForm.Width = 450;
 			// Adds 60 pixels to the default form height, e.g. 300 becomes 360, before Changed
 			// resizes it.

@@ -1,18 +1,15 @@
 namespace javax.microedition.location
 {
-    // Summary:
-    //     Interface for receiving the notifications from the LocationProvider.
+    /// <summary>
+    /// Interface for receiving the notifications from the LocationProvider.
+    /// </summary>
     public abstract class LocationListener
     {
-        // Summary:
-        //     Update the application with the latest location information.
-        //
-        // Parameters:
-        //   provider:
-        //     The LocationProvider that generated the update.
-        //
-        //   location:
-        //     The updated location.
+        /// <summary>
+        /// Update the application with the latest location information.
+        /// </summary>
+        /// <param name="provider">The LocationProvider that generated the update.</param>
+        /// <param name="location">The updated location.</param>
         public abstract void locationUpdated(LocationProvider provider, Location location);
 
         public abstract void providerStateChanged(LocationProvider provider, int newState);

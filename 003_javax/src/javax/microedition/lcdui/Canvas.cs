@@ -1,6 +1,6 @@
 /*
- * Supplies the abstract drawing surface type that converted screens derive from, so their code
- * compiles. Subclasses must implement paint. Only the constructors, the constants and the Control
+ * Supplies the abstract drawing surface type that screens derive from.
+ * Subclasses must implement paint. Only the constructors, the constants and the Control
  * property work, and Control returns null, so no Windows Forms control backs the canvas. Every
  * size query, repaint, event callback and capability check throws NotImplementedException.
  */

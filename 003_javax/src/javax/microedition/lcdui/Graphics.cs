@@ -85,14 +85,14 @@ namespace javax.microedition.lcdui
             mFormsGraphics.DrawRectangle(mPen, x, y, width, height);
         }
 
-        public virtual void drawRoundRect(int x, int y, int width, int height, int arcrx, int arcry)
+        public virtual void drawRoundRect(int x, int y, int width, int height, int arcWidth, int arcHeight)
         {
-            dradevex.gui.GraphicsHelper.DrawRoundRect(mFormsGraphics, mPen, x, y, width, height, arcrx / 2);
+            dradevex.gui.GraphicsHelper.DrawRoundRect(mFormsGraphics, mPen, x, y, width, height, arcWidth / 2);
         }
 
-        public virtual void fillRoundRect(int x, int y, int width, int height, int arcrx, int arcry)
+        public virtual void fillRoundRect(int x, int y, int width, int height, int arcWidth, int arcHeight)
         {
-            dradevex.gui.GraphicsHelper.FillRoundRect(mFormsGraphics, mBrush, x, y, width, height, arcrx / 2);
+            dradevex.gui.GraphicsHelper.FillRoundRect(mFormsGraphics, mBrush, x, y, width, height, arcWidth / 2);
         }
 
         public virtual void drawString(string str, int x, int y, int anchor)

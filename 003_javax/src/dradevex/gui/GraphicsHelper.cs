@@ -9,12 +9,12 @@ namespace dradevex.gui
 {
     public static class GraphicsHelper
     {
-        public static void FillRoundRect(this Graphics g, Brush p, 
+        public static void FillRoundRect(this Graphics g, Brush brush, 
             float x, float y, float width, float height, float radius)
         {
             GraphicsPath gp = CreateRoundRectPath(x, y, width, height, radius);
 
-            g.FillPath(p, gp);
+            g.FillPath(brush, gp);
 
             // The path holds a GDI+ resource, so it is released as soon as the fill is done.
             gp.Dispose();

@@ -19,7 +19,7 @@ namespace javax.microedition.lcdui
 
         public Font(int size)
         {
-            mNativeFont = new System.Drawing.Font("Arial", (float)size);
+            mNativeFont = new System.Drawing.Font("Arial", size);
 
             if (mDummyGraphics == null)
             {
@@ -34,12 +34,12 @@ namespace javax.microedition.lcdui
             return (int)mNativeFont.GetHeight();
         }
 
-        public static Font getFont(int p0, int p1, int p2)
+        public static Font getFont(int face, int style, int size)
         {
             return DefaultFont;
         }
 
-        public static Font getFont(int p0)
+        public static Font getFont(int fontSpecifier)
         {
             return DefaultFont;
         }

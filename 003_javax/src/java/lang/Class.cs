@@ -34,11 +34,11 @@ namespace java.lang
         public static Class forName(string className)
         {
             System.Type type = System.Reflection.Assembly.GetExecutingAssembly().GetType(className, false, true);
-            if ((object)type == (object)null)
+            if (type == null)
             {
                 type = System.Reflection.Assembly.GetEntryAssembly()?.GetType(className, false, true);
             }
-            if ((object)type != (object)null)
+            if (type != null)
             {
                 return getInstance(type);
             }

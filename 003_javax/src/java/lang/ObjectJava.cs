@@ -20,9 +20,7 @@ namespace java.lang
 
         public virtual Class getClass()
         {
-            var type = GetType();
-            var j2meClass = Class.getInstance(type);
-            return j2meClass;
+            return Class.getInstance(GetType());
         }
 
         protected virtual void finalize()

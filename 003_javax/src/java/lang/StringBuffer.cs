@@ -62,7 +62,7 @@ namespace java.lang
 
         public virtual StringBuffer append(StringBuffer sb)
         {
-            internalBuilder.Append((object)sb.internalBuilder);
+            internalBuilder.Append(sb.internalBuilder);
             return this;
         }
 

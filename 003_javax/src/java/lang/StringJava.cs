@@ -115,10 +115,10 @@ namespace java.lang
 			return internalString.IndexOf(substring);
 		}
 
-		public virtual int indexOf(string substring, int firstINdex)
+		public virtual int indexOf(string substring, int fromIndex)
 		{
 			return internalString.IndexOf(
-				substring, firstINdex);
+				substring, fromIndex);
 		}
 
 		public override bool equals(ObjectJava obj)
@@ -198,9 +198,9 @@ namespace java.lang
 			return internalString.Length;
 		}
 
-		public virtual bool regionMatches(bool ingorCase, int tooffset, string other, int ooffset, int len)
+		public virtual bool regionMatches(bool ignoreCase, int tooffset, string other, int ooffset, int len)
 		{
-			if (ingorCase)
+			if (ignoreCase)
 			{
 				return internalString.ToLower().regionMatches(tooffset,
 					other.ToLower(), ooffset, len);

@@ -11,7 +11,7 @@ namespace java.lang
         protected Runnable runner;
         private static readonly ConditionalWeakTable<System.Threading.Thread, System.Threading.Thread> interruptedThreads = new ConditionalWeakTable<System.Threading.Thread, System.Threading.Thread>();
 
-        private void threadStartWithAutoReleasPool()
+        private void runWithInvariantCulture()
         {
             System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
             if (runner != null)
@@ -38,7 +38,7 @@ namespace java.lang
 		protected int priority = 5;
 		public Thread()
 		{
-            ThreadStart ts = new ThreadStart(threadStartWithAutoReleasPool);
+            ThreadStart ts = new ThreadStart(runWithInvariantCulture);
 
 			internalThread = new System.Threading.Thread(ts);
 		}
@@ -50,7 +50,7 @@ namespace java.lang
 
 		public Thread(Runnable runnable)
 		{
-            ThreadStart ts = new ThreadStart(threadStartWithAutoReleasPool);
+            ThreadStart ts = new ThreadStart(runWithInvariantCulture);
 
 			runner = runnable;
 			internalThread = new System.Threading.Thread(ts);
@@ -122,8 +122,7 @@ namespace java.lang
 
 		public virtual void setPriority(int priority)
 		{
-            ThreadPriority p = getPriority(priority);
-            internalThread.Priority = p;
+            internalThread.Priority = getPriority(priority);
             this.priority = priority;
 		}
         
@@ -181,9 +180,9 @@ namespace java.lang
 		{
             return internalThread.IsBackground;
 		}
-        public virtual void join(long timeout, int p1)
+        public virtual void join(long timeout, int nanos)
 		{
-			internalThread.Join(timeout == 0 && p1 == 0 ? Timeout.Infinite : (int)timeout);
+			internalThread.Join(timeout == 0 && nanos == 0 ? Timeout.Infinite : (int)timeout);
 		}
 
         public virtual void join()

@@ -13,9 +13,9 @@ namespace java.io
         /// detail message is a String that describes this particular
         /// exception.
         /// </summary>
-        /// <param name="p0">the String containing a detail message</param>
-        public IOException(string p0)
-            : base(p0)
+        /// <param name="message">the String containing a detail message</param>
+        public IOException(string message)
+            : base(message)
         {
 
         }

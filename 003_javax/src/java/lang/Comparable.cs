@@ -2,6 +2,6 @@ namespace java.lang
 {
     public interface Comparable
     {
-        int compareTo( ObjectJava p0 );
+        int compareTo( ObjectJava o );
     }
 }

@@ -2,18 +2,18 @@ namespace java.lang
 {
     public class Error : Throwable
     {
-        public Error(string p0)
-            : base(p0)
+        public Error(string message)
+            : base(message)
         {
         }
 
-        public Error(string p0, Throwable p1)
-            : base(p0, p1)
+        public Error(string message, Throwable cause)
+            : base(message, cause)
         {
         }
 
-        public Error(Throwable p0)
-            : base("", p0)
+        public Error(Throwable cause)
+            : base("", cause)
         {
         }
 

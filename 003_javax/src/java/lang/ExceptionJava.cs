@@ -8,7 +8,7 @@ namespace java.lang
 	/// </summary>
 	public class ExceptionJava : Throwable
 	{		
-		public ExceptionJava(string p0) : base(p0) {
+		public ExceptionJava(string message) : base(message) {
 		}
 		
 		public ExceptionJava() {

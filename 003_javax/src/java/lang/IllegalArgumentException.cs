@@ -2,7 +2,7 @@ namespace java.lang
 {
 	public class IllegalArgumentException : RuntimeException
 	{
-    	public IllegalArgumentException(string p0) : base(p0) {
+    	public IllegalArgumentException(string message) : base(message) {
     	}
 		
     	public IllegalArgumentException() {
@@ -11,7 +11,7 @@ namespace java.lang
 	
 	public class NumberFormatException : IllegalArgumentException
 	{
-		public NumberFormatException(string p0) : base(p0) {
+		public NumberFormatException(string message) : base(message) {
 		}
 		
 		public NumberFormatException() {

@@ -2,7 +2,7 @@ namespace java.lang
 {
     public class IllegalStateException : RuntimeException
     {
-		public IllegalStateException(string p0) : base(p0) 
+		public IllegalStateException(string message) : base(message) 
 		{
 		}
 

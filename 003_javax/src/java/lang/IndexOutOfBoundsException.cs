@@ -6,8 +6,8 @@ namespace java.lang
 {
     public class IndexOutOfBoundsException : RuntimeException
     {
-        public IndexOutOfBoundsException(string p0)
-            : base(p0)
+        public IndexOutOfBoundsException(string message)
+            : base(message)
         {
 
         }

@@ -24,12 +24,12 @@ namespace java.lang
 			return GetHashCode();
 		}
 		
-		public virtual int compareTo(ObjectJava p0)
+		public virtual int compareTo(ObjectJava o)
 		{
-			if (p0 is Integer) {
-					return compareTo((Integer)p0);
+			if (o is Integer) {
+					return compareTo((Integer)o);
 			} else {
-				throw new ClassCastException(""+p0.getClass()+" is not compatible to Integer");
+				throw new ClassCastException(""+o.getClass()+" is not compatible to Integer");
 			}
 		}
 		
@@ -102,7 +102,7 @@ namespace java.lang
 		
 		public override int intValue()
 		{
-			return (int)internalInt;
+			return internalInt;
 		}
 		
 		public override long longValue()

@@ -4,7 +4,7 @@ namespace java.lang
 {
 	public class InterruptedException : System.Exception
 	{
-		public InterruptedException(string p0) : base(p0) {
+		public InterruptedException(string message) : base(message) {
 		}
 		
 		public InterruptedException() {

@@ -4,8 +4,8 @@ namespace java.lang
 {
     public class NullPointerException : RuntimeException
     {
-        public NullPointerException(String p0)
-            : base(p0)
+        public NullPointerException(String message)
+            : base(message)
         { }
         public NullPointerException() : base()
         { }

@@ -4,8 +4,8 @@ namespace java.lang
 {
     public class RuntimeException : System.Exception
     {
-        public RuntimeException(String p0)
-            : base(p0)
+        public RuntimeException(String message)
+            : base(message)
         {}
         public RuntimeException(){}
     }

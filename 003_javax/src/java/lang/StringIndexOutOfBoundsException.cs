@@ -9,8 +9,8 @@ namespace java.lang
     public class StringIndexOutOfBoundsException : IndexOutOfBoundsException
     {
 
-        public StringIndexOutOfBoundsException(string p0)
-            : base(p0)
+        public StringIndexOutOfBoundsException(string message)
+            : base(message)
         {
 
         }

@@ -2,8 +2,8 @@ namespace java.lang
 {
     public class Throwable : global::System.Exception, java.io.Serializable
     {
-        public Throwable(string p0)
-            : base(p0)
+        public Throwable(string message)
+            : base(message)
         {
         }
 

@@ -35,7 +35,7 @@ namespace java.io
             this.ms = new MemoryStream(d);
         }
 
-        public override void mark(int p0)
+        public override void mark(int readAheadLimit)
         {
             this._mark = this.ms.Position;
         }
@@ -60,9 +60,9 @@ namespace java.io
         /// Java signals end of stream with -1, so a zero count at the end position becomes -1. A
         /// zero-byte request before the end still returns 0.
         /// </summary>
-        public override int read(byte[] p0, int p1, int p2)
+        public override int read(byte[] b, int off, int len)
         {
-            int res = this.ms.Read(p0, p1, p2);
+            int res = this.ms.Read(b, off, len);
             if (res == 0 && this.ms.Length == this.ms.Position)
                 return -1;
             return res;
@@ -73,11 +73,10 @@ namespace java.io
             return this.ms.ReadByte();
         }
 
-        public override long skip(long p0)
+        public override long skip(long n)
         {
-            byte[] x = new byte[p0];
-            int read = this.ms.Read(x, 0, (int)p0);
-            return read;
+            byte[] x = new byte[n];
+            return this.ms.Read(x, 0, (int)n);
         }
 
         public override bool markSupported()

@@ -7,7 +7,7 @@ namespace java.io
     /// </summary>
     public class DataInputStream : InputStream, DataInput
     {
-        public DataInputStream(InputStream p0) : base(p0) { }
+        public DataInputStream(InputStream stream) : base(stream) { }
 
         public virtual void readFully(byte[] b)
         {

@@ -7,7 +7,7 @@ namespace java.io
     /// </summary>
     public class DataOutputStream : FilterOutputStream, DataOutput
     {
-        public DataOutputStream(OutputStream p0) : base(p0) { }
+        public DataOutputStream(OutputStream stream) : base(stream) { }
 
         public virtual void writeBoolean(bool v) { write(v ? 1 : 0); }
         public virtual void writeByte(int v) { write(v); }

@@ -2,6 +2,6 @@ namespace java.io
 {
 	public class FilterOutputStream : OutputStream
 	{
-		public FilterOutputStream (OutputStream p0) : base(p0) {}
+		public FilterOutputStream (OutputStream stream) : base(stream) {}
 	}
 }

@@ -13,41 +13,41 @@ namespace java.io
     {
 		private StreamWriter writer;
 		private string encoding;
-		private OutputStream outPutStream;
+		private OutputStream outputStream;
 
-        public OutputStreamWriter(OutputStream p0)
+        public OutputStreamWriter(OutputStream stream)
         {
-			outPutStream = p0;
-			writer = new StreamWriter(p0.NetStream, EncodingHelper.Default);
+			outputStream = stream;
+			writer = new StreamWriter(stream.NetStream, EncodingHelper.Default);
         }
 
-        public OutputStreamWriter(OutputStream p0, string encoding)
+        public OutputStreamWriter(OutputStream stream, string encoding)
         {
-			outPutStream = p0;
+			outputStream = stream;
 			this.encoding = encoding;
-			writer = new StreamWriter(p0.NetStream,EncodingHelper.javaToEncoding(encoding));			
+			writer = new StreamWriter(stream.NetStream,EncodingHelper.javaToEncoding(encoding));			
         }
 
-        public override void write(string p0, int p1, int p2)
+        public override void write(string str, int off, int len)
         {
-			// p2 is taken as a character count, not an end index, because Substring(start, length)
+			// len is taken as a character count, not an end index, because Substring(start, length)
 			// expects a count.
-			writer.Write(p0.Substring(p1, p2)); 
+			writer.Write(str.Substring(off, len)); 
         }
 
-        public override void write(char[] p0, int p1, int p2)
+        public override void write(char[] cbuf, int off, int len)
         {
-			writer.Write(p0, p1, p2); 
+			writer.Write(cbuf, off, len); 
         }
 
-        public override void write(int p0)
+        public override void write(int c)
         {
-			writer.Write((char)p0);
+			writer.Write((char)c);
         }
 
-        public override void write(string p0)
+        public override void write(string str)
         {
-			writer.Write(p0); 
+			writer.Write(str); 
         }
 
         public override void flush()
@@ -60,7 +60,7 @@ namespace java.io
             // Flushing first pushes buffered text into the stream before the stream is closed.
             flush();
            
-			if (outPutStream != null) outPutStream.close();
+			if (outputStream != null) outputStream.close();
         }
 
         public virtual string getEncoding()

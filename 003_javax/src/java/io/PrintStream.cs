@@ -123,9 +123,9 @@ namespace java.io {
 		
 		public virtual void print(int p0) {
 			if (writer!=null) {
-				writer.Write((object)p0);
+				writer.Write(p0);
 			} else {
-				System.Console.Write((object)p0);
+				System.Console.Write(p0);
 			}
 		}
 		

@@ -8,14 +8,14 @@ namespace java.io {
         /// Object that subclasses can lock on; it is a new private object unless the caller passes
         /// one to share.
         /// </summary>
-        public object lock2;
+        public object @lock;
 
         public Reader() {
-            lock2 = new object();
+            @lock = new object();
         }
 
         public Reader(object lockObject) {
-            lock2 = lockObject;
+            @lock = lockObject;
         }
 
         public abstract void close();

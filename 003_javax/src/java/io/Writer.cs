@@ -2,26 +2,26 @@ namespace java.io
 {
     public abstract class Writer : java.lang.ObjectJava, Closeable, Flushable
     {
-        public abstract void write(char[] p0, int p1, int p2);
-        public abstract void write(int p0);
-        public abstract void write(string p0, int p1, int p2);
+        public abstract void write(char[] cbuf, int off, int len);
+        public abstract void write(int c);
+        public abstract void write(string str, int off, int len);
         public abstract void flush();
         public abstract void close();
 
-        public virtual Writer append(string p0)
+        public virtual Writer append(string str)
         {
-            write(p0);
+            write(str);
             return this;
         }
 
-        public virtual void write(string p0)
+        public virtual void write(string str)
         {
-            write(p0, 0, p0.Length);
+            write(str, 0, str.Length);
         }
 
-        public virtual void write(char[] p0)
+        public virtual void write(char[] cbuf)
         {
-            write(p0, 0, p0.Length);
+            write(cbuf, 0, cbuf.Length);
         }
 
         protected Writer()

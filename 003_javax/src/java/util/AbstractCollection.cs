@@ -14,7 +14,7 @@ namespace java.util
         /// </summary>
         public abstract int size();
 
-        public virtual bool add(ObjectJava p0)
+        public virtual bool add(ObjectJava o)
         {
             throw new NotImplementedException();
         }
@@ -33,7 +33,7 @@ namespace java.util
             throw new NotImplementedException();
         }
 
-        public virtual bool contains(ObjectJava p0)
+        public virtual bool contains(ObjectJava o)
         {
             throw new NotImplementedException();
         }
@@ -43,12 +43,12 @@ namespace java.util
             throw new NotImplementedException();
         }
 
-        public virtual ObjectJava[] toArray(ObjectJava[] p0)
+        public virtual ObjectJava[] toArray(ObjectJava[] a)
         {
             throw new NotImplementedException();
         }
 
-        public virtual bool remove(ObjectJava p0)
+        public virtual bool remove(ObjectJava o)
         {
             throw new NotImplementedException();
         }

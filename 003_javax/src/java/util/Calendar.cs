@@ -57,10 +57,9 @@ namespace java.util {
             return current.ToString();
         }
 
-        public virtual int get(int p0)
+        public virtual int get(int field)
         {
-            int v=p0;
-            switch(v) {
+            switch(field) {
                 case YEAR: return current.Year; 
                 // Months are zero-based as in Java: DateTime month 3, March, is returned as 2.
                 case MONTH: return current.Month-1;
@@ -71,7 +70,7 @@ namespace java.util {
                 case MILLISECOND: return current.Millisecond;
                 // Field codes outside YEAR through MILLISECOND throw here, whereas set ignores
                 // them.
-                default: throw new System.Exception("No implemented value: "+p0);
+                default: throw new System.Exception("No implemented value: "+field);
             }
         }
 
@@ -88,40 +87,39 @@ namespace java.util {
             return new Calendar();
         }
 
-        public virtual void set(int p0, int p1)
+        public virtual void set(int field, int value)
         {
-            int v=p0;
-            switch(v) {
-                case YEAR: current = new DateTime(p1, current.Month, current.Day, current.Hour, current.Minute, current.Second, current.Millisecond); break;
+            switch(field) {
+                case YEAR: current = new DateTime(value, current.Month, current.Day, current.Hour, current.Minute, current.Second, current.Millisecond); break;
                 // If keeping the day makes the date invalid, the day falls back to 1. From January
                 // 31, set(MONTH, 1) tries February 31, fails, and lands on February 1. A month
                 // outside 0 to 11 fails in the fallback too, and that exception escapes.
-                case MONTH: try { current = new DateTime(current.Year, p1 + 1, current.Day, current.Hour, current.Minute, current.Second, current.Millisecond); } catch(System.Exception) { current = new DateTime(current.Year, p1 + 1, 1, current.Hour, current.Minute, current.Second, current.Millisecond); } break;
+                case MONTH: try { current = new DateTime(current.Year, value + 1, current.Day, current.Hour, current.Minute, current.Second, current.Millisecond); } catch(System.Exception) { current = new DateTime(current.Year, value + 1, 1, current.Hour, current.Minute, current.Second, current.Millisecond); } break;
                 case DAY_OF_MONTH: 
                     try { 
-                        current = new DateTime(current.Year, current.Month, p1, current.Hour, current.Minute, current.Second, current.Millisecond); 
+                        current = new DateTime(current.Year, current.Month, value, current.Hour, current.Minute, current.Second, current.Millisecond); 
                     } catch(System.Exception) { 
                         // When the day does not exist in the current month, it runs on into the
                         // next, so day 31 while in April becomes May 1.
-                        current = new DateTime(current.Year, current.Month, 1, current.Hour, current.Minute, current.Second, current.Millisecond).AddDays(p1 - 1); 
+                        current = new DateTime(current.Year, current.Month, 1, current.Hour, current.Minute, current.Second, current.Millisecond).AddDays(value - 1); 
                     } break;
-                case HOUR_OF_DAY: current = new DateTime(current.Year, current.Month, current.Day, p1, current.Minute, current.Second, current.Millisecond); break;
-                case MINUTE: current = new DateTime(current.Year, current.Month, current.Day, current.Hour, p1, current.Second, current.Millisecond); break;
-                case SECOND: current = new DateTime(current.Year, current.Month, current.Day, current.Hour, current.Minute, p1, current.Millisecond); break;
-                case MILLISECOND: current = new DateTime(current.Year, current.Month, current.Day, current.Hour, current.Minute, current.Second, p1); break;
+                case HOUR_OF_DAY: current = new DateTime(current.Year, current.Month, current.Day, value, current.Minute, current.Second, current.Millisecond); break;
+                case MINUTE: current = new DateTime(current.Year, current.Month, current.Day, current.Hour, value, current.Second, current.Millisecond); break;
+                case SECOND: current = new DateTime(current.Year, current.Month, current.Day, current.Hour, current.Minute, value, current.Millisecond); break;
+                case MILLISECOND: current = new DateTime(current.Year, current.Month, current.Day, current.Hour, current.Minute, current.Second, value); break;
                 default: return;
             }
         }
 
-        public virtual bool after(ObjectJava p0)
+        public virtual bool after(ObjectJava when)
         {
-            Calendar c = (Calendar)p0;
+            Calendar c = (Calendar)when;
             return current > c.current;
         }
 
-        public virtual bool before(ObjectJava p0)
+        public virtual bool before(ObjectJava when)
         {
-            Calendar c = (Calendar)p0;
+            Calendar c = (Calendar)when;
             return current < c.current;
         }
 
@@ -130,16 +128,16 @@ namespace java.util {
             return new Date(current);
         }
 
-        public virtual void setTime(Date p0)
+        public virtual void setTime(Date date)
         {
-            current = p0.date;
+            current = date.date;
         }
         
-        public virtual void setTimeInMillis(long p0)
+        public virtual void setTimeInMillis(long millis)
         {
-            // Adds p0 milliseconds to Date.JavaEpoch; the value is converted to double before the
+            // Adds millis milliseconds to Date.JavaEpoch; the value is converted to double before the
             // TimeSpan is built, and the result to local time.
-            current = (Date.JavaEpoch+TimeSpan.FromMilliseconds((double)p0)).ToLocalTime();
+            current = (Date.JavaEpoch+TimeSpan.FromMilliseconds((double)millis)).ToLocalTime();
         }
 
         public void setTimeZone(TimeZoneJava zone)

@@ -6,9 +6,9 @@ namespace java.util
     {
         public DateTime date;
 
-        public Date(long p0)
+        public Date(long time)
         {
-            date = (JavaEpoch + TimeSpan.FromMilliseconds(p0)).ToLocalTime();
+            date = (JavaEpoch + TimeSpan.FromMilliseconds(time)).ToLocalTime();
         }
 
         public Date()
@@ -26,19 +26,19 @@ namespace java.util
             return ObjectEx.hashCode(date);
         }
 
-        public virtual int compareTo(java.lang.ObjectJava p0)
+        public virtual int compareTo(java.lang.ObjectJava o)
         {
-            return date.CompareTo(((Date)p0).date);
+            return date.CompareTo(((Date)o).date);
         }
 
-        public virtual int compareTo(Date p0)
+        public virtual int compareTo(Date o)
         {
-            return date.CompareTo(p0.date);
+            return date.CompareTo(o.date);
         }
 
-        public override bool equals(java.lang.ObjectJava p0)
+        public override bool equals(java.lang.ObjectJava o)
         {
-            return p0 is Date && compareTo(p0) == 0;
+            return o is Date && compareTo(o) == 0;
         }
 
         public override string toString()

@@ -20,7 +20,7 @@ namespace java.util {
    		}
 	
 
-		public Hashtable(int p0)
+		public Hashtable(int initialCapacity)
 		{
    		}
 	

@@ -13,11 +13,11 @@ namespace java.util
     {
         private System.Random random;
 
-        public RandomJava(long p0)
+        public RandomJava(long seed)
         {
             // Casting the long seed to int keeps only its low 32 bits, so seeds that differ only
             // above those bits give the same sequence.
-            random = new System.Random((int)p0);
+            random = new System.Random((int)seed);
         }
 
         public RandomJava()
@@ -25,10 +25,10 @@ namespace java.util
             random = new System.Random();
         }
 
-        public virtual int next(int p0)
+        public virtual int next(int bits)
         {
-            // Masks to the low p0-1 bits: p0 of 8 gives mask 127 and results from 0 to 127.
-            return random.Next() & ((1 << (p0 - 1)) - 1);
+            // Keeps only the low bits-1 bits: a bits of 8 gives mask 127 and results from 0 to 127.
+            return random.Next() & ((1 << (bits - 1)) - 1);
         }
 
         public virtual double nextDouble()
@@ -36,11 +36,11 @@ namespace java.util
             return random.NextDouble();
         }
 
-        public virtual int nextInt(int p0)
+        public virtual int nextInt(int bound)
         {
-            // Returns 0 through p0-1; System.Random returns 0 for p0 of 0 and throws
+            // Returns 0 through bound-1; System.Random returns 0 for a bound of 0 and throws
             // ArgumentOutOfRangeException for negative values.
-            return random.Next(0, p0);
+            return random.Next(0, bound);
         }
 
         public virtual int nextInt()
@@ -53,9 +53,9 @@ namespace java.util
             return random.Next() % 2 == 0;
         }
 
-        public virtual void nextBytes(byte[] p0)
+        public virtual void nextBytes(byte[] bytes)
         {
-            random.NextBytes(p0);
+            random.NextBytes(bytes);
         }
 
         public virtual float nextFloat()
@@ -70,9 +70,9 @@ namespace java.util
             return ((long)random.Next() << 32) | (uint)random.Next();
         }
 
-        public virtual void setSeed(long p0)
+        public virtual void setSeed(long seed)
         {
-            random = new System.Random((int)p0);
+            random = new System.Random((int)seed);
         }
     }
 }

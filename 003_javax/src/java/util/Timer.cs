@@ -29,20 +29,20 @@ namespace java.util {
 			}	
 		}
 		
-		public virtual void schedule(TimerTask p0, long p1) {
-			schedule(p0, p1, -1);
+		public virtual void schedule(TimerTask task, long delay) {
+			schedule(task, delay, -1);
 		}
 
-		public virtual void schedule(TimerTask p0, long startDelay, long intervall) {
+		public virtual void schedule(TimerTask task, long startDelay, long period) {
 			System.Threading.Timer tm = null;
-			p0.JavaTimer = this;
+			task.JavaTimer = this;
 			lock (usedTimers) {
 			tm = new System.Threading.Timer (
 				new TimerCallback((a)=>{
 				                  	
-					p0.run();
+					task.run();
 	
-					if (intervall <= 0) {
+					if (period <= 0) {
 						lock (usedTimers) {
 							usedTimers.Remove(tm);
 							tm.Dispose();
@@ -51,8 +51,8 @@ namespace java.util {
 				}),
 				null,
 				startDelay,
-				intervall);
-			p0.CsharpTimer = tm;
+				period);
+			task.CsharpTimer = tm;
 				usedTimers.Add(tm);
 			}
 		}

@@ -42,11 +42,11 @@ namespace java.util
         {
         }
 
-        public Vector(int p0)
+        public Vector(int initialCapacity)
         {
         }
 
-        public Vector(int p0, int p1)
+        public Vector(int initialCapacity, int capacityIncrement)
         {
         }
 
@@ -175,7 +175,7 @@ namespace java.util
             return internalList.ToArray();
         }
 
-        public virtual Object[] toArray(ElemType[] p0)
+        public virtual Object[] toArray(ElemType[] a)
         {
             return internalList.ToArray();
         }
@@ -278,7 +278,7 @@ namespace java.util
             }
         }
 
-        public virtual void ensureCapacity(int p0)
+        public virtual void ensureCapacity(int minCapacity)
         {
         }
         /**
@@ -373,7 +373,7 @@ namespace java.util
             internalList[index] = obj;
         }
 
-        public virtual void setSize(int p0)
+        public virtual void setSize(int newSize)
         {
         }
     }
@@ -410,16 +410,16 @@ namespace java.util
         /// Chosen by overload resolution for ObjectJava arguments; appends exactly like the Object
         /// overload.
         /// </summary>
-        public virtual java.lang.ObjectJava push(java.lang.ObjectJava p0)
+        public virtual java.lang.ObjectJava push(java.lang.ObjectJava item)
         {
-            addElement(p0);
-            return p0;
+            addElement(item);
+            return item;
         }
 
-        public virtual Object push(Object p0)
+        public virtual Object push(Object item)
         {
-            addElement(p0);
-            return p0;
+            addElement(item);
+            return item;
         }
 
         public virtual bool empty()
@@ -438,13 +438,13 @@ namespace java.util
             return this.elementAt(this.size() - 1);
         }
 
-        public virtual int search(java.lang.ObjectJava p0)
+        public virtual int search(java.lang.ObjectJava o)
         {
             var cnt = this.size();
             for (var i = cnt - 1; i >= 0; --i) {
                 // Compares with Equals and counts from the top starting at 1; after push(a),
                 // push(b), search(a) gives 2.
-                if (object.Equals(this.elementAt(i), p0)) {
+                if (object.Equals(this.elementAt(i), o)) {
                     return cnt - i;
                 }
             }

@@ -220,8 +220,8 @@ namespace ralnoVan.Tests
             System.Console.SetOut(sw);
             try
             {
-                SystemJava.out2.print(5);
-                SystemJava.out2.println("x");
+                SystemJava.@out.print(5);
+                SystemJava.@out.println("x");
             }
             finally
             {
@@ -294,7 +294,7 @@ namespace ralnoVan.Tests
             Assert.Throws<ClassNotFoundException>(() => Class.forName("java.lang.NoSuchClass"));
 
             Assert.Empty(SystemJava.ArrayInit<int>(0, 3));
-            SystemJava.MeastureEnd(SystemJava.MeasureBegin("step"));
+            SystemJava.MeasureEnd(SystemJava.MeasureBegin("step"));
         }
     }
 }

@@ -5,10 +5,10 @@ using System.Collections.Generic;
 
 namespace System {
 	public static class SystemJava {
-		private static ConsoleJava _out2 = new ConsoleJava();
+		private static ConsoleJava _out = new ConsoleJava();
 
-		public static ConsoleJava out2 {
-			get {return _out2;}
+		public static ConsoleJava @out {
+			get {return _out;}
 		}
 		
 		private static ConsoleJava _err = new ConsoleJava();
@@ -29,7 +29,7 @@ namespace System {
 			return (DateTime.UtcNow - java.util.Date.JavaEpoch).Ticks / 10000;
 		}
 		
-		public static long toJaveTime(DateTime dt) {
+		public static long toJavaTime(DateTime dt) {
 			return (dt - java.util.Date.JavaEpoch).Ticks / 10000;
 		}
 
@@ -39,9 +39,7 @@ namespace System {
 		}
 		
 		public static void arraycopy(object src, int srcPos, object dest, int destPos, int length) {
-			Array a = (Array)src;
-			Array b = (Array)dest;
-			Array.Copy(a, srcPos, b, destPos, length);
+			Array.Copy((Array)src, srcPos, (Array)dest, destPos, length);
 		}
 		
 		
@@ -110,7 +108,7 @@ namespace System {
 
 
 		/// <summary>
-		/// rename this method for disabling measurment on runtime! Use the returned object with MeastureEnd() to end the measurement manually!
+		/// rename this method for disabling measurment on runtime! Use the returned object with MeasureEnd() to end the measurement manually!
 		/// </summary>
 		/// <param name="name"></param>
 		/// <returns></returns>
@@ -142,7 +140,7 @@ namespace System {
 		/// Ends a measurement started with MeasureBegin, refer to MeasureBegin.
 		/// </summary>
 		/// <param name="o"></param>
-		public static void MeastureEnd(object o) {
+		public static void MeasureEnd(object o) {
 			((Action)o)();
 		}
 

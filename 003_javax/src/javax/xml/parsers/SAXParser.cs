@@ -20,22 +20,22 @@ namespace javax.xml.parsers
 		{
 		}
 
-		public abstract void parse(InputStream p0, DefaultHandler p1);
+		public abstract void parse(InputStream stream, DefaultHandler handler);
 	}
 
 	class SAXParserImpl : SAXParser {
-		public override void parse(InputStream stream, DefaultHandler def) {
+		public override void parse(InputStream stream, DefaultHandler handler) {
 			try {
 				// Reading the bytes lets the reader follow the document's encoding declaration;
 				// without one it reads UTF-8.
 				var customReader = new XmlTextReader (stream.getNetStream ());
 				// With no resolver, external DTDs and entities are not fetched.
 				customReader.XmlResolver = null;
-				def.startDocument ();
+				handler.startDocument ();
 				while (customReader.Read ()) {
 					if (customReader.NodeType == XmlNodeType.Text || customReader.NodeType == XmlNodeType.CDATA) {
 						var chars = customReader.Value.toCharArray ();
-						def.characters (chars, 0, chars.Length);
+						handler.characters (chars, 0, chars.Length);
 					} else if (customReader.NodeType == XmlNodeType.Element) {
 						// Name and IsEmptyElement are read before moving to the attributes,
 						// because that move changes both.
@@ -49,18 +49,18 @@ namespace javax.xml.parsers
 							} while (customReader.MoveToNextAttribute ());
 						}
 
-						def.startElement (name, name, name, attrib);
+						handler.startElement (name, name, name, attrib);
 						// A self-closing element such as <a/> has no end node, so its end is
 						// reported at once.
 						if (empty) {
-							def.endElement (name, name, name);
+							handler.endElement (name, name, name);
 						}
 					} else if (customReader.NodeType == XmlNodeType.EndElement) {
-						def.endElement (customReader.Name, customReader.Name, customReader.Name);
+						handler.endElement (customReader.Name, customReader.Name, customReader.Name);
 					}
 				}
 
-				def.endDocument ();
+				handler.endDocument ();
 			} catch (XmlException e) {
 				throw new SAXException (e.Message, e);
 			}

@@ -1,5 +1,5 @@
 namespace org.xml.sax {
     public interface Attributes {
-        string getValue(string p0);
+        string getValue(string qName);
     }
 }

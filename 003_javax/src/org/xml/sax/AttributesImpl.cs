@@ -13,10 +13,10 @@ namespace org.xml.sax
             attributes.Add(name, value);
         }
 
-        public string getValue(string p0)
+        public string getValue(string qName)
         {
             string v = null;
-            if (attributes.TryGetValue(p0, out v))
+            if (attributes.TryGetValue(qName, out v))
             {
                 return v;
             }

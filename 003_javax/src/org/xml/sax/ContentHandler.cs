@@ -1,9 +1,9 @@
 namespace org.xml.sax {
     public interface ContentHandler {
-        void characters(char[] p0, int p1, int p2);
+        void characters(char[] ch, int start, int length);
         void endDocument();
-        void endElement(string p0, string p1, string p2);
+        void endElement(string uri, string localName, string qName);
         void startDocument();
-        void startElement(string p0, string p1, string p2, Attributes p3);
+        void startElement(string uri, string localName, string qName, Attributes attributes);
     }
 }

@@ -13,7 +13,7 @@ namespace org.xml.sax.helpers
             
         }
 
-        public virtual void characters(char[] p0, int p1, int p2)
+        public virtual void characters(char[] ch, int start, int length)
         {
             
         }
@@ -23,7 +23,7 @@ namespace org.xml.sax.helpers
             
         }
 
-        public virtual void endElement(string p0, string p1, string p2)
+        public virtual void endElement(string uri, string localName, string qName)
         {
             
         }
@@ -33,7 +33,7 @@ namespace org.xml.sax.helpers
             
         }
 
-        public virtual void startElement(string p0, string p1, string p2, Attributes p3)
+        public virtual void startElement(string uri, string localName, string qName, Attributes attributes)
         {
             
         }

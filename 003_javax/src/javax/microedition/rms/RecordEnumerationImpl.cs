@@ -43,7 +43,7 @@ namespace javax.microedition.rms
         {
             enumerationRecords = new Vector();
 
-            recordListener = new RecordListener__1(this);
+            recordListener = new RebuildingRecordListener(this);
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace javax.microedition.rms
             if (comparator != null)
             {
                 // sort records
-                enumerationRecords.sort(new Comparator__2(comparator));
+                enumerationRecords.sort(new EnumerationRecordComparer(comparator));
             }
 
             // deleted records may leave the position past the new end
@@ -250,11 +250,11 @@ namespace javax.microedition.rms
         {
         }
 
-        public class RecordListener__1 : RecordListener
+        public class RebuildingRecordListener : RecordListener
         {
             private RecordEnumerationImpl enumeration;
 
-            public RecordListener__1(RecordEnumerationImpl enumeration)
+            public RebuildingRecordListener(RecordEnumerationImpl enumeration)
             {
                 this.enumeration = enumeration;
             }
@@ -275,11 +275,11 @@ namespace javax.microedition.rms
             }
         }
 
-        public class Comparator__2 : System.Collections.IComparer
+        public class EnumerationRecordComparer : System.Collections.IComparer
         {
             private RecordComparator mComp;
 
-            public Comparator__2(RecordComparator comp)
+            public EnumerationRecordComparer(RecordComparator comp)
             {
                 mComp = comp;
             }

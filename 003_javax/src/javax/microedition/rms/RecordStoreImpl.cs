@@ -279,12 +279,12 @@ namespace javax.microedition.rms
                 this.version++;
                 recordID = this.nextRecordID;
                 this.nextRecordID++;
-                this.lastModified = System.SystemJava.currentTimeMillis(); ;
+                this.lastModified = System.SystemJava.currentTimeMillis();
             }
             // Persisting and the type 1 event happen outside the lock, after the new record is
             // already visible to readers.
             this.recordStoreManager.saveChanges(this);
-            this.fireRecordListener(1, recordID);
+            this.fireRecordListener(ExtendedRecordListenerImpl.RECORD_ADD, recordID);
             return recordID;
         }
 
@@ -303,10 +303,10 @@ namespace javax.microedition.rms
                     throw new InvalidRecordIDException();
                 }
                 this.version++;
-                this.lastModified = System.SystemJava.currentTimeMillis(); ;
+                this.lastModified = System.SystemJava.currentTimeMillis();
             }
             this.recordStoreManager.saveChanges(this);
-            this.fireRecordListener(4, recordId);
+            this.fireRecordListener(ExtendedRecordListenerImpl.RECORD_DELETE, recordId);
         }
 
         public override int getRecordSize(int recordId)
@@ -343,7 +343,7 @@ namespace javax.microedition.rms
             }
             // Type 2 reaches only ExtendedRecordListener instances, since the switch for plain
             // listeners has no case for it.
-            this.fireRecordListener(2, recordId);
+            this.fireRecordListener(ExtendedRecordListenerImpl.RECORD_READ, recordId);
             return numBytes;
         }
 
@@ -395,10 +395,10 @@ namespace javax.microedition.rms
                 }
                 this.records.put(key, newRecord);
                 this.version++;
-                this.lastModified = System.SystemJava.currentTimeMillis(); ;
+                this.lastModified = System.SystemJava.currentTimeMillis();
             }
             this.recordStoreManager.saveChanges(this);
-            this.fireRecordListener(3, recordId);
+            this.fireRecordListener(ExtendedRecordListenerImpl.RECORD_CHANGE, recordId);
         }
 
         public override RecordEnumeration enumerateRecords(RecordFilter filter, RecordComparator comparator, bool keepUpdated)
@@ -452,13 +452,13 @@ namespace javax.microedition.rms
                     {
                         switch (type)
                         {
-                            case 1:
+                            case ExtendedRecordListenerImpl.RECORD_ADD:
                                 recordListener.recordAdded(this, recordId);
                                 break;
-                            case 3:
+                            case ExtendedRecordListenerImpl.RECORD_CHANGE:
                                 recordListener.recordChanged(this, recordId);
                                 break;
-                            case 4:
+                            case ExtendedRecordListenerImpl.RECORD_DELETE:
                                 recordListener.recordDeleted(this, recordId);
                                 break;
                         }

@@ -56,7 +56,7 @@ public class Connector
 
         if(i >= 0) // parameter starts with ':'
         {
-            port = IntegerEx.intValue(Convert.ToInt32(StringEx.substring(name,i + 1)));
+            port = Convert.ToInt32(StringEx.substring(name,i + 1));
             name = StringEx.substring(name,0,i);
         }
 

@@ -40,11 +40,11 @@ namespace javax.microedition.midlet
             throw new NotImplementedException();
         }
 
-        public virtual bool platformRequest(String p0)
+        public virtual bool platformRequest(String url)
         {
-            if (p0.StartsWith("http://") || p0.StartsWith("https://"))
+            if (url.StartsWith("http://") || url.StartsWith("https://"))
             {
-                dradevex.ProcessHelper.open(p0);
+                dradevex.ProcessHelper.open(url);
                 return true;
             }
             return false;

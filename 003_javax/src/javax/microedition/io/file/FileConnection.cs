@@ -5,7 +5,7 @@ namespace javax.microedition.io.file {
     public interface FileConnection : StreamConnection, InputConnection, OutputConnection, Connection {
         string getName();
         string getURL();
-        Enumeration list(string p0, bool p1);
+        Enumeration list(string pattern, bool includeHidden);
         Enumeration list();
         void delete();
         string getPath();
@@ -20,7 +20,7 @@ namespace javax.microedition.io.file {
         long lastModified();
         void mkdir();
         void rename(string p0);
-        OutputStream openOutputStream(long p0);
+        OutputStream openOutputStream(long byteOffset);
         long totalSize();
         long availableSize();
         long usedSize();

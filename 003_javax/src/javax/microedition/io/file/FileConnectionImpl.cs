@@ -15,8 +15,7 @@ namespace javax.microedition.io.file {
 		
 		public bool checkWriteablePath()
 		{
-			bool ret = true;
-			return ret; 
+			return true;
 		}
 		
 		public static string correctPath(string path) {
@@ -90,9 +89,9 @@ namespace javax.microedition.io.file {
 			}
 		}
 
-		public Enumeration list(string p0, bool p1) {
-			// '*' in the filter stands for any characters; hidden files are not told apart.
-			string filter = "^" + System.Text.RegularExpressions.Regex.Escape(p0).Replace("\\*", ".*") + "/?$";
+		public Enumeration list(string pattern, bool includeHidden) {
+			// '*' in the pattern stands for any characters; hidden files are not told apart.
+			string filter = "^" + System.Text.RegularExpressions.Regex.Escape(pattern).Replace("\\*", ".*") + "/?$";
 			System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
 			for (Enumeration e = list(); e.hasMoreElements(); ) {
 				string n = (string)e.nextElement();
@@ -211,10 +210,10 @@ namespace javax.microedition.io.file {
 			}
 		}
 		
-		public OutputStream openOutputStream(long p0) {
+		public OutputStream openOutputStream(long byteOffset) {
 			try {
 				FileStream fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write);
-				fs.Seek(p0,SeekOrigin.Begin);
+				fs.Seek(byteOffset,SeekOrigin.Begin);
 				return new OutputStream(fs);
 			} catch (System.Exception e) {
 				throw new java.io.IOException("openOutputStream() - "+path+" "+e.Message);

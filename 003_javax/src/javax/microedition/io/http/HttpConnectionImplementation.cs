@@ -64,53 +64,52 @@ namespace javax.microedition.io.http {
         }
         #endregion
         #region HttpConnection
-        public void setRequestProperty(System.String p0,System.String p1) {
-            if (p0 == "Content-Length")
+        public void setRequestProperty(System.String key,System.String value) {
+            if (key == "Content-Length")
             {
-                request.ContentLength = Convert.ToInt64(p1);
+                request.ContentLength = Convert.ToInt64(value);
                 return;
             }
-            if (p0 == "Content-Type")
+            if (key == "Content-Type")
             {
-                request.ContentType = p1;
+                request.ContentType = value;
                 return;
             }
-            if (p0 == "User-Agent")
+            if (key == "User-Agent")
             {
-                request.UserAgent = p1;
+                request.UserAgent = value;
                 return;
             }
-            request.Headers.Add(p0, p1);
+            request.Headers.Add(key, value);
         }
         public int getResponseCode() { 
-            int rc = (int)response.StatusCode;
-            return rc;
+            return (int)response.StatusCode;
         }
-        public void setRequestMethod(System.String p0) { request.Method = p0; }
+        public void setRequestMethod(System.String method) { request.Method = method; }
         public long getDate(){
             return (long)((DateTime.Now - java.util.Date.JavaEpoch).TotalMilliseconds);
         }
-        public string getHeaderField(int p0) {
-            return p0 < response.Headers.Count ? response.Headers.Get(p0) : null;
+        public string getHeaderField(int n) {
+            return n < response.Headers.Count ? response.Headers.Get(n) : null;
         }
-        public string getHeaderField(string p0) { return response.Headers[p0]; }
-        public string getHeaderFieldKey(int p0) { return p0 < response.Headers.Count ? response.Headers.GetKey(p0) : null; }
-        public int getHeaderFieldInt(string p0, int p1)
+        public string getHeaderField(string name) { return response.Headers[name]; }
+        public string getHeaderFieldKey(int n) { return n < response.Headers.Count ? response.Headers.GetKey(n) : null; }
+        public int getHeaderFieldInt(string name, int def)
         {
             int v;
-            return int.TryParse(getHeaderField(p0), out v) ? v : p1;
+            return int.TryParse(getHeaderField(name), out v) ? v : def;
         }
-        public long getHeaderFieldDate(string p0, long p1)
+        public long getHeaderFieldDate(string name, long def)
         {
             DateTime d;
-            return DateTime.TryParse(getHeaderField(p0), out d) ? (long)((d.ToUniversalTime() - java.util.Date.JavaEpoch).TotalMilliseconds) : p1;
+            return DateTime.TryParse(getHeaderField(name), out d) ? (long)((d.ToUniversalTime() - java.util.Date.JavaEpoch).TotalMilliseconds) : def;
         }
         public long getLastModified() { return getHeaderFieldDate("Last-Modified", 0); }
         public long getExpiration() { return getHeaderFieldDate("Expires", 0); }
         public string getFile() { return uri.AbsolutePath; }
         public string getRef() { return uri.Fragment.Length > 0 ? uri.Fragment.Substring(1) : null; }
         public string getRequestMethod() { return request.Method; }
-        public string getRequestProperty(string p0) { return request.Headers[p0]; }
+        public string getRequestProperty(string key) { return request.Headers[key]; }
         public string getResponseMessage() { return response.StatusDescription; }
         #endregion
         #region StreamConnection

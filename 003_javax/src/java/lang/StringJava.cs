@@ -29,9 +29,9 @@ namespace java.lang
 			internalString = new string(str, startIndex, length);
 		}
 
-		public StringJava(byte[] p0, int p1)
+		public StringJava(byte[] data, int length)
 		{
-			internalString = EncodingHelper.Default.GetString(p0, 0, p1);
+			internalString = EncodingHelper.Default.GetString(data, 0, length);
 		}
 
 		public StringJava(char[] str)
@@ -150,9 +150,9 @@ namespace java.lang
 			return internalString + str;
 		}
 
-		public virtual bool endsWith(string p0)
+		public virtual bool endsWith(string suffix)
 		{
-			return internalString.endsWith(p0);
+			return internalString.endsWith(suffix);
 		}
 
 		public virtual byte[] getBytes()
@@ -160,9 +160,9 @@ namespace java.lang
             return EncodingHelper.Default.GetBytes(internalString);
 		}
 
-		public virtual byte[] getBytes(string p0)
+		public virtual byte[] getBytes(string encoding)
 		{
-			return EncodingHelper.javaToEncoding(p0).GetBytes(internalString);
+			return EncodingHelper.javaToEncoding(encoding).GetBytes(internalString);
 		}
 
 		public virtual void getChars(int srcBegin, int srcEnd, char[] dst, int dst_begin)
@@ -173,24 +173,24 @@ namespace java.lang
 			}
 		}
 
-		public virtual int lastIndexOf(int p0)
+		public virtual int lastIndexOf(int ch)
 		{
-			return internalString.LastIndexOf((char) p0);
+			return internalString.LastIndexOf((char) ch);
 		}
 
-		public virtual int lastIndexOf(int p0, int p1)
+		public virtual int lastIndexOf(int ch, int fromIndex)
 		{
-			return internalString.LastIndexOf((char) p0, p1);
+			return internalString.LastIndexOf((char) ch, fromIndex);
 		}
 
-		public virtual int lastIndexOf(string p0, int p1)
+		public virtual int lastIndexOf(string str, int fromIndex)
 		{
-			return internalString.LastIndexOf(p0, p1);
+			return internalString.LastIndexOf(str, fromIndex);
 		}
 
-		public virtual int lastIndexOf(string p0)
+		public virtual int lastIndexOf(string str)
 		{
-			return internalString.LastIndexOf(p0);
+			return internalString.LastIndexOf(str);
 		}
 
 		public virtual int length()
@@ -216,53 +216,53 @@ namespace java.lang
 				ooffset, len);
 		}
 
-		public virtual string replace(char p0, char p1)
+		public virtual string replace(char oldChar, char newChar)
 		{
-			return internalString.Replace(p0, p1);
+			return internalString.Replace(oldChar, newChar);
 		}
 
-		public virtual string replaceAll(string p0, string p1)
+		public virtual string replaceAll(string target, string replacement)
 		{
-			return internalString.Replace(p0, p1);
+			return internalString.Replace(target, replacement);
 		}
 
-		public virtual string replaceFirst(string p0, string p1)
+		public virtual string replaceFirst(string target, string replacement)
 		{
-			int i = internalString.IndexOf(p0);
-			return i < 0 ? internalString : internalString.Substring(0, i) + p1 + internalString.Substring(i + p0.Length);
+			int i = internalString.IndexOf(target);
+			return i < 0 ? internalString : internalString.Substring(0, i) + replacement + internalString.Substring(i + target.Length);
 		}
 
-		public virtual string[] split(string p0, int p1)
+		public virtual string[] split(string separator, int limit)
 		{
 			return internalString.Split(
-				new string[] {p0}, p1 > 0 ? p1 : int.MaxValue, StringSplitOptions.None);
+				new string[] {separator}, limit > 0 ? limit : int.MaxValue, StringSplitOptions.None);
 		}
 
-		public virtual string[] split(string p0)
+		public virtual string[] split(string separator)
 		{
-			return internalString.Split(new string[] {p0}, 999,
+			return internalString.Split(new string[] {separator}, 999,
                                         StringSplitOptions.None);
 		}
 
-		public virtual bool startsWith(string p0)
+		public virtual bool startsWith(string prefix)
 		{
-			return internalString.StartsWith(p0);
+			return internalString.StartsWith(prefix);
 		}
 
-		public virtual bool startsWith(string p0, int p1)
+		public virtual bool startsWith(string prefix, int toffset)
 		{
-			string x = internalString.Substring(p1);
-			return x.StartsWith(p0);
+			string x = internalString.Substring(toffset);
+			return x.StartsWith(prefix);
 		}
 
-		public virtual string substring(int p0)
+		public virtual string substring(int beginIndex)
 		{
-			return internalString.Substring(p0);
+			return internalString.Substring(beginIndex);
 		}
 
-		public virtual string substring(int p0, int p1)
+		public virtual string substring(int beginIndex, int endIndex)
 		{
-			return internalString.Substring(p0, p1 - p0);
+			return internalString.Substring(beginIndex, endIndex - beginIndex);
 		}
 		
 		public virtual char[] toCharArray()
@@ -285,48 +285,48 @@ namespace java.lang
 			return internalString.trim();
 		}
 
-		public static string valueOf(char[] p0)
+		public static string valueOf(char[] data)
 		{
-			return new string(p0);
+			return new string(data);
 		}
 
-		public static string valueOf(char p0)
+		public static string valueOf(char c)
 		{
-			return "" + p0;
+			return "" + c;
 		}
 
-		public static string valueOf(int p0)
+		public static string valueOf(int i)
 		{
-			return "" + p0;
+			return "" + i;
 		}
 
-		public static string valueOf(long p0)
+		public static string valueOf(long l)
 		{
-			return "" + p0;
+			return "" + l;
 		}
 
-		public static string valueOf(float p0)
+		public static string valueOf(float f)
 		{
-			string x = ("" + p0).Replace(',', '.');
+			string x = ("" + f).Replace(',', '.');
 			if (x.IndexOf('.') < 0) x = x + ".0";
 			return x;
 		}
 
-		public static string valueOf(double p0)
+		public static string valueOf(double d)
 		{
-			string x = ("" + p0).Replace(',', '.');
+			string x = ("" + d).Replace(',', '.');
 			if (x.IndexOf('.') < 0) x = x + ".0";
 			return x;
 		}
 
-		public static string valueOf(ObjectJava p0)
+		public static string valueOf(ObjectJava obj)
 		{
-			return "" + p0;
+			return "" + obj;
 		}
 
-		public static string valueOf(bool p0)
+		public static string valueOf(bool b)
 		{
-			if (p0 == false) 
+			if (b == false) 
 			{
 				return "false";
 			} 

@@ -7,34 +7,34 @@ namespace java.io {
 	{
 		private System.IO.StreamWriter writer = null;
 		
-		public PrintStream (OutputStream p0) : base(p0) {
-			if (p0!=null) {
-				writer = new System.IO.StreamWriter(p0.NetStream);
+		public PrintStream (OutputStream stream) : base(stream) {
+			if (stream!=null) {
+				writer = new System.IO.StreamWriter(stream.NetStream);
 			}
 		}
 		
 		
-		public virtual void println(bool p0) {
+		public virtual void println(bool x) {
 			if (writer!=null) {
-				writer.WriteLine(p0 ? "true" : "false");
+				writer.WriteLine(x ? "true" : "false");
 			} else {
-				System.Console.WriteLine(p0 ? "true" : "false");
+				System.Console.WriteLine(x ? "true" : "false");
 			}
 		}
 		
-		public virtual void println(char p0) {
+		public virtual void println(char x) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.WriteLine(x);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.WriteLine(x);
 			}
 		}
 		
-		public virtual void println(int p0) {
+		public virtual void println(int x) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.WriteLine(x);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.WriteLine(x);
 			}
 		}
 		
@@ -46,150 +46,150 @@ namespace java.io {
 			}
 		}
 		
-		public virtual void println(long p0) {
+		public virtual void println(long x) {
 			if (writer!=null) {
-				writer.WriteLine(p0); 
+				writer.WriteLine(x); 
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.WriteLine(x);
 			}
 		}		
 		
-		public virtual void println(java.lang.ObjectJava p0) {
+		public virtual void println(java.lang.ObjectJava x) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.WriteLine(x);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.WriteLine(x);
 			}
 		}
 		
-		public virtual void println(string p0) {
+		public virtual void println(string x) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.WriteLine(x);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.WriteLine(x);
 			}
 		}
 		
-		public virtual void println(char[] p0) {
+		public virtual void println(char[] x) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.WriteLine(x);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.WriteLine(x);
 			}
 		}
 		
-		public virtual void println(double p0) {
+		public virtual void println(double x) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.WriteLine(x);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.WriteLine(x);
 			}
 		}
 		
-		public virtual void println(float p0) {
+		public virtual void println(float x) {
 			if (writer!=null) {
-				writer.WriteLine(p0);
+				writer.WriteLine(x);
 			} else {
-				System.Console.WriteLine(p0);
+				System.Console.WriteLine(x);
 			}
 		}
 		
-		public virtual PrintStream append(char p0) {
+		public virtual PrintStream append(char c) {
 			if (writer!=null) {
-				writer.Write(p0);
+				writer.Write(c);
 			} else {
-				System.Console.Write(p0);
+				System.Console.Write(c);
 			}
 			return this;
 		}
 		
-		public override void write(byte[] p0, int p1, int p2) {
+		public override void write(byte[] buf, int off, int len) {
 			if (writer!=null) {
 				writer.Flush();
-				writer.BaseStream.Write(p0, p1, p2);
+				writer.BaseStream.Write(buf, off, len);
 			} else {
-				System.Console.Write(System.Text.Encoding.UTF8.GetString(p0, p1, p2));
+				System.Console.Write(System.Text.Encoding.UTF8.GetString(buf, off, len));
 			}
 		}		
 
-		public override void write(int p0) {
+		public override void write(int b) {
 			if (writer!=null) {
 				writer.Flush();
-				writer.BaseStream.WriteByte((byte)p0);
+				writer.BaseStream.WriteByte((byte)b);
 			} else {
-				System.Console.Write((char)p0);
+				System.Console.Write((char)b);
 			}
 		}		
 		
-		public virtual void print(int p0) {
+		public virtual void print(int i) {
 			if (writer!=null) {
-				writer.Write(p0);
+				writer.Write(i);
 			} else {
-				System.Console.Write(p0);
+				System.Console.Write(i);
 			}
 		}
 		
-		public virtual void print(long p0) {
+		public virtual void print(long l) {
 			if (writer!=null) {
-				writer.Write(p0);
+				writer.Write(l);
 			} else {
-				System.Console.Write(p0);
+				System.Console.Write(l);
 			}
 		}
 		
-		public virtual void print(java.lang.ObjectJava p0) {
+		public virtual void print(java.lang.ObjectJava obj) {
 			if (writer!=null) {
-				writer.Write(p0);
+				writer.Write(obj);
 			} else {
-				System.Console.Write(p0);
+				System.Console.Write(obj);
 			}
 		}
 		
-		public virtual void print(string p0) {
+		public virtual void print(string s) {
 			if (writer!=null) {
-				writer.Write(p0);
+				writer.Write(s);
 			} else {
-				System.Console.Write(p0);
+				System.Console.Write(s);
 			}
 		}
 		
-		public virtual void print(float p0) {
+		public virtual void print(float f) {
 			if (writer!=null) {
-				writer.Write(p0);
+				writer.Write(f);
 			} else {
-				System.Console.Write(p0);
+				System.Console.Write(f);
 			}
 		}
 		
-		public virtual void print(char[] p0) {
+		public virtual void print(char[] s) {
 			if (writer!=null) {
-				writer.Write(p0);
+				writer.Write(s);
 			} else {
-				System.Console.Write(p0);
+				System.Console.Write(s);
 			}
 		}
 		
-		public virtual void print(bool p0) {
+		public virtual void print(bool b) {
 			if (writer!=null) {
-				writer.Write(p0 ? "true" : "false");
+				writer.Write(b ? "true" : "false");
 			} else {
-				System.Console.Write(p0 ? "true" : "false");
+				System.Console.Write(b ? "true" : "false");
 			}
 		}
 		
-		public virtual void print(char p0) {
+		public virtual void print(char c) {
 			if (writer!=null) {
-				writer.Write(p0);
+				writer.Write(c);
 			} else {
-				System.Console.Write(p0);
+				System.Console.Write(c);
 			}
 		}
 
-		public virtual void print(double p0) {
+		public virtual void print(double d) {
 			if (writer!=null) {
-				writer.Write(p0);
+				writer.Write(d);
 			} else {
-				System.Console.Write(p0);
+				System.Console.Write(d);
 			}
 		}
 		

@@ -63,8 +63,7 @@ namespace android.app
         }
         private static String getFullPathName(String filename)
         {
-            String actdir = getRootDirectory();
-            return actdir + filename;
+            return getRootDirectory() + filename;
         }
         public ComponentName getComponentName()
         {

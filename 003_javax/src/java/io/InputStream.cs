@@ -21,7 +21,7 @@ public class InputStream : IInputStream
 
         try
         {
-            long diff = netstream.Length;
+            long length = netstream.Length;
             NetStream = netstream;
             canAvailable = true; // stays true if canseek or canlength
         }

@@ -37,19 +37,19 @@ namespace java.util {
         /// Casts the argument to Calendar, so a null gives NullReferenceException and any other
         /// type gives InvalidCastException.
         /// </summary>
-        public virtual int compareTo(ObjectJava p0)
+        public virtual int compareTo(ObjectJava o)
         {
-            return current.CompareTo(((Calendar)p0).current);
+            return current.CompareTo(((Calendar)o).current);
         }
 
-        public virtual int compareTo(Calendar p0)
+        public virtual int compareTo(Calendar o)
         {
-            return current.CompareTo(p0.current);
+            return current.CompareTo(o.current);
         }
 
-        public override bool equals(ObjectJava p0)
+        public override bool equals(ObjectJava o)
         {
-            return p0 is Calendar && current.Equals(((Calendar)p0).current);
+            return o is Calendar && current.Equals(((Calendar)o).current);
         }
 
         public override string toString()

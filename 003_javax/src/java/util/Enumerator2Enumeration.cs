@@ -22,8 +22,7 @@ namespace java.util
             }
             else
             {
-                bool res = enumerator.MoveNext();
-                if (res)
+                if (enumerator.MoveNext())
                 {
                     nextElementStored = enumerator.Current;
                     return true;

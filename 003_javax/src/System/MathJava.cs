@@ -16,9 +16,9 @@ namespace System
             return System.Math.Atan(val);
         }
 
-        public static double atan2(double val1, double val2)
+        public static double atan2(double y, double x)
         {
-            return System.Math.Atan2(val1, val2);
+            return System.Math.Atan2(y, x);
         }
 
         public static double min(double v1, double v2)

@@ -11,8 +11,8 @@ namespace java.lang
         public static int valueOf(string str) { return Convert.ToInt32(str); }
         public static int parseInt(string str) { return Convert.ToInt32(str); }
         public static int parseInt(string str, int radix) { return Convert.ToInt32(str,radix); }
-        public static string toHexString(int str) { return str.ToString("x"); }
-        public static string toBinaryString(int str) { return Convert.ToString(str, 2); }
+        public static string toHexString(int i) { return i.ToString("x"); }
+        public static string toBinaryString(int i) { return Convert.ToString(i, 2); }
         public static String ToString(int i){
             return "" + i;
         }

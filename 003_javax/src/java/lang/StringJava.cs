@@ -44,15 +44,15 @@ namespace java.lang
 			internalString = str;
 		}
 
-		public StringJava(byte[] str, string encoding)
+		public StringJava(byte[] data, string encoding)
 		{
-			internalString = EncodingHelper.javaToEncoding(encoding).GetString(str);
+			internalString = EncodingHelper.javaToEncoding(encoding).GetString(data);
 		}
 
-		public StringJava(byte[] str, int startIndex, int length)
+		public StringJava(byte[] data, int startIndex, int length)
 		{
             byte[] tmp = new byte[length];
-            Array.Copy(str, startIndex, tmp, 0, length);
+            Array.Copy(data, startIndex, tmp, 0, length);
             internalString = EncodingHelper.Default.GetString(tmp);
 		}
 
@@ -66,10 +66,10 @@ namespace java.lang
 			internalString = src.toString();
 		}
 
-		public StringJava(byte[] str, int startIndex, int length, string encoding)
+		public StringJava(byte[] data, int startIndex, int length, string encoding)
 		{
 			internalString = EncodingHelper.javaToEncoding(encoding).GetString(
-				str, startIndex, length);
+				data, startIndex, length);
 		}	
 
 		public StringJava()

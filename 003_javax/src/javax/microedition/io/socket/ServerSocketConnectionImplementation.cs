@@ -61,8 +61,8 @@ namespace javax.microedition.io.socket
                 return currentIpAddress = IPAddress.Parse(configured);
             IPAddress[] ipaddr = null;
             StringBuilder sb = new StringBuilder();
-            IPAddress recomendedAdress = null; // VMWare chooses the first network card at Vista      
-            int recomendedValue = 0; // bit'1'=ethernet,  bit'2'=works without bridging,
+            IPAddress recommendedAddress = null; // VMWare chooses the first network card at Vista      
+            int recommendedValue = 0; // bit'1'=ethernet,  bit'2'=works without bridging,
 
             try
             {
@@ -95,10 +95,10 @@ namespace javax.microedition.io.socket
                             // card also scoring 2 is only a candidate.
                             if (!IPAddress.IsLoopback(addrInfo.Address) && addrInfo.Address.AddressFamily == AddressFamily.InterNetwork)
                             {
-                                if (value > recomendedValue) // best result = always use first network card with bridging, else just use the best
+                                if (value > recommendedValue) // best result = always use first network card with bridging, else just use the best
                                 {
-                                    recomendedAdress = addrInfo.Address;
-                                    recomendedValue = value;
+                                    recommendedAddress = addrInfo.Address;
+                                    recommendedValue = value;
                                     sb.Append(" taken!");
                                 }
                                 else
@@ -123,10 +123,10 @@ namespace javax.microedition.io.socket
             J2MeLog.logInfo(sb.ToString());
 
 
-            if (recomendedAdress != null)
+            if (recommendedAddress != null)
             {
-                currentIpAddress = recomendedAdress;
-                return recomendedAdress;
+                currentIpAddress = recommendedAddress;
+                return recommendedAddress;
             }
 
             #region Fall Back

@@ -7,18 +7,18 @@ namespace javax.microedition.io {
         string getProtocol();
         string getRef();
         int getPort();
-        void setRequestProperty(string arg0, string arg1);
+        void setRequestProperty(string key, string value);
         int getResponseCode();
-        void setRequestMethod(string arg0);
+        void setRequestMethod(string method);
         long getDate();
-        string getHeaderField(int arg0);
-        string getHeaderField(string arg0);
-        string getHeaderFieldKey(int arg0);
+        string getHeaderField(int n);
+        string getHeaderField(string name);
+        string getHeaderFieldKey(int n);
         long getLastModified();
         long getExpiration();
-        long getHeaderFieldDate(string arg0, long arg1);
-        int getHeaderFieldInt(string arg0, int arg1);
-        string getRequestProperty(string arg0);
+        long getHeaderFieldDate(string name, long def);
+        int getHeaderFieldInt(string name, int def);
+        string getRequestProperty(string key);
         string getRequestMethod();
         string getResponseMessage();
     }

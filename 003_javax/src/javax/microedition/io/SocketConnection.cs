@@ -4,7 +4,7 @@ namespace javax.microedition.io {
         int getPort();
         string getLocalAddress();
         int getLocalPort();
-        int getSocketOption(byte arg0);
-        void setSocketOption(byte arg0, int arg1);
+        int getSocketOption(byte option);
+        void setSocketOption(byte option, int value);
     }
 }

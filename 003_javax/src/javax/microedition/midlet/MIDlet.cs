@@ -14,18 +14,18 @@ namespace javax.microedition.midlet
     {
         public static javax.microedition.rms.AndroidRecordStoreManager mRms = new javax.microedition.rms.AndroidRecordStoreManager(new android.app.Activity());
 
-        public abstract void destroyApp(bool p0);
+        public abstract void destroyApp(bool unconditional);
 
         public abstract void startApp();
 
         public abstract void pauseApp();
 
-        public virtual int checkPermission(String p0)
+        public virtual int checkPermission(String permission)
         {
             throw new NotImplementedException();
         }
 
-        public virtual String getAppProperty(String p0)
+        public virtual String getAppProperty(String key)
         {
             throw new NotImplementedException();
         }

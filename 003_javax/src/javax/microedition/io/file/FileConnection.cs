@@ -19,18 +19,18 @@ namespace javax.microedition.io.file {
         
         long lastModified();
         void mkdir();
-        void rename(string p0);
+        void rename(string newName);
         OutputStream openOutputStream(long byteOffset);
         long totalSize();
         long availableSize();
         long usedSize();
-        long directorySize(bool p0);
+        long directorySize(bool includeSubDirs);
         long fileSize();
-        void setReadable(bool p0);
-        void setWritable(bool p0);
-        void setHidden(bool p0);
-        void truncate(long p0);
-        void setFileConnection(string p0);
+        void setReadable(bool readable);
+        void setWritable(bool writable);
+        void setHidden(bool hidden);
+        void truncate(long byteOffset);
+        void setFileConnection(string fileName);
         bool checkWriteablePath();
     }
 }

@@ -202,11 +202,11 @@ namespace javax.microedition.io.file {
 			createDirectoryRecursive(path);
 		}
 
-		public void rename(string toPath) {
+		public void rename(string newName) {
 			if (Directory.Exists(path)) {
-				Directory.Move(path, Path.Combine(Path.GetDirectoryName(path.TrimEnd(Path.DirectorySeparatorChar)),toPath));
+				Directory.Move(path, Path.Combine(Path.GetDirectoryName(path.TrimEnd(Path.DirectorySeparatorChar)),newName));
 			} else {
-				System.IO.File.Move(path, Path.Combine(Path.GetDirectoryName(path),toPath));
+				System.IO.File.Move(path, Path.Combine(Path.GetDirectoryName(path),newName));
 			}
 		}
 		
@@ -240,7 +240,7 @@ namespace javax.microedition.io.file {
 			return totalSize() - availableSize();
 		}
 
-		public long directorySize(bool p0) {
+		public long directorySize(bool includeSubDirs) {
 			return availableSize();
 		}
 
@@ -248,23 +248,23 @@ namespace javax.microedition.io.file {
 		   	return totalSize();
 		}
 
-		public void setReadable(bool p0) {
+		public void setReadable(bool readable) {
 
 		}
 
-		public void setWritable(bool p0) {
+		public void setWritable(bool writable) {
 
 		}
 
-		public void setHidden(bool p0) {
+		public void setHidden(bool hidden) {
 
 		}
 
-		public void truncate(long p0)  {
+		public void truncate(long byteOffset)  {
 
 		}
 		
-		public void setFileConnection(string p0) {
+		public void setFileConnection(string fileName) {
 			
 		}
 		

@@ -14,18 +14,18 @@ namespace javax.microedition.midlet
     {
         public static javax.microedition.rms.AndroidRecordStoreManager mRms = new javax.microedition.rms.AndroidRecordStoreManager(new android.app.Activity());
 
-        public abstract void destroyApp(bool p0);
+        public abstract void destroyApp(bool unconditional);
 
         public abstract void startApp();
 
         public abstract void pauseApp();
 
-        public virtual int checkPermission(String p0)
+        public virtual int checkPermission(String permission)
         {
             throw new NotImplementedException();
         }
 
-        public virtual String getAppProperty(String p0)
+        public virtual String getAppProperty(String key)
         {
             throw new NotImplementedException();
         }
@@ -40,11 +40,11 @@ namespace javax.microedition.midlet
             throw new NotImplementedException();
         }
 
-        public virtual bool platformRequest(String p0)
+        public virtual bool platformRequest(String url)
         {
-            if (p0.StartsWith("http://") || p0.StartsWith("https://"))
+            if (url.StartsWith("http://") || url.StartsWith("https://"))
             {
-                dradevex.ProcessHelper.open(p0);
+                dradevex.ProcessHelper.open(url);
                 return true;
             }
             return false;

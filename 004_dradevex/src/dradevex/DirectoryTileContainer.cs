@@ -13,14 +13,14 @@ namespace dradevex
         public Dictionary<string, string> getProperties()
         {
             Dictionary<string,string> props = new Dictionary<string, string>();
-            props.Add("tileddelimiter", TiledDelimiter2.ToString());
+            props.Add("tileddelimiter", TiledDelimiter.ToString());
             props.Add("tiledcolumns", TiledCountX.ToString());
             props.Add("tiledrows", TiledCountY.ToString());
 
             return props;
         }
 
-        int TiledDelimiter2 = 20;
+        int TiledDelimiter = 20;
         public DirectoryTileContainer(string dst_file_name, int tiled_count_x, int tiled_count_y)
         {
             basedir = Path.Combine(Path.GetDirectoryName(dst_file_name), Path.GetFileNameWithoutExtension(dst_file_name));
@@ -34,8 +34,8 @@ namespace dradevex
             if (x + 1 > TiledCountX) TiledCountX = x + 1;
             if (y + 1 > TiledCountY) TiledCountY = y + 1;
 
-            int td=TiledDelimiter2;
-            int td2=TiledDelimiter2*5;
+            int td=TiledDelimiter;
+            int td2=TiledDelimiter*5;
         
             string suffix=string.Format("{0}_{1}\\{2}_{3}\\", (x / td2), (y / td2), (x/td), (y/ td));
             string filename = string.Format("map{0:G}_{1:G}.png", x, y);

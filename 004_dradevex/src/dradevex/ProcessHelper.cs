@@ -16,9 +16,9 @@ namespace dradevex
             return Process.Start(fileOrUrl);
         }
 
-        public static bool FindAndKillProcess(string nameE)
+        public static bool FindAndKillProcess(string processName)
         {
-            string name = nameE.ToLower();
+            string name = processName.ToLower();
             // 获得进程对象，以用来操作
             Process[] arrayProcess = Process.GetProcesses();
             foreach (Process p in arrayProcess)

@@ -120,19 +120,19 @@ namespace dradevex.Analysis
 
         public static List<string> GetInstalledDotNetRuntimes()
         {
-            List<string> installedDirs = new List<string>();
+            List<string> versions = new List<string>();
             string subKey = "SOFTWARE\\Microsoft\\NET Framework Setup\\NDP";
 
             RegistryKey rk = Registry.LocalMachine.OpenSubKey(subKey);
-            if (rk == null) return installedDirs;
+            if (rk == null) return versions;
             string[] skn = rk.GetSubKeyNames();
             foreach (string name in skn)
             {
                 RegistryKey rk2 = rk.OpenSubKey(name);
-                String installDir = (string)rk2.GetValue("Version");
-                installedDirs.Add(installDir);
+                String version = (string)rk2.GetValue("Version");
+                versions.Add(version);
             }
-            return installedDirs;
+            return versions;
         }
 
         public static string GetApemapWorkingFolder()

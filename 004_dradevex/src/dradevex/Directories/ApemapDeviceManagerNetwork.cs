@@ -73,8 +73,8 @@ namespace dradevex.Directories
 							var tmpfile = f.downloadFileToTempfile("/navbr.info");
 							if (mLastAddress == localIp)
 							{
-								var i = ApemapInfo.createFromFile(tmpfile);
-								mDevice = new ApemapDeviceNetwork(i, localIp);
+								var info = ApemapInfo.createFromFile(tmpfile);
+								mDevice = new ApemapDeviceNetwork(info, localIp);
 								if (DevicesChanged != null)
 								{
 									DevicesChanged(mIpsInQueue.Count <= 1 ? DevicChangedState.Ready : DevicChangedState.StillTrying, new List<IApemapDevice>(new[] { mDevice }));

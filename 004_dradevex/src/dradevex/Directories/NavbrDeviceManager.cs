@@ -48,21 +48,21 @@ namespace dradevex.Directories {
 
         public string getDirectory(ApemapInfo navbrInfo) {
 
-            string out_ = Path.Combine(BaseFolder, navbrInfo.getDeviceId(), "navbr");
-            if (!Directory.Exists(out_)) {
-                Directory.CreateDirectory(out_);
-                Directory.CreateDirectory(Path.Combine(out_, "maps"));
-                Directory.CreateDirectory(Path.Combine(out_, "tracks"));
+            string navbrDir = Path.Combine(BaseFolder, navbrInfo.getDeviceId(), "navbr");
+            if (!Directory.Exists(navbrDir)) {
+                Directory.CreateDirectory(navbrDir);
+                Directory.CreateDirectory(Path.Combine(navbrDir, "maps"));
+                Directory.CreateDirectory(Path.Combine(navbrDir, "tracks"));
             }
 
-            string FILE_apemap_info = Path.Combine(out_, "navbr.info");
+            string FILE_apemap_info = Path.Combine(navbrDir, "navbr.info");
 
             if (File.Exists(FILE_apemap_info)) {
                 File.Delete(FILE_apemap_info);
             }
             navbrInfo.writeToFile(FILE_apemap_info);
 
-            return out_;
+            return navbrDir;
         }
 
     }

@@ -45,9 +45,9 @@ namespace dradevex.gui
 			_topmostForm = new Form();
 			_topmostForm.Size = new Size(1, 1);
 			_topmostForm.StartPosition = FormStartPosition.Manual;
-			var debug = SystemInformation.VirtualScreen;
+			var virtualScreen = SystemInformation.VirtualScreen;
 
-			_topmostForm.Location = new Point(debug.Bottom + 10, debug.Right + 10);
+			_topmostForm.Location = new Point(virtualScreen.Bottom + 10, virtualScreen.Right + 10);
 			// Einblendung zwingend notwendig, damit wir der Elternteil der MessageBox werden können. Wir setzen den Mittelpunkt ganz außen rechts.
 			_topmostForm.Show();
 

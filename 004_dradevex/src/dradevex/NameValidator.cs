@@ -148,8 +148,7 @@ namespace dradevex
                     break;
                 }
             }
-            adapted_map_name = last_word;
-            return adapted_map_name;
+            return last_word;
         }
     }
 }

@@ -90,8 +90,7 @@ namespace dradevex
                 return null;
             }
 
-            object o = Activator.CreateInstance(type, new object[] { file_name });
-            return o;
+            return Activator.CreateInstance(type, new object[] { file_name });
         }
     }
 
@@ -104,8 +103,7 @@ namespace dradevex
 
         public INamedLocationProvider create(string file_name)
         {
-            INamedLocationProvider add_on = (INamedLocationProvider)createInternal(file_name);
-            return add_on;
+            return (INamedLocationProvider)createInternal(file_name);
         }
     }
 }

@@ -60,8 +60,7 @@ namespace dradevex
 
         public static bool setForegroundLockTimeout(UInt32 lock_time_out)
         {
-            UInt32 timeout = lock_time_out;
-            int ret = SystemParametersInfo(SPI_SETFOREGROUNDLOCKTIMEOUT, 0, (IntPtr)timeout, SPIF_UPDATEINIFILE | SPIF_SENDWININICHANGE);
+            int ret = SystemParametersInfo(SPI_SETFOREGROUNDLOCKTIMEOUT, 0, (IntPtr)lock_time_out, SPIF_UPDATEINIFILE | SPIF_SENDWININICHANGE);
             return !(ret == 0);
         }
 

@@ -74,8 +74,7 @@ namespace dradevex.Analysis
         {
             FileInfo fi = new FileInfo(file);
             String length = String.Format("{0:0,0}", fi.Length);
-            string info = String.Format("{0} {1,10}", fi.CreationTime.ToString(), length);
-            return info;
+            return String.Format("{0} {1,10}", fi.CreationTime.ToString(), length);
         }
 
         private static string GetFileInfoMultiple(string apemapFolder)
@@ -111,8 +110,7 @@ namespace dradevex.Analysis
             {
                 if (rk != null)
                 {
-                    String installDir = (String)rk.GetValue("folder");
-                    return installDir;
+                    return (String)rk.GetValue("folder");
                 }
             }
             return null;

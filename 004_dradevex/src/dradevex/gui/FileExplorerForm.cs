@@ -269,15 +269,11 @@ namespace dradevex.gui {
         public static FileExplorerForm CreateTrackTransferForm() => CreateTrackTransferForm(null);
 
         public static FileExplorerForm CreateTrackTransferForm(string trackFileName) {
-            var fileExplForm = new FileExplorerForm() {Text = "Tracks übertragen", UsageStrategy = new TrackTransferStrategy(trackFileName)};
-
-            return fileExplForm;
+            return new FileExplorerForm() {Text = "Tracks übertragen", UsageStrategy = new TrackTransferStrategy(trackFileName)};
         }
 
         public static FileExplorerForm CreateFileTransferForm() {
-            var fileExplForm = new FileExplorerForm() {Text = "Dateien übertragen/verwalten", UsageStrategy = new FileTransferStrategy()};
-
-            return fileExplForm;
+            return new FileExplorerForm() {Text = "Dateien übertragen/verwalten", UsageStrategy = new FileTransferStrategy()};
         }
 
         private void LocalFileExplorerTree_Load(object sender, EventArgs e) {

@@ -56,7 +56,7 @@ namespace dradevex
 		/// <returns>Rendered coordinate string</returns>
 		public static string ToString(Coordinate coord, DestinationFormat format)
 		{
-			if((object)coord == null)
+			if(coord == null)
 			{
 				return "";
 			}

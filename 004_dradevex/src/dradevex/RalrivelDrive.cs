@@ -91,7 +91,7 @@ namespace dradevex
 
 		public string getDeviceId()
 		{
-			return (string)this.mParameters.GetStringThrow("deviceid");
+			return this.mParameters.GetStringThrow("deviceid");
 		}
 
 		public int getRestrictionMaxMapWidth()

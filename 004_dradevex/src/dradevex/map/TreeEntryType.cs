@@ -35,7 +35,7 @@ namespace dradevex.map {
         public override bool Equals(object obj) {
             TreeEntryType other = obj as TreeEntryType;
             if (other == null) { return false; }
-            return this.Id == ((TreeEntryType)other).Id;
+            return this.Id == other.Id;
         }
         
         public override int GetHashCode() {

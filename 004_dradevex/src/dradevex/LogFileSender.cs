@@ -22,7 +22,7 @@ namespace dradevex {
                     if(zipFile==null)
                         return;
                     // show directory of created zip-file:
-                    WinApi.ShellExecute(IntPtr.Zero, "open", Path.GetDirectoryName(zipFile), null, null, /*SW_SHOWNORMAL*/1);
+                    WinApi.ShellExecute(IntPtr.Zero, "open", Path.GetDirectoryName(zipFile), null, null, WinApi.SW_SHOWNORMAL);
                     dradevex.gui.TopMostMessageBox.Show("Bitte sende die Datei \""+Path.GetFileName(zipFile)
                                            +"\" an support@vendor.example.\n\n"+zipFile, 
                                            "Information", 

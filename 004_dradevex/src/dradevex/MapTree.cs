@@ -208,7 +208,7 @@ namespace dradevex {
       foreach( string s in lToBeCached ) {
         try {
           MapEntry entry = new MapEntry(s);
-          TreeNode node = new TreeNode(entry.ToString().Replace(",", ","));
+          TreeNode node = new TreeNode(entry.ToString());
           node.Tag = entry;
           this.addTreeViewNode(getVendorNode(MapVendor_t.eMapVendorSwiss), node);
           if( mStopSearch ) break;
@@ -659,7 +659,7 @@ namespace dradevex {
       KoamMapExportEx_t mapExportEx = new KoamMapExportEx_t();
       Coordinate topLeft = currEntry.getTopLeft();
       Coordinate bottomRight = currEntry.getBottomRight();
-      mapExportEx.mArea = new KoamArea_t(currEntry.getTopLeft(), bottomRight);
+      mapExportEx.mArea = new KoamArea_t(topLeft, bottomRight);
       foreach( MapEntry entry in selection) {
         KoamWorldRegion_t reg = new KoamWorldRegion_t();
         reg.mTopLeft = entry.TopLeft;

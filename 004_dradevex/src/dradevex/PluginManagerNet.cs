@@ -70,7 +70,7 @@ namespace dradevex
         {
             TypeDescription desc = new TypeDescription();
             desc.AssemblyName = type.Assembly.Location.ToLower();
-            desc.AssemblyDate = System.IO.File.GetLastWriteTime(desc.AssemblyName).Ticks/10000000;
+            desc.AssemblyDate = System.IO.File.GetLastWriteTime(desc.AssemblyName).Ticks/TimeSpan.TicksPerSecond;
             desc.TypeName = type.FullName;
 
             MethodInfo mi = type.GetMethod("getPluginDescription");
@@ -157,8 +157,7 @@ namespace dradevex
         private static string getPluginPath()
         {
             string exe_dir = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
-            string plugin_path = System.IO.Path.Combine(exe_dir, @"plugins\net");
-            return plugin_path;
+            return System.IO.Path.Combine(exe_dir, @"plugins\net");
         }
 
         private void loadTypeDescriptions()
@@ -223,7 +222,7 @@ namespace dradevex
                 foreach (string assembly in assemblies)
                 {
                     string assembly_lower = assembly.ToLower();
-                    long assembly_date = System.IO.File.GetLastWriteTime(assembly_lower).Ticks/10000000;
+                    long assembly_date = System.IO.File.GetLastWriteTime(assembly_lower).Ticks/TimeSpan.TicksPerSecond;
 
                     object oTi = mAssemblyHash[assembly_lower];
                     if (oTi == null)

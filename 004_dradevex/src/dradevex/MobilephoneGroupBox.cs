@@ -27,11 +27,11 @@ namespace dradevex
         public Device getSelectedPhone() { return this.mDevice; }
         public void setVendorAndPhone(string vendor_name, string phone_name)
         {
-               int index = this.mCombo_vendor.FindString(vendor_name);
-               this.mCombo_vendor.SelectedIndex = index;
+               int vendorIndex = this.mCombo_vendor.FindString(vendor_name);
+               this.mCombo_vendor.SelectedIndex = vendorIndex;
 
-               int index2 = this.mCombo_Phone.FindString(phone_name);
-               this.mCombo_Phone.SelectedIndex = index2;                  
+               int phoneIndex = this.mCombo_Phone.FindString(phone_name);
+               this.mCombo_Phone.SelectedIndex = phoneIndex;                  
         }
 
 

@@ -224,13 +224,13 @@ namespace dradevex
                     string assembly_lower = assembly.ToLower();
                     long assembly_date = System.IO.File.GetLastWriteTime(assembly_lower).Ticks/TimeSpan.TicksPerSecond;
 
-                    object oTi = mAssemblyHash[assembly_lower];
-                    if (oTi == null)
+                    object knownDate = mAssemblyHash[assembly_lower];
+                    if (knownDate == null)
                     {
                         Log.logErrorNoUi("Dll not known! " + assembly_lower);
                         return false;
                     }
-                    long old_date = (long)oTi;
+                    long old_date = (long)knownDate;
 
                     if (assembly_date != old_date)
                     {

@@ -86,10 +86,10 @@ namespace dradevex
 
 
 			// output
-			string newGpx = mKmlTemplate.Replace("{coordinates}", coordinates.ToString());
-			newGpx = newGpx.Replace("{name}", Path.GetFileNameWithoutExtension(filename));
+			string newKml = mKmlTemplate.Replace("{coordinates}", coordinates.ToString());
+			newKml = newKml.Replace("{name}", Path.GetFileNameWithoutExtension(filename));
 			StreamWriter sw = new StreamWriter(filename);
-			sw.WriteLine(newGpx);
+			sw.WriteLine(newKml);
 			sw.Close();
 
 		}

@@ -24,12 +24,12 @@ namespace dradevex.gui
         /// </summary>
         public void draw(Graphics gr)
         {
-            using (var mGraphic = new javax.microedition.lcdui.Graphics(gr))
+            using (var graphics = new javax.microedition.lcdui.Graphics(gr))
             {
                 var oldSmoothingMode = gr.SmoothingMode;
                 gr.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
-                mComponent.draw(mGraphic);
+                mComponent.draw(graphics);
 
                 gr.SmoothingMode = oldSmoothingMode;
             }

@@ -43,11 +43,11 @@ namespace dradevex.map
 		private TreeEntry create(TreeEntry parent, XmlElement element)
 		{
 			int type = Convert.ToInt32((element.SelectSingleNode("Type/Id")).InnerText);
-			string type2 = element.GetAttribute("type");
+			string typeName = element.GetAttribute("type");
 			Type actualType = TreeEntryType.convertToType(type);
-			if (!string.IsNullOrEmpty(type2))
+			if (!string.IsNullOrEmpty(typeName))
 			{
-				actualType = Type.GetType(type2);
+				actualType = Type.GetType(typeName);
 			}
 			if (actualType != null && !typeof(TreeEntry).IsAssignableFrom(actualType))
 			{

@@ -74,8 +74,7 @@ namespace dradevex.Analysis
         {
             FileInfo fi = new FileInfo(file);
             String length = String.Format("{0:0,0}", fi.Length);
-            string info = String.Format("{0} {1,10}", fi.CreationTime.ToString(), length);
-            return info;
+            return String.Format("{0} {1,10}", fi.CreationTime.ToString(), length);
         }
 
         private static string GetFileInfoMultiple(string apemapFolder)
@@ -111,8 +110,7 @@ namespace dradevex.Analysis
             {
                 if (rk != null)
                 {
-                    String installDir = (String)rk.GetValue("folder");
-                    return installDir;
+                    return (String)rk.GetValue("folder");
                 }
             }
             return null;
@@ -120,19 +118,19 @@ namespace dradevex.Analysis
 
         public static List<string> GetInstalledDotNetRuntimes()
         {
-            List<string> installedDirs = new List<string>();
+            List<string> versions = new List<string>();
             string subKey = "SOFTWARE\\Microsoft\\NET Framework Setup\\NDP";
 
             RegistryKey rk = Registry.LocalMachine.OpenSubKey(subKey);
-            if (rk == null) return installedDirs;
+            if (rk == null) return versions;
             string[] skn = rk.GetSubKeyNames();
             foreach (string name in skn)
             {
                 RegistryKey rk2 = rk.OpenSubKey(name);
-                String installDir = (string)rk2.GetValue("Version");
-                installedDirs.Add(installDir);
+                String version = (string)rk2.GetValue("Version");
+                versions.Add(version);
             }
-            return installedDirs;
+            return versions;
         }
 
         public static string GetApemapWorkingFolder()

@@ -1,6 +1,6 @@
 /*
  * Holds a pointer to a native CMessageManager together with a flag saying whether this wrapper
- * frees it, and cuz lets a caller run finalization at once.
+ * frees it, and __dtor lets a caller run finalization at once.
  */
 using System;
 using System.Reflection;
@@ -43,7 +43,7 @@ namespace dradevex
         /// Suppressing first keeps the collector from finalizing this object again after Finalize
         /// is invoked here through reflection.
         /// </summary>
-        public void cuz()
+        public void __dtor()
         {
             // protect from the GC
             System.GC.SuppressFinalize(this);

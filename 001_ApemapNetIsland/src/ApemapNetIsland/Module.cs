@@ -8,7 +8,7 @@ using CrtImplementationDetails;
 
 namespace ApemapNetIsland
 {
-    internal unsafe partial class Module1
+    internal unsafe partial class Module
     {
         #region =-=-= STARTUP STATE =-=-=
 

@@ -545,14 +545,12 @@ namespace ApemapNetIsland
 
         internal static sbyte* LogicErrorWhat(std.logic_error* this_ptr)
         {
-            var ptr = CStr((std.BasicString*)((byte*)this_ptr + 12));
-            return ptr;
+            return CStr((std.BasicString*)((byte*)this_ptr + 12));
         }
 
         internal static sbyte* RuntimeErrorWhat(std.runtime_error* this_ptr)
         {
-            var ptr = CStr((std.BasicString*)((byte*)this_ptr + 12));
-            return ptr;
+            return CStr((std.BasicString*)((byte*)this_ptr + 12));
         }
 
         #region =-=-= STL FUNCTIONS =-=-=
@@ -576,8 +574,7 @@ namespace ApemapNetIsland
 
         internal static std._Container_base_aux* GetAuxContainer(std._Aux_cont* this_ptr)
         {
-            std._Container_base_aux* result = *(std._Container_base_aux**)this_ptr;
-            return result;
+            return *(std._Container_base_aux**)this_ptr;
         }
 
         internal static void ReleaseContainer(std._Container_base_aux* this_ptr)
@@ -615,8 +612,7 @@ namespace ApemapNetIsland
 
         internal static string ToManagedString(std.BasicString* s)
         {
-            string returnedString = new string(CStr(s));
-            return returnedString;
+            return new string(CStr(s));
         }
 
         internal static void DestroyParameterMap(std.ParameterMap* map)
@@ -646,8 +642,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* result = (void*)this_ptr;
-            return result;
+            return this_ptr;
         }
 
         internal static void* DeleteManufacturer(dradevex.Manufacturer_t* this_ptr, uint uFlags)
@@ -657,8 +652,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* result = (void*)this_ptr;
-            return result;
+            return this_ptr;
         }
 
         internal static void* DeleteDeviceList(dradevex.DeviceList_t* this_ptr, uint uFlags)
@@ -668,8 +662,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* resultPointer = (void*)this_ptr;
-            return resultPointer;
+            return this_ptr;
         }
 
         internal static void* DeleteTrackPoint(dradevex.CGpxTrackPointRaw* this_ptr, uint uFlags)
@@ -679,8 +672,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* result = (void*)this_ptr;
-            return result;
+            return this_ptr;
         }
 
         internal static void* DeleteTrack(dradevex.CGpxTrackRaw* this_ptr, uint uFlags)
@@ -690,8 +682,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* resultAddress = (void*)this_ptr;
-            return resultAddress;
+            return this_ptr;
         }
 
         internal static void* DeleteTrackCollection(dradevex.CGpxTrackCollectionRaw* this_ptr, uint uFlags)
@@ -701,8 +692,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* resultPointer = (void*)this_ptr;
-            return resultPointer;
+            return this_ptr;
         }
 
         internal static void DestroyParameterHash(mdev.CParameterHash* this_ptr)
@@ -832,8 +822,7 @@ namespace ApemapNetIsland
         [return: MarshalAs(UnmanagedType.U1)]
         internal static bool IsLimitRegionSet(dradevex.LimitRegion_t* this_ptr)
         {
-            var hasLimitRegion = *(byte*)this_ptr != 0;
-            return hasLimitRegion;
+            return *(byte*)this_ptr != 0;
         }
 
         internal static void GetLimitArea(dradevex.LimitRegion_t* this_ptr, tagRECT* ret)
@@ -883,8 +872,7 @@ namespace ApemapNetIsland
                 delete((void*)this_ptr);
             }
 
-            void* returnPointer = (void*)this_ptr;
-            return returnPointer;
+            return this_ptr;
         }
 
         internal static void* DeleteMapInfoEx(dradevex.MapInfoEx_t* mapInfoEx, uint uFlags)
@@ -894,8 +882,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)mapInfoEx);
             }
-            void* resultPointer = (void*)mapInfoEx;
-            return resultPointer;
+            return mapInfoEx;
         }
 
         internal static void* DeleteMapImageSplitter(dradevex.CMapImageSplitter* this_ptr, uint uFlags)
@@ -905,8 +892,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* resultPointer = (void*)this_ptr;
-            return resultPointer;
+            return this_ptr;
         }
 
         internal static void DestroyCountersPtr(boost.CountersPtr* this_ptr)
@@ -924,8 +910,7 @@ namespace ApemapNetIsland
 
         internal static int GetCopyDataCount(dradevex.CWmCopyData* this_ptr)
         {
-            int processedMaps = (int)QueueSize((std.CopyDataQueue*)((byte*)this_ptr + 60));
-            return processedMaps;
+            return (int)QueueSize((std.CopyDataQueue*)((byte*)this_ptr + 60));
         }
 
         internal static void* DeleteApemapRemote(dradevex.CApemapRemote* this_ptr, uint uFlags)
@@ -935,8 +920,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* resultPointer = (void*)this_ptr;
-            return resultPointer;
+            return this_ptr;
         }
 
         internal static void DestroyApemapRemote(dradevex.CApemapRemote* this_ptr)
@@ -951,8 +935,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* resultPointer = (void*)this_ptr;
-            return resultPointer;
+            return this_ptr;
         }
 
         internal static void DestroyPluginList(std.PluginList* list)
@@ -972,8 +955,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* result = (void*)this_ptr;
-            return result;
+            return this_ptr;
         }
 
         internal static void* DeleteGeogridInstallation(dradevex.GeogridInstallation_t* this_ptr, uint uFlags)
@@ -984,8 +966,7 @@ namespace ApemapNetIsland
                 delete((void*)this_ptr);
             }
 
-            void* resultPointer = (void*)this_ptr;
-            return resultPointer;
+            return this_ptr;
         }
 
         internal static void* DeleteHandyDrive(dradevex.HandyDrive_t* this_ptr, uint uFlags)
@@ -995,8 +976,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* result = (void*)this_ptr;
-            return result;
+            return this_ptr;
         }
 
         [SpecialName()]
@@ -1041,20 +1021,17 @@ namespace ApemapNetIsland
         [return: MarshalAs(UnmanagedType.U1)]
         internal static bool IsCacheComplete(dradevex.CTileSourceFromMapProvider* this_ptr)
         {
-            var result = *((byte*)this_ptr - 212 + 200) != 0;
-            return result;
+            return *((byte*)this_ptr - 212 + 200) != 0;
         }
 
         internal static int RangeX(dradevex.CTileSourceFromMapProvider* this_ptr)
         {
-            int range = *(int*)((byte*)this_ptr - 212 + 24) - *(int*)((byte*)this_ptr - 212 + 16);
-            return range;
+            return *(int*)((byte*)this_ptr - 212 + 24) - *(int*)((byte*)this_ptr - 212 + 16);
         }
 
         internal static int RangeY(dradevex.CTileSourceFromMapProvider* this_ptr)
         {
-            int range = *(int*)((byte*)this_ptr - 212 + 28) - *(int*)((byte*)this_ptr - 212 + 20);
-            return range;
+            return *(int*)((byte*)this_ptr - 212 + 28) - *(int*)((byte*)this_ptr - 212 + 20);
         }
 
         internal static void DownloadTiles(dradevex.CTileSourceFromMapProvider* this_ptr, int start_tile_col, int start_tile_row, int end_tile_col, int end_tile_row)
@@ -1149,16 +1126,14 @@ namespace ApemapNetIsland
         {
             *(int*)this_ptr = *(int*)r;
             AssignSharedCount((boost.detail.shared_count*)((byte*)this_ptr + 4), (boost.detail.shared_count*)((byte*)r + 4));
-            boost.TileSourcePtr* tmp = this_ptr;
-            return tmp;
+            return this_ptr;
         }
 
         internal static boost.CountersPtr* AssignCountersPtr(boost.CountersPtr* this_ptr, boost.CountersPtr* other)
         {
             *(int*)this_ptr = *(int*)other;
             AssignSharedCount((boost.detail.shared_count*)((byte*)this_ptr + 4), (boost.detail.shared_count*)((byte*)other + 4));
-            boost.CountersPtr* temporary = this_ptr;
-            return temporary;
+            return this_ptr;
         }
 
         [SpecialName()]
@@ -1177,8 +1152,7 @@ namespace ApemapNetIsland
         {
             *(int*)a = *(int*)b;
             AssignSharedCount((boost.detail.shared_count*)((byte*)a + 4), (boost.detail.shared_count*)((byte*)b + 4));
-            boost.DeviceProviderPtr* result = a;
-            return result;
+            return a;
         }
 
         internal static void DestroyTileProviderPtr(boost.TileProviderPtr* this_ptr)
@@ -1190,8 +1164,7 @@ namespace ApemapNetIsland
         {
             *(int*)this_ptr = *(int*)r;
             AssignSharedCount((boost.detail.shared_count*)((byte*)this_ptr + 4), (boost.detail.shared_count*)((byte*)r + 4));
-            boost.TileProviderPtr* result = this_ptr;
-            return result;
+            return this_ptr;
         }
 
         internal static void* DeleteTileViewNative(dradevex.CTileViewNative* this_ptr, uint uFlags)
@@ -1201,8 +1174,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* resultPointer = (void*)this_ptr;
-            return resultPointer;
+            return this_ptr;
         }
 
         internal static void* DeleteNotifyMessage(dradevex.CNotifyMessage* this_ptr, uint uFlags)
@@ -1212,8 +1184,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* result = (void*)this_ptr;
-            return result;
+            return this_ptr;
         }
 
         internal static void DestroyNotifyMessage(dradevex.CNotifyMessage* this_ptr)
@@ -1229,8 +1200,7 @@ namespace ApemapNetIsland
                 delete((void*)this_ptr);
             }
 
-            void* resultPointer = (void*)this_ptr;
-            return resultPointer;
+            return this_ptr;
         }
 
         internal static void* DeleteProperties(dradevex.CProperties* this_ptr, uint uFlags)
@@ -1240,8 +1210,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* returnPointer = (void*)this_ptr;
-            return returnPointer;
+            return this_ptr;
         }
 
         internal static void* DeleteUnzipArchiveTemp(dradevex.CUnzipArchiveTemp* this_ptr, uint uFlags)
@@ -1252,8 +1221,7 @@ namespace ApemapNetIsland
                 delete((void*)this_ptr);
             }
 
-            void* result = (void*)this_ptr;
-            return result;
+            return this_ptr;
         }
 
         internal static void* DeleteZipCreator(dradevex.CXZipCreator* this_ptr, uint uFlags)
@@ -1263,8 +1231,7 @@ namespace ApemapNetIsland
             {
                 delete((void*)this_ptr);
             }
-            void* result = (void*)this_ptr;
-            return result;
+            return this_ptr;
         }
 
         #endregion

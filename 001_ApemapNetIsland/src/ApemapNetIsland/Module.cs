@@ -501,7 +501,7 @@ namespace ApemapNetIsland
             }
             var _New = (std._Fac_node*)@new(8u);
             bool isHandled = false;
-            std._Fac_node* _Var0;
+            std._Fac_node* newHead;
             try
             {
                 if (_New != null)
@@ -509,11 +509,11 @@ namespace ApemapNetIsland
                     *(std._Fac_node**)_New = facetHead;
                     *(std.locale.facet**)((byte*)_New + 4) = facet;
 
-                    _Var0 = _New;
+                    newHead = _New;
                 }
                 else
                 {
-                    _Var0 = null;
+                    newHead = null;
                 }
                 isHandled = true;
             }
@@ -525,10 +525,10 @@ namespace ApemapNetIsland
                 }
             }
 
-            facetHead = _Var0;
+            facetHead = newHead;
         }
 
-        internal static void* @new(uint __unnamed000, void* _Where)
+        internal static void* @new(uint size, void* _Where)
         {
             return _Where;
         }
@@ -1147,12 +1147,11 @@ namespace ApemapNetIsland
             return this_ptr;
         }
 
-        internal static boost.DeviceProviderPtr* AssignDeviceProviderPtr(boost.DeviceProviderPtr* a
-            , boost.DeviceProviderPtr* b)
+        internal static boost.DeviceProviderPtr* AssignDeviceProviderPtr(boost.DeviceProviderPtr* this_ptr, boost.DeviceProviderPtr* r)
         {
-            *(int*)a = *(int*)b;
-            AssignSharedCount((boost.detail.shared_count*)((byte*)a + 4), (boost.detail.shared_count*)((byte*)b + 4));
-            return a;
+            *(int*)this_ptr = *(int*)r;
+            AssignSharedCount((boost.detail.shared_count*)((byte*)this_ptr + 4), (boost.detail.shared_count*)((byte*)r + 4));
+            return this_ptr;
         }
 
         internal static void DestroyTileProviderPtr(boost.TileProviderPtr* this_ptr)

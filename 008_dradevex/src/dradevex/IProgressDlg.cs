@@ -1,6 +1,5 @@
 namespace dradevex {
 
-// Type
 public interface IProgressDlg {
 void show();
 void hide();

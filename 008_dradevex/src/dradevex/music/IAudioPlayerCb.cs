@@ -1,6 +1,5 @@
 namespace dradevex.music {
 
-// Type
 public interface IAudioPlayerCb {
 /// <summary>
 /// Reason is passed as a plain integer rather than a NotifyReasons_t.

@@ -1,6 +1,5 @@
 namespace dradevex.music {
 
-// Type
 public enum eObjectPropertyFlags {
 eNone = 0,
 eReadonly = 1,

@@ -1,6 +1,5 @@
 namespace dradevex.music {
 
-// Type
 public enum eObjectPropertyType {
 /// <summary>
 /// The numeric values are kept fixed so they can be passed across to native code.

@@ -1,6 +1,5 @@
 namespace dradevex.net {
 
-// Type
 public enum NotifyReasons_t {
 REASON_UNKOWN = 0,
 REASON_ANY = 1,

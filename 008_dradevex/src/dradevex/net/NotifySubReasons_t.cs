@@ -1,6 +1,5 @@
 namespace dradevex.net {
 
-// Type
 public enum NotifySubReasons_t {
 SUB_REASON_UNKOWN = 0,
 SUB_REASON_ANY = 1,

@@ -3,11 +3,11 @@ namespace dradevex {
 public interface IProgressDlg {
 void show();
 void hide();
-void setTitel(System.String str);
-void setText1(System.String str);
+void setTitel(string str);
+void setText1(string str);
 /// <summary>
 /// Progress is reported as a value against a maximum, not as a percentage.
 /// </summary>
-void setProgress(System.Int32 progress_value , System.Int32 max_progress_value);
+void setProgress(int progress_value, int max_progress_value);
 }
 }

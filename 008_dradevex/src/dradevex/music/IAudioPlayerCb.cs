@@ -4,6 +4,6 @@ public interface IAudioPlayerCb {
 /// <summary>
 /// Reason is passed as a plain integer rather than a NotifyReasons_t.
 /// </summary>
-void OnAudioPlayerChanged(System.Int32 reason , System.Double position);
+void OnAudioPlayerChanged(int reason, double position);
 }
 }

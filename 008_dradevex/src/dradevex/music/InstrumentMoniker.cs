@@ -1,6 +1,6 @@
 namespace dradevex.music {
 
-public partial class InstrumentMoniker /*: Object*/ {
+public partial class InstrumentMoniker {
 
 public unsafe CInstrumentMoniker* mNative;
 

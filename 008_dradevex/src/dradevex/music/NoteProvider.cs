@@ -1,8 +1,8 @@
 namespace dradevex.music {
 
-public partial class NoteProvider /*: Object*/ {
+public partial class NoteProvider {
 
-public unsafe dradevex.music.INoteProvider* mNative;
+public unsafe INoteProvider* mNative;
 
 public unsafe boost.bd* mNativeShared;
 

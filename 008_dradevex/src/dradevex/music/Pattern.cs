@@ -1,6 +1,6 @@
 namespace dradevex.music {
 
-public partial class Pattern /*: Object*/ {
+public partial class Pattern {
 
 public unsafe CPattern* mNative;
 

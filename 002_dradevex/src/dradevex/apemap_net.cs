@@ -85,7 +85,7 @@ namespace dradevex
 
 internal class __boxed_System_Double
 {
-	public double ani;
+	public double value;
 
 	public __boxed_System_Double()
 	{

@@ -1,10 +1,9 @@
 namespace dradevex.music {
 
-// Type
 public interface IAudioPlayerCb {
 /// <summary>
 /// Reason is passed as a plain integer rather than a NotifyReasons_t.
 /// </summary>
-void OnAudioPlayerChanged(System.Int32 reason , System.Double position);
+void OnAudioPlayerChanged(int reason, double position);
 }
 }

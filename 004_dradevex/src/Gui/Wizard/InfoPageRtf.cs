@@ -99,9 +99,9 @@ namespace Gui.Wizard
 
                  if(lblDescription==null)
                     return;
-                string fullchemin = RtfDocuments.me().getRtf(mRtfFile);
+                string rtfPath = RtfDocuments.me().getRtf(mRtfFile);
 
-                using (var stream = new System.IO.StreamReader(fullchemin))
+                using (var stream = new System.IO.StreamReader(rtfPath))
                 {
                     lblDescription.Rtf = stream.ReadToEnd();
                 }

@@ -27,13 +27,13 @@ namespace Gui.Wizard
             this.ResumeLayout(false);
         }
 
-        private void LoginForm_Load(object sender, EventArgs e)
+        private void PhoneConnectionPage_Load(object sender, EventArgs e)
         {
             this.GetPage().CloseFromNext += new PageEventHandler(PhoneConnectionPage_CloseFromNext);
             this.GetPage().ShowFromNext += new EventHandler(PhoneConnectionPage_ShowFromNext);
 
-            string rftFile = RtfDocuments.me().getRtf("ConnectInfo.rtf");
-            using (StreamReader res = new StreamReader(rftFile))
+            string rtfFile = RtfDocuments.me().getRtf("ConnectInfo.rtf");
+            using (StreamReader res = new StreamReader(rtfFile))
             {
                 lblDescription.Rtf = res.ReadToEnd();
             }
@@ -204,7 +204,7 @@ namespace Gui.Wizard
             this.Controls.Add(this.apemapDriveCombo1);
             this.Name = "PhoneConnectionPage";
             this.Size = new Size(551, 250);
-            this.Load += new EventHandler(this.LoginForm_Load);
+            this.Load += new EventHandler(this.PhoneConnectionPage_Load);
             this.Controls.SetChildIndex(this.apemapDriveCombo1, 0);
             this.Controls.SetChildIndex(this.lblDescription, 0);
             this.Controls.SetChildIndex(this.label1, 0);

@@ -35,7 +35,7 @@ namespace Gui.Wizard
 			}
 		}
 
-		private void LoginForm_Load(object sender, EventArgs e)
+		private void PhoneConnectionPage2_Load(object sender, EventArgs e)
 		{
 			this.GetPage().CloseFromNext += new PageEventHandler(PhoneConnectionPage2_CloseFromNext);
 			this.GetPage().ShowFromNext += new EventHandler(PhoneConnectionPage2_ShowFromNext);
@@ -178,7 +178,7 @@ namespace Gui.Wizard
 			this.Controls.Add(this.lblDescription);
 			this.Name = "PhoneConnectionPage2";
 			this.Size = new System.Drawing.Size(731, 381);
-			this.Load += new System.EventHandler(this.LoginForm_Load);
+			this.Load += new System.EventHandler(this.PhoneConnectionPage2_Load);
 			this.Controls.SetChildIndex(this.lblDescription, 0);
 			this.Controls.SetChildIndex(this.label1, 0);
 			this.Controls.SetChildIndex(this.label2, 0);

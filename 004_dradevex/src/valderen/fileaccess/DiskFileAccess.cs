@@ -110,7 +110,7 @@ namespace valderen.fileaccess
 			   	}).Select(fi =>
 				{
 					long dt = (long)(fi.LastWriteTime - java.util.Date.JavaEpoch).TotalMilliseconds;
-					return new FileEntry(Path.GetFileName(fi.Name), false, (long)fi.Length, dt)
+					return new FileEntry(Path.GetFileName(fi.Name), false, fi.Length, dt)
 					{
 						FullPathName = Path.Combine(path, fi.Name)
 					};
@@ -119,12 +119,10 @@ namespace valderen.fileaccess
 
 			Directory.GetDirectories(path).Select(dir =>
 				{
-					long dt = 0;
-					var fe = new FileEntry(Path.GetFileName(dir), true, 0L, dt)
+					return new FileEntry(Path.GetFileName(dir), true, 0L, 0L)
 					{
 						FullPathName = Path.Combine(path, dir)
 					};
-					return fe;
 				}
 				).ToList().ForEach(fe =>
 				{

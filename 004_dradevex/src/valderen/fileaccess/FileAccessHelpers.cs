@@ -274,7 +274,7 @@ namespace valderen.fileaccess
             List<FileEntry> files = dfa.getFiles(localFolder);
             foreach (var fe in files)
             {
-                long tmp = totalBytesTransfered;
+                long transferredBefore = totalBytesTransfered;
                 if (fe.IsDirectory)
                 {                    
                     uploadFolderInternal(This, dfa, System.IO.Path.Combine(localFolder, fe.Name), System.IO.Path.Combine(remoteFolder, fe.Name),
@@ -291,7 +291,7 @@ namespace valderen.fileaccess
                     long remotesize = remoteEntry != null ? remoteEntry.FileSize : 0;
                     This.upload(localFile, remoteFolder, remotesize, (filename, dataread, totalsize) =>
                         {
-                            long cur_progress = tmp + dataread;
+                            long cur_progress = transferredBefore + dataread;
                             if (cur_progress - lastProgress > 100000)
                             {
                                 lastProgress = cur_progress;
@@ -315,7 +315,7 @@ namespace valderen.fileaccess
             System.IO.Directory.CreateDirectory(localFolder);
             foreach (var fe in files)
             {
-                long tmp = totalBytesRead;
+                long readBefore = totalBytesRead;
                 if (fe.IsDirectory)
                 {
                     downloadFolderInternal(This, System.IO.Path.Combine(remoteFolder, fe.Name), System.IO.Path.Combine(localFolder, fe.Name),
@@ -326,7 +326,7 @@ namespace valderen.fileaccess
                     This.download(System.IO.Path.Combine(remoteFolder, fe.Name),
                         System.IO.Path.Combine(localFolder, fe.Name), (filename, dataread, totalsize) =>
                         {
-                            long cur_progress = tmp + dataread;
+                            long cur_progress = readBefore + dataread;
                             if (cur_progress - lastProgress > 100000)
                             {
                                 lastProgress = cur_progress;

@@ -108,8 +108,8 @@ namespace valderen.fileaccess
         {
             lock (wpd)
             {
-                var z = wpd.createDirectory(root.FullPathName, dirName);
-                return new FileEntry(z.Name, z.IsDirectory, z.FileSize, 0) { FullPathName = z.FullPathName };
+                var created = wpd.createDirectory(root.FullPathName, dirName);
+                return new FileEntry(created.Name, created.IsDirectory, created.FileSize, 0) { FullPathName = created.FullPathName };
             }
         }
 

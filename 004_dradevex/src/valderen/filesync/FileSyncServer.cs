@@ -209,9 +209,9 @@ namespace valderen.filesync
 
       doProgress("Schicke \"" + limitText(folder) + "\"", null, 0);
       long fileCount = 0;
-      long congSize = 0;
-      valderen.tar.TarStreamWriter.estimateContentSize(folder, ref congSize, ref fileCount);
-      resp.Header.setContentLength((int)congSize + 1024);
+      long contentSize = 0;
+      valderen.tar.TarStreamWriter.estimateContentSize(folder, ref contentSize, ref fileCount);
+      resp.Header.setContentLength((int)contentSize + 1024);
       resp.Header.setProperty("FileCount", "" + fileCount);
       int count = 0;
       using (var stream = new valderen.tar.TarStreamWriter(resp.getStream()))
@@ -222,7 +222,7 @@ namespace valderen.filesync
           doProgress("Schicke \"" + limitText(folder) + "\"", limitText(pfilename), percent);
           ++count;
         };
-        stream.writeDirecory(folder);
+        stream.writeDirectory(folder);
       }
       resp.getStream().Flush();
       doProgress("Schicke \"" + limitText(folder) + "\"", null, 100);
@@ -256,7 +256,7 @@ namespace valderen.filesync
       return sb.ToString();
     }
 
-    private static void writeResult(HttpResponse resp, bool ok, string erroinfo, string errorinfo2)
+    private static void writeResult(HttpResponse resp, bool ok, string errorMessage, string errorType)
     {
       resp.Header.Status = valderen.webserver.HttpStatusCode.OK;
       if (ok)
@@ -265,7 +265,7 @@ namespace valderen.filesync
       }
       else
       {
-        resp.sendString("ERROR;" + erroinfo + ";" + errorinfo2);
+        resp.sendString("ERROR;" + errorMessage + ";" + errorType);
       }
     }
 

@@ -37,16 +37,16 @@ namespace valderen.tar
             }
         }
 
-        public void writeDirecory(string directory)
+        public void writeDirectory(string directory)
         {
             int rootLen = directory.Length;
-            writeDirecory(directory, rootLen + 1);
+            writeDirectory(directory, rootLen + 1);
         }
 
         public delegate void DelProgressInfo(string folder, string filename);
         public event DelProgressInfo Progress;
 
-        private void writeDirecory(string directory, int rootLen)
+        private void writeDirectory(string directory, int rootLen)
         {
             if(Progress != null)
             {
@@ -56,7 +56,7 @@ namespace valderen.tar
             string[] subdirectoryEntries = Directory.GetDirectories(directory);
             foreach (string subdirectory in subdirectoryEntries)
             {
-                writeDirecory(subdirectory, rootLen);
+                writeDirectory(subdirectory, rootLen);
             }
             // ALLE DATEIEN ARCHIVIEREN
             string[] files = Directory.GetFiles(directory);

@@ -26,12 +26,12 @@ namespace valderen.webserver
                 while (true)
                 {
 
-                    int num = str.Read(buffer, 0, buffer.Length);
+                    int read = str.Read(buffer, 0, buffer.Length);
 
-                    if (num <= 0)
+                    if (read <= 0)
                         break;
 
-                    fs.Write(buffer, 0, num);
+                    fs.Write(buffer, 0, read);
 
                 }
             }

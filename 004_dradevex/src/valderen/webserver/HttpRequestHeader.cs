@@ -92,11 +92,11 @@ namespace valderen.webserver
             }
             else
             {
-                int datax = line.IndexOf(':');
-                if (datax >= 0)
+                int colon = line.IndexOf(':');
+                if (colon >= 0)
                 {
-                    string key = line.Substring(0, datax).Trim().ToLower();
-                    string val = line.Substring(datax + 1).Trim();
+                    string key = line.Substring(0, colon).Trim().ToLower();
+                    string val = line.Substring(colon + 1).Trim();
                     if (!this.Properties.ContainsKey(key))
                     {
                         this.Properties[key] = val;

@@ -132,11 +132,11 @@ namespace valderen.webserver
         }
 
 
-        protected virtual void processRequest(HttpRequest requeqst, HttpResponse response)
+        protected virtual void processRequest(HttpRequest request, HttpResponse response)
         {
             if (OnRequest != null)
             {
-                OnRequest(requeqst, response);
+                OnRequest(request, response);
             }
         }
 

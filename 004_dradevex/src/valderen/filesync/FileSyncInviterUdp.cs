@@ -26,13 +26,13 @@ namespace valderen.filesync
       stop();
       sendingThreadStoppedEvent = new AutoResetEvent(false);
       AutoResetEvent stopped = sendingThreadStoppedEvent;
-      sendingThread = new ProtectedThread((ThreadStart)(() =>
+      sendingThread = new ProtectedThread(() =>
       {
         do
         {
           sendInvitationOnce();
         } while (!stopped.WaitOne(InvitationIntervall));
-      }));
+      });
       sendingThread.Start();
     }
     public void stop()
@@ -74,10 +74,9 @@ namespace valderen.filesync
         if (!(ip.IsIPv6LinkLocal || ip.IsIPv6Multicast || ip.IsIPv6SiteLocal) &&
             ip.AddressFamily == AddressFamily.InterNetwork)
         {
-          var t = ip.ToString();
           if (sb.Length > 0)
             sb.Append("@"); //  delimiter
-          sb.Append(t);
+          sb.Append(ip.ToString());
         }
       }
       return sb.ToString();

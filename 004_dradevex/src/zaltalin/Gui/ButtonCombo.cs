@@ -16,7 +16,7 @@ namespace zaltalin.Gui
                 Obj = obj;
                 this.Text = obj.ToString();
                 this.Checked = selected;
-                this.Click += (a, b) => { parent.SelectedItem = obj; new EventArgs(); if (parent.SelectedIndexChanged != null) { parent.SelectedIndexChanged(parent, new EventArgs()); } };
+                this.Click += (a, b) => { parent.SelectedItem = obj; if (parent.SelectedIndexChanged != null) { parent.SelectedIndexChanged(parent, new EventArgs()); } };
             }
         }
 
@@ -40,7 +40,7 @@ namespace zaltalin.Gui
                 closedTime = DateTime.Now;
             };
 
-            dropDownOptions.Items.AddRange(Items.Cast<object>().Select(o => new MyToolStripMenuItem(this, o, o == SelectedItem)).ToArray());
+            dropDownOptions.Items.AddRange(Items.Select(o => new MyToolStripMenuItem(this, o, o == SelectedItem)).ToArray());
 
             // check to see if we are closing this drop down in the past 500 milliseconds
             if (this.closedTime != null)
@@ -65,7 +65,7 @@ namespace zaltalin.Gui
             get { return selectedItem; }
             set
             {
-                if (Items.Cast<Object>().Any(v => v == value))
+                if (Items.Any(v => v == value))
                 {
                     selectedItem = value;
                 }

@@ -43,8 +43,8 @@ namespace zaltalin.Gui.property
         static public List<IGuiActionCommand> ExtractGuiActionsStatic(Type type,List<IGuiActionCommand> otherGuiActions)
         {
             List<IGuiActionCommand> list = type.GetMethods(BindingFlags.Static | BindingFlags.Public)
-                .Select( (MethodInfo methodInfo) => (IGuiActionCommand)new GuiActionCommandFromAction( (MetaPropertyInfo meatInfo, Control ctrl)=> {
-                        methodInfo.Invoke(null, new object[] { meatInfo,ctrl } );
+                .Select( (MethodInfo methodInfo) => (IGuiActionCommand)new GuiActionCommandFromAction( (MetaPropertyInfo metaInfo, Control ctrl)=> {
+                        methodInfo.Invoke(null, new object[] { metaInfo,ctrl } );
                     } ))
                 .ToList();
 
@@ -161,9 +161,9 @@ namespace zaltalin.Gui.property
 
             if (instance != null && instance.GetType().IsEnum)
             {
-                var enumeties = GetEnumAndValues(instance.GetType());
+                var enumEntries = GetEnumAndValues(instance.GetType());
 
-                return enumeties.Select((EnumEntry enumEntry) =>
+                return enumEntries.Select((EnumEntry enumEntry) =>
                 {
         
                     ConfigurableAttribute configurable = (ConfigurableAttribute)instance.GetType().GetMember(enumEntry.Name).First().GetCustomAttributes(typeof(ConfigurableAttribute), true).FirstOrDefault();

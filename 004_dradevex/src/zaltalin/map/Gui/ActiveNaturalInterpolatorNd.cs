@@ -10,7 +10,7 @@ namespace zaltalin.map.Gui {
      */
         private int mAnimationDurationMs;
 
-        private DateTime mStarTime;
+        private DateTime mStartTime;
         private DateTime mLastFrameTime;
         private Timer mTimer;
 
@@ -27,8 +27,8 @@ namespace zaltalin.map.Gui {
             mEndValue = endValue;
             mFrameAction = animateFrameAction;
 
-            mStarTime = DateTime.UtcNow;
-            mLastFrameTime = mStarTime;
+            mStartTime = DateTime.UtcNow;
+            mLastFrameTime = mStartTime;
 
             if (mStartValue.Length != mEndValue.Length) {
                 throw new Exception(string.Format("mStartValue.Length!=mEndValue.Length", mStartValue.Length, mEndValue.Length));
@@ -40,8 +40,8 @@ namespace zaltalin.map.Gui {
         public void start() {
             stop();
 
-            mStarTime = DateTime.UtcNow;
-            mLastFrameTime = mStarTime;
+            mStartTime = DateTime.UtcNow;
+            mLastFrameTime = mStartTime;
 
             this.mTimer = new Timer(_ => {
                 if (!updateAnimation()) {
@@ -56,7 +56,7 @@ namespace zaltalin.map.Gui {
 
         public void stop() {
 
-            mStarTime -= TimeSpan.FromMilliseconds(2 * mAnimationDurationMs);
+            mStartTime -= TimeSpan.FromMilliseconds(2 * mAnimationDurationMs);
             this.mTimer?.Dispose();
         }
 
@@ -103,7 +103,7 @@ namespace zaltalin.map.Gui {
         }
 
         private double getProgress() {
-            double passedTime = (DateTime.UtcNow - mStarTime).TotalMilliseconds;
+            double passedTime = (DateTime.UtcNow - mStartTime).TotalMilliseconds;
             var progress = passedTime / mAnimationDurationMs;
             if (progress > 1 || progress < 0) {
                 progress = 1.0000001d;

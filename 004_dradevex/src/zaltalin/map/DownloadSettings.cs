@@ -1,4 +1,4 @@
-using zaltalin.Gui.@property;
+using zaltalin.Gui.property;
 using System;
 
 namespace zaltalin.map

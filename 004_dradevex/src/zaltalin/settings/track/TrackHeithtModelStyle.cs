@@ -1,4 +1,4 @@
-using zaltalin.Gui.@property;
+using zaltalin.Gui.property;
 
 namespace zaltalin.settings.track
 {

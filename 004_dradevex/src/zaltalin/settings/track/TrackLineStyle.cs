@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Reflection;
 using zaltalin.Gui.property;
-using zaltalin.Gui.@property;
 
 namespace zaltalin.settings.track {
     /**

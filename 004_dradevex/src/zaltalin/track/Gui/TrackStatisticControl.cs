@@ -122,8 +122,7 @@ namespace zaltalin.track.Gui
 
             if (mList.size() == 0)
             {
-                RichList list = mList;
-                list.Control.Disposed += RichListControl_Disposed;
+                mList.Control.Disposed += RichListControl_Disposed;
 
                 foreach (var val in vals)
                 {
@@ -132,12 +131,11 @@ namespace zaltalin.track.Gui
                     {
                         StatisticListItem item = new StatisticListItem(this, val);
                         val.setListener(item);
-                        list.appendEx(item);
+                        mList.appendEx(item);
                     }
                 }
 
-                this.Displayable = list;
-                mList = list; 
+                this.Displayable = mList;
                 return;
             }
            
@@ -205,10 +203,9 @@ namespace zaltalin.track.Gui
 
             public void notifyStatisticValueChange(int reason)
             {
-                Action action = null;
                 if (mControlItem.InvokeRequired)
                 {
-                    mControlItem.Invoke(action ?? (action = delegate() { mControlItem.ListText.Text = mStatisticValue.getFromatedValue(); }));
+                    mControlItem.Invoke(new Action(delegate() { mControlItem.ListText.Text = mStatisticValue.getFromatedValue(); }));
                 }
                 else
                 {

@@ -9,7 +9,7 @@ namespace valderen.fileaccess
 	public class FtpFileAccess : IFileAccess, IDisposable
 	{
 		FtpClient client;
-		string remoteFolder = null;
+		string currentFolder = null;
 
 		public FtpFileAccess(String url, string root)
 		{
@@ -106,10 +106,10 @@ namespace valderen.fileaccess
 		private void ensureFolder(string folder)
 		{
 			folder = folder.replace('\\', '/');
-			if (this.remoteFolder != folder)
+			if (this.currentFolder != folder)
 			{
 				this.client.ChangeDir(folder);
-				this.remoteFolder = folder;
+				this.currentFolder = folder;
 			}
 		}
 

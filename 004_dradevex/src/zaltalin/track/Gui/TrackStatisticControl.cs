@@ -153,7 +153,7 @@ namespace zaltalin.track.Gui
             foreach (AStatisticValue val in objs)
             {
                 StatisticListItem item = val.getListener() as StatisticListItem;
-                if (item != null && object.ReferenceEquals(item.mParent, this))
+                if (item != null && object.ReferenceEquals(item.StatisticControl, this))
                 {
                     val.setListener(null);
                 }
@@ -162,7 +162,7 @@ namespace zaltalin.track.Gui
 
         public class StatisticListItem : ListItem, IListItemControlFactory, IStatisticListener
         {
-            public TrackStatisticControl mParent { get; private set; }
+            public TrackStatisticControl StatisticControl { get; private set; }
 
             private string mToolTipInfo = null;
 
@@ -173,7 +173,7 @@ namespace zaltalin.track.Gui
             public StatisticListItem(TrackStatisticControl parent, AStatisticValue val)
                 : base(val.getFromatedValue(), val.mIcon, val.mName)
             {
-                mParent = parent;
+                StatisticControl = parent;
                 this.mStatisticValue = val;
                 this.mToolTipInfo = val.mDescription;
             }

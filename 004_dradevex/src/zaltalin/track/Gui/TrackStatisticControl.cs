@@ -122,8 +122,7 @@ namespace zaltalin.track.Gui
 
             if (mList.size() == 0)
             {
-                RichList list = mList;
-                list.Control.Disposed += RichListControl_Disposed;
+                mList.Control.Disposed += RichListControl_Disposed;
 
                 foreach (var val in vals)
                 {
@@ -132,12 +131,11 @@ namespace zaltalin.track.Gui
                     {
                         StatisticListItem item = new StatisticListItem(this, val);
                         val.setListener(item);
-                        list.appendEx(item);
+                        mList.appendEx(item);
                     }
                 }
 
-                this.Displayable = list;
-                mList = list; 
+                this.Displayable = mList;
                 return;
             }
            
@@ -155,7 +153,7 @@ namespace zaltalin.track.Gui
             foreach (AStatisticValue val in objs)
             {
                 StatisticListItem item = val.getListener() as StatisticListItem;
-                if (item != null && object.ReferenceEquals(item.mParent, this))
+                if (item != null && object.ReferenceEquals(item.StatisticControl, this))
                 {
                     val.setListener(null);
                 }
@@ -164,7 +162,7 @@ namespace zaltalin.track.Gui
 
         public class StatisticListItem : ListItem, IListItemControlFactory, IStatisticListener
         {
-            public TrackStatisticControl mParent { get; private set; }
+            public TrackStatisticControl StatisticControl { get; private set; }
 
             private string mToolTipInfo = null;
 
@@ -175,7 +173,7 @@ namespace zaltalin.track.Gui
             public StatisticListItem(TrackStatisticControl parent, AStatisticValue val)
                 : base(val.getFromatedValue(), val.mIcon, val.mName)
             {
-                mParent = parent;
+                StatisticControl = parent;
                 this.mStatisticValue = val;
                 this.mToolTipInfo = val.mDescription;
             }
@@ -205,10 +203,9 @@ namespace zaltalin.track.Gui
 
             public void notifyStatisticValueChange(int reason)
             {
-                Action action = null;
                 if (mControlItem.InvokeRequired)
                 {
-                    mControlItem.Invoke(action ?? (action = delegate() { mControlItem.ListText.Text = mStatisticValue.getFromatedValue(); }));
+                    mControlItem.Invoke(new Action(delegate() { mControlItem.ListText.Text = mStatisticValue.getFromatedValue(); }));
                 }
                 else
                 {

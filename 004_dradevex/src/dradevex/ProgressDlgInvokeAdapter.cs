@@ -18,13 +18,13 @@ namespace dradevex
         }
 
         private delegate void DelStringParam(String str);
-        private delegate void DelProgress(int p1, int p2);
+        private delegate void DelProgress(int progress_value, int max_progress_value);
         private delegate void DelNoParam();
 
         public void show() { mControl.Invoke(new DelNoParam(mOther.show)); }
         public void hide() { mControl.Invoke(new DelNoParam(mOther.hide)); }
         public void setTitel(string str) { mControl.Invoke(new DelStringParam(mOther.setTitel), str); }
         public void setText1(string str) { mControl.Invoke(new DelStringParam(mOther.setText1), str); }
-        public void setProgress(int p1, int p2) { mControl.Invoke(new DelProgress(mOther.setProgress), p1, p2); }
+        public void setProgress(int progress_value, int max_progress_value) { mControl.Invoke(new DelProgress(mOther.setProgress), progress_value, max_progress_value); }
     }
 }

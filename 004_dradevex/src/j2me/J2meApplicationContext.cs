@@ -268,7 +268,7 @@ namespace j2me
             throw new NotImplementedException();
         }
 
-        public override void destroyApp(bool p0)
+        public override void destroyApp(bool unconditional)
         {
             throw new NotImplementedException();
         }

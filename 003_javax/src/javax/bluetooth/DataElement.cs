@@ -12,22 +12,22 @@ namespace javax.bluetooth
 {
     public class DataElement : ObjectJava
     {
-        public DataElement(int p0, ObjectJava p1)
+        public DataElement(int valueType, ObjectJava value)
         {
             throw new NotImplementedException();
         }
 
-        public DataElement(int p0, long p1)
+        public DataElement(int valueType, long value)
         {
             throw new NotImplementedException();
         }
 
-        public DataElement(int p0)
+        public DataElement(int valueType)
         {
             throw new NotImplementedException();
         }
 
-        public DataElement(bool p0)
+        public DataElement(bool value)
         {
             throw new NotImplementedException();
         }
@@ -50,7 +50,7 @@ namespace javax.bluetooth
             throw new NotImplementedException();
         }
 
-        public virtual void addElement(DataElement p0)
+        public virtual void addElement(DataElement element)
         {
             throw new NotImplementedException();
         }
@@ -60,12 +60,12 @@ namespace javax.bluetooth
             throw new NotImplementedException();
         }
 
-        public virtual void insertElementAt(DataElement p0, int p1)
+        public virtual void insertElementAt(DataElement element, int index)
         {
             throw new NotImplementedException();
         }
 
-        public virtual bool removeElement(DataElement p0)
+        public virtual bool removeElement(DataElement element)
         {
             throw new NotImplementedException();
         }

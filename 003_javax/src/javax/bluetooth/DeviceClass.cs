@@ -9,7 +9,7 @@ namespace javax.bluetooth
 {
 	public class DeviceClass : ObjectJava
     {
-        public DeviceClass(int p0)
+        public DeviceClass(int record)
         {
             throw new NotImplementedException();
         }

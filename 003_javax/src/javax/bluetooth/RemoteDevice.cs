@@ -21,12 +21,12 @@ namespace javax.bluetooth
             throw new NotImplementedException();
         }
 
-        public override bool equals(ObjectJava p0)
+        public override bool equals(ObjectJava obj)
         {
             throw new NotImplementedException();
         }
 
-        public virtual String getFriendlyName(bool p0)
+        public virtual String getFriendlyName(bool alwaysAsk)
         {
             throw new NotImplementedException();
         }
@@ -40,7 +40,7 @@ namespace javax.bluetooth
         /// The authorization, authentication and encryption calls all throw before touching the
         /// Connection, so none of them ever returns a result flag.
         /// </summary>
-        public virtual bool authorize(Connection p0)
+        public virtual bool authorize(Connection conn)
         {
             throw new NotImplementedException();
         }
@@ -50,7 +50,7 @@ namespace javax.bluetooth
             throw new NotImplementedException();
         }
 
-        public virtual bool isAuthorized(Connection p0)
+        public virtual bool isAuthorized(Connection conn)
         {
             throw new NotImplementedException();
         }
@@ -65,7 +65,7 @@ namespace javax.bluetooth
             throw new NotImplementedException();
         }
 
-        public virtual bool encrypt(Connection p0, bool p1)
+        public virtual bool encrypt(Connection conn, bool on)
         {
             throw new NotImplementedException();
         }
@@ -78,7 +78,7 @@ namespace javax.bluetooth
         /// <summary>
         /// The static lookup also throws, so no instance can be obtained through it.
         /// </summary>
-        public static RemoteDevice getRemoteDevice(Connection p0)
+        public static RemoteDevice getRemoteDevice(Connection conn)
         {
             throw new NotImplementedException();
         }

@@ -42,19 +42,19 @@ namespace javax.bluetooth
 		/// attribute is not supported in the <code>ServiceRecord</code>
 		/// the value <code>null</code> is returned.
 		/// </summary>
-		/// <param name="p0"></param>
+		/// <param name="attrID"></param>
 		/// <returns></returns>
-		public abstract DataElement	getAttributeValue(int p0);
+		public abstract DataElement	getAttributeValue(int attrID);
 
 		/// <summary>
 		/// Constructs a connection URL, and returns it as a string.
 		/// If the authentication ia required, it must be set as an attribute
 		/// in this <code>ServiceRecord</code> before this method is called.
 		/// </summary>
-		/// <param name="p0"></param>
-		/// <param name="p1"></param>
+		/// <param name="requiredSecurity"></param>
+		/// <param name="mustBeMaster"></param>
 		/// <returns></returns>
-		public abstract string getConnectionURL(int p0, bool p1);
+		public abstract string getConnectionURL(int requiredSecurity, bool mustBeMaster);
 
 		/// <summary>
 		/// Gets a reference to the <code>RemoteDevice</code> defining
@@ -68,25 +68,25 @@ namespace javax.bluetooth
 		/// be used to update <code>ServiceRecord</code> attributes to their
 		/// most current values without waiting for or through service discovery.
 		/// </summary>
-		/// <param name="p0"></param>
+		/// <param name="attrIDs"></param>
 		/// <returns></returns>
-		public abstract bool			populateRecord(int[] p0);
+		public abstract bool			populateRecord(int[] attrIDs);
 
 		/// <summary>
 		/// Sets the attribute for the service attribute ID provided. If the 
 		/// value is <code>null</code> the attribute is removed from the
 		/// record. The attribute ID must be greater than 0x0000.
 		/// </summary>
-		/// <param name="p0"></param>
-		/// <param name="p1"></param>
+		/// <param name="attrID"></param>
+		/// <param name="attrValue"></param>
 		/// <returns></returns>
-		public abstract bool			setAttributeValue(int p0, DataElement p1);
+		public abstract bool			setAttributeValue(int attrID, DataElement attrValue);
 
 		/// <summary>
 		/// Sets the service classes field in the <code>ServiceRecord</code>.
 		/// </summary>
-		/// <param name="p1"></param>
-		public abstract void setDeviceServiceClasses (int p1);
+		/// <param name="classes"></param>
+		public abstract void setDeviceServiceClasses (int classes);
 		
 		protected ServiceRecord ()
 		{

@@ -1,6 +1,6 @@
 namespace javax.microedition.io {
     public interface CommConnection : StreamConnection, InputConnection, OutputConnection, Connection {
         int getBaudRate();
-        int setBaudRate(int p0);
+        int setBaudRate(int baudrate);
     }
 }

@@ -53,12 +53,12 @@ namespace javax.microedition.pim
             throw new NotImplementedException();
         }
 
-        public Contact importContact(Contact p0)
+        public Contact importContact(Contact contact)
         {
             throw new NotImplementedException();
         }
 
-        public void removeContact(Contact p0)
+        public void removeContact(Contact contact)
         {
             throw new NotImplementedException();
         }
@@ -77,12 +77,12 @@ namespace javax.microedition.pim
             throw new NotImplementedException();
         }
 
-        public Enumeration items(PIMItem p0)
+        public Enumeration items(PIMItem matchingItem)
         {
             throw new NotImplementedException();
         }
 
-        public Enumeration items(string p0)
+        public Enumeration items(string matchingValue)
         {
             throw new NotImplementedException();
         }
@@ -110,27 +110,27 @@ namespace javax.microedition.pim
             throw new NotImplementedException();
         }
 
-        public Enumeration itemsByCategory(string p0)
+        public Enumeration itemsByCategory(string category)
         {
             throw new NotImplementedException();
         }
 
-        public bool isCategory(string p0)
+        public bool isCategory(string category)
         {
             throw new NotImplementedException();
         }
 
-        public void addCategory(string p0)
+        public void addCategory(string category)
         {
             throw new NotImplementedException();
         }
 
-        public void deleteCategory(string p0, bool p1)
+        public void deleteCategory(string category, bool deleteUnassignedItems)
         {
             throw new NotImplementedException();
         }
 
-        public void renameCategory(string p0, string p1)
+        public void renameCategory(string currentCategory, string newCategory)
         {
             throw new NotImplementedException();
         }
@@ -139,7 +139,7 @@ namespace javax.microedition.pim
         /// Field, attribute and array-element queries throw instead of answering false or returning
         /// empty arrays.
         /// </summary>
-        public bool isSupportedField(int p0)
+        public bool isSupportedField(int field)
         {
             throw new NotImplementedException();
         }
@@ -149,22 +149,22 @@ namespace javax.microedition.pim
             throw new NotImplementedException();
         }
 
-        public bool isSupportedAttribute(int p0, int p1)
+        public bool isSupportedAttribute(int field, int attribute)
         {
             throw new NotImplementedException();
         }
 
-        public int[] getSupportedAttributes(int p0)
+        public int[] getSupportedAttributes(int field)
         {
             throw new NotImplementedException();
         }
 
-        public bool isSupportedArrayElement(int p0, int p1)
+        public bool isSupportedArrayElement(int stringArrayField, int arrayElement)
         {
             throw new NotImplementedException();
         }
 
-        public int[] getSupportedArrayElements(int p0)
+        public int[] getSupportedArrayElements(int stringArrayField)
         {
             throw new NotImplementedException();
         }
@@ -172,22 +172,22 @@ namespace javax.microedition.pim
         /// <summary>
         /// Type and label lookups for fields, attributes and array elements throw for every index.
         /// </summary>
-        public int getFieldDataType(int p0)
+        public int getFieldDataType(int field)
         {
             throw new NotImplementedException();
         }
 
-        public string getFieldLabel(int p0)
+        public string getFieldLabel(int field)
         {
             throw new NotImplementedException();
         }
 
-        public string getAttributeLabel(int p0)
+        public string getAttributeLabel(int attribute)
         {
             throw new NotImplementedException();
         }
 
-        public string getArrayElementLabel(int p0, int p1)
+        public string getArrayElementLabel(int stringArrayField, int arrayElement)
         {
             throw new NotImplementedException();
         }
@@ -195,12 +195,12 @@ namespace javax.microedition.pim
         /// <summary>
         /// The size limits throw too, so there is no value to check before adding data.
         /// </summary>
-        public int maxValues(int p0)
+        public int maxValues(int field)
         {
             throw new NotImplementedException();
         }
 
-        public int stringArraySize(int p0)
+        public int stringArraySize(int stringArrayField)
         {
             throw new NotImplementedException();
         }

@@ -5,27 +5,27 @@ namespace javax.microedition.pim {
     public interface PIMList {
         string getName();
         void close();
-        Enumeration items(PIMItem p0);
-        Enumeration items(String p0);
+        Enumeration items(PIMItem matchingItem);
+        Enumeration items(String matchingValue);
         Enumeration items();
         String[] getCategories();
         int maxCategories();
-        Enumeration itemsByCategory(String p0);
-        bool isCategory(String p0);
-        void addCategory(String p0);
-        void deleteCategory(String p0, bool p1);
-        void renameCategory(String p0, String p1);
-        bool isSupportedField(int p0);
+        Enumeration itemsByCategory(String category);
+        bool isCategory(String category);
+        void addCategory(String category);
+        void deleteCategory(String category, bool deleteUnassignedItems);
+        void renameCategory(String currentCategory, String newCategory);
+        bool isSupportedField(int field);
         int[] getSupportedFields();
-        bool isSupportedAttribute(int p0, int p1);
-        int[] getSupportedAttributes(int p0);
-        bool isSupportedArrayElement(int p0, int p1);
-        int[] getSupportedArrayElements(int p0);
-        int getFieldDataType(int p0);
-        String getFieldLabel(int p0);
-        String getAttributeLabel(int p0);
-        String getArrayElementLabel(int p0, int p1);
-        int maxValues(int p0);
-        int stringArraySize(int p0);
+        bool isSupportedAttribute(int field, int attribute);
+        int[] getSupportedAttributes(int field);
+        bool isSupportedArrayElement(int stringArrayField, int arrayElement);
+        int[] getSupportedArrayElements(int stringArrayField);
+        int getFieldDataType(int field);
+        String getFieldLabel(int field);
+        String getAttributeLabel(int attribute);
+        String getArrayElementLabel(int stringArrayField, int arrayElement);
+        int maxValues(int field);
+        int stringArraySize(int stringArrayField);
     }
 }

@@ -1,6 +1,6 @@
 namespace javax.wireless.messaging {
     public interface BinaryMessage : Message {
         byte[] getPayloadData();
-        void setPayloadData(byte[] p0);
+        void setPayloadData(byte[] data);
     }
 }

@@ -4,6 +4,6 @@ namespace javax.wireless.messaging {
     public interface Message {
         string getAddress();
         Date getTimestamp();
-        void setAddress(string p0);
+        void setAddress(string addr);
     }
 }

@@ -15,17 +15,17 @@ namespace javax.wireless.messaging
     /// </summary>
     public abstract class MessageConnection : Connection
     {
-        public abstract Message newMessage(String p0, String p1);
+        public abstract Message newMessage(String type, String address);
 
-        public abstract Message newMessage(String p0);
+        public abstract Message newMessage(String type);
 
         public abstract Message receive();
 
-        public abstract void send(Message p0);
+        public abstract void send(Message msg);
 
-        public abstract void setMessageListener(MessageListener p0);
+        public abstract void setMessageListener(MessageListener listener);
 
-        public abstract int numberOfSegments(Message p0);
+        public abstract int numberOfSegments(Message msg);
 
 
         public abstract new void close();

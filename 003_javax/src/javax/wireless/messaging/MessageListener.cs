@@ -1,5 +1,5 @@
 namespace javax.wireless.messaging {
     public interface MessageListener {
-        void notifyIncomingMessage( MessageConnection p0 );
+        void notifyIncomingMessage( MessageConnection conn );
     }
 }

@@ -1,6 +1,6 @@
 namespace javax.wireless.messaging {
     public interface TextMessage : Message {
         string getPayloadText();
-        void setPayloadText(string p0);
+        void setPayloadText(string data);
     }
 }
